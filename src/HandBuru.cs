@@ -1,0 +1,41 @@
+using UnityEngine;
+
+public class HandBuru : MonoBehaviour
+{
+    private TweenPosition twaObj;
+    public float fIntervalQ = 0.8f;
+
+    // Use this for initialization
+    void Awake()
+    {
+        twaObj = gameObject.GetComponent<TweenPosition>();
+    }
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        handBuruFunc();
+    }
+
+    /// <summary>
+    /// Reschedules itself on every call, so it never stops on its own.
+    /// </summary>
+    public void handBuruFunc()
+    {
+        float fSec = UnityEngine.Random.Range( 0.5f, 1.0f );
+        // With the default 0.8, only delays above 0.8 (about 40% of ticks) replay the tween; the
+        // rest hold it still.
+        if( fIntervalQ < fSec )
+        {
+            twaObj.enabled = false;
+            twaObj.ResetToBeginning();
+            twaObj.enabled = true;
+            Invoke( "handBuruFunc", fSec );
+        }
+        else
+        {
+            twaObj.enabled = false;
+            Invoke( "handBuruFunc", fSec );
+        }       
+    }
+}
