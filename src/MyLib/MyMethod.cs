@@ -1,6 +1,6 @@
 using System.Reflection;
 using UnityEngine;
-using MyDT;
+using MyLib.MyDT;
 
 namespace MyLib
 {
@@ -269,6 +269,7 @@ public enum MovieAdsStatus
 public enum StatusPurchase
 {
     Init,
+    Pending = Init,
     Fail,
     Success,
 }

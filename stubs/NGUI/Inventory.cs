@@ -1,0 +1,123 @@
+// Stand-in for NGUI's example inventory (part of a paid asset): item tables, items and equipment.
+// An item ID is (index of the table in InvDatabase.list << 16) | the item's id16.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class InvBaseItem
+{
+    public enum Slot
+    {
+        None,
+        Weapon,
+        Shield,
+        Body,
+        Head,
+        Hands,
+        Feet,
+        Trinket,
+    }
+
+    public int id16;
+    public string name;
+    public Slot slot;
+    public int minItemLevel;
+    public int maxItemLevel;
+}
+
+public class InvGameItem
+{
+    // Twelve grades, worst first.
+    public enum Quality
+    {
+        Broken,
+        Poor,
+        Worn,
+        Common,
+        Sturdy,
+        Fine,
+        Superior,
+        Masterwork,
+        Enchanted,
+        Rare,
+        Epic,
+        Legendary,
+    }
+
+    public int id;
+    public InvBaseItem baseItem;
+    public Quality quality;
+    public int itemLevel;
+
+    public InvGameItem(int id, InvBaseItem bi)
+    {
+        this.id = id;
+        baseItem = bi;
+    }
+}
+
+public class InvDatabase : MonoBehaviour
+{
+    static readonly List<InvDatabase> all = new List<InvDatabase>();
+
+    // Every table alive, in the order they woke. Destroyed ones compare equal to null.
+    public static InvDatabase[] list
+    {
+        get
+        {
+            all.RemoveAll(db => db == null);
+            return all.ToArray();
+        }
+    }
+
+    public List<InvBaseItem> items = new List<InvBaseItem>();
+
+    void Awake()
+    {
+        all.Add(this);
+    }
+
+    // The item the ID names, or null if there is no such table or item.
+    public static InvBaseItem FindByID(int id)
+    {
+        InvDatabase[] tables = list;
+        int table = id >> 16;
+        int id16 = id & 0xFFFF;
+        if (table >= tables.Length) return null;
+        return tables[table].items.Find(item => item.id16 == id16);
+    }
+}
+
+public class InvEquipment : MonoBehaviour
+{
+    readonly Dictionary<InvBaseItem.Slot, InvGameItem> equipped = new Dictionary<InvBaseItem.Slot, InvGameItem>();
+
+    // Puts the item into its base item's slot; returns what the slot held before.
+    public InvGameItem Equip(InvGameItem item)
+    {
+        return Replace(item.baseItem.slot, item);
+    }
+
+    // Puts the item (or null, to empty it) into the slot and returns what it held before. An item
+    // made for another slot is refused and handed back.
+    public InvGameItem Replace(InvBaseItem.Slot slot, InvGameItem item)
+    {
+        if (item != null && item.baseItem.slot != slot) return item;
+        InvGameItem previous = GetItem(slot);
+        equipped[slot] = item;
+        return previous;
+    }
+
+    public InvGameItem GetItem(InvBaseItem.Slot slot)
+    {
+        InvGameItem item;
+        equipped.TryGetValue(slot, out item);
+        return item;
+    }
+}
+
+public abstract class UIItemSlot : MonoBehaviour
+{
+    protected abstract InvGameItem observedItem { get; }
+
+    protected abstract InvGameItem Replace(InvGameItem item);
+}
