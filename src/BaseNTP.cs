@@ -40,6 +40,9 @@ public class BaseNTP : MonoBehaviour
 
     public bool isDebug;
 
+    /// <summary>The NTP server asked for the time.</summary>
+    public string strNtpServer = "ntp.jst.mfeed.ad.jp";
+
     private DateTime nextTicketPayDate = new DateTime(1900, 1, 1, 1, 1, 1);
 
     ////////////////////////////////////////////////////////////////////
@@ -223,7 +226,7 @@ public class BaseNTP : MonoBehaviour
 // NTPサーバ一覧 http://support.ntp.org/bin/view/Servers/StratumTwoTimeServers
     private void Request()
     {
-        string host = "ntp.jst.mfeed.ad.jp";
+        string host = strNtpServer;
         // Runs on the worker thread. Only the first DNS address picks the socket family, and
         // Receive blocks until a reply arrives.
         var addresslist = Dns.GetHostEntry(host).AddressList;

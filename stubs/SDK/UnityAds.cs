@@ -1,0 +1,32 @@
+// Stand-in for Unity Ads (namespace UnityEngine.Advertisements): always ready; a shown ad is
+// watched to the end (ShowResult.Finished).
+using System;
+
+namespace UnityEngine.Advertisements
+{
+	public enum ShowResult
+	{
+		Failed,
+		Skipped,
+		Finished
+	}
+
+	public class ShowOptions
+	{
+		public Action<ShowResult> resultCallback { get; set; }
+	}
+
+	public static class Advertisement
+	{
+		public static bool IsReady()
+		{
+			return true;
+		}
+
+		public static void Show(string placementId, ShowOptions showOptions)
+		{
+			Debug.Log("Video ad shown: " + placementId);
+			showOptions?.resultCallback?.Invoke(ShowResult.Finished);
+		}
+	}
+}
