@@ -1,6 +1,8 @@
 // Stand-in for the Google Mobile Ads SDK (namespace GoogleMobileAds.Api; declaring it also gives the
 // root namespace GoogleMobileAds its `using` needs). Loading succeeds; showing an ad raises the
 // events of a view watched to the end; a banner only logs.
+// The failure events are declared for their subscribers but never raised: loading always succeeds.
+#pragma warning disable CS0067
 using System;
 using UnityEngine;
 

@@ -60,6 +60,10 @@ namespace UnityStandIn
 
         // ---- objects --------------------------------------------------------------------------
         internal static void Register(GameObject go) { objects.Add(go); }
+        /// <summary>For the host: the loaded objects with no parent, a component without adding one, the children.</summary>
+        public static IEnumerable<GameObject> Roots() { return SceneObjects().Where(g => g.transform.parent == null); }
+        public static T Peek<T>(GameObject go) where T : Component { return go.Live().OfType<T>().FirstOrDefault(); }
+        public static IEnumerable<GameObject> Children(GameObject go) { return go.transform.children.Select(t => t.gameObject).Where(g => !g.destroyed).ToList(); }
         internal static IEnumerable<GameObject> SceneObjects() { return objects.Where(o => !o.destroyed).ToList(); }
 
         internal static GameObject NewAsset(string name)
@@ -69,6 +73,17 @@ namespace UnityStandIn
             finally { Building = false; }
         }
         internal static GameObject NewLike(GameObject like, string name) { return like.isAsset ? NewAsset(name) : new GameObject(name); }
+
+        /// <summary>Adds a component whose fields are set before its Awake, as a scene's saved values are.</summary>
+        public static T AddComponent<T>(GameObject go, Action<T> init) where T : Component
+        {
+            var c = (T)Activator.CreateInstance(typeof(T), true);
+            c.gameObject = go;
+            init(c);
+            go.components.Add(c);
+            Added(c);
+            return c;
+        }
 
         internal static void Added(Component c)
         {
@@ -290,6 +305,9 @@ namespace UnityStandIn
         /// <summary>Runs one frame: a pending scene load, Start, Update, Invoke, coroutines, end of frame, Destroy.</summary>
         public static void Tick()
         {
+            // A frame takes at least a millisecond of real time, so a reply from a worker thread
+            // (BaseNTP's socket, a web request) on this machine comes within its simulated time-out.
+            System.Threading.Thread.Sleep(1);
             Frame++;
             Now += Step;
             if (pendingScene != null) LoadPendingScene();

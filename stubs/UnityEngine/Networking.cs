@@ -30,6 +30,7 @@ namespace UnityStandIn
         {
             string path = url.StartsWith("jar:file://") ? url.Substring(11).Replace("!/", "/")
                 : url.StartsWith("file://") ? url.Substring(7) : url;
+            if (path.Contains("?")) path = path.Substring(0, path.IndexOf('?'));
             try { bytes = File.ReadAllBytes(Uri.UnescapeDataString(path)); status = 200; }
             catch (Exception e) { error = "Cannot read " + path + ": " + e.Message; network = true; }
         }

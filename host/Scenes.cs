@@ -1,0 +1,104 @@
+// The host's scene builders: what each scene holds in place of the engine's scene files. Each
+// manager goes on its object with the name and tag the code looks up, with the Inspector values the
+// code needs, and a blank placeholder for each reference field Unity would have filled.
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityStandIn;
+
+namespace Host
+{
+    public static class Scenes
+    {
+        static string ntpServer;
+        static bool registered;
+
+        /// <summary>The ad configuration that ships beside the host (stubs/ads/).</summary>
+        public static string AdsUrl { get { return new Uri(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ads") + "/").AbsoluteUri; } }
+
+        public static void Register(string ntp)
+        {
+            ntpServer = ntp;
+            if (registered) return;
+            registered = true;
+            SceneManager.sceneLoaded += (scene, mode) =>
+            {
+                switch (scene.name)
+                {
+                    case "Title": Title(); break;
+                    case "Load": Add<LoadManager>(Obj("LoadManager")); break;
+                    case "Mypage": Mypage(); break;
+                    case "Start": Add<StartManager>(Obj("SceneManager", "SceneManager")); break;
+                    default: Debug.LogError("Host: no scene named " + scene.name); break;
+                }
+            };
+        }
+
+        static void Title()
+        {
+            Add<AppManager>(Obj("AppManager", "AppManager"));
+            Add<AudioManager>(Obj("AudioManager"));
+            Add<BaseNTP>(Obj("BaseNTP"), n => n.strNtpServer = ntpServer);
+            Add<TelvovoAdsManager>(Obj("TelvovoAdsManager"), t => t.S3URL = AdsUrl);
+            Add<AdsManager>(Obj("AdsManager"));
+            Add<SocialManager>(Obj("SocialManager", "SocialManager"));
+            Add<TimeManager>(Obj("TimeManager"));
+            Add<QualityManager>(Obj("QualityManager"));
+            Add<TitleManager>(Obj("SceneManager", "SceneManager"));
+        }
+
+        static void Mypage()
+        {
+            GameObject sm = Obj("SceneManager", "SceneManager");
+            Add<MypageManager>(sm, m =>
+            {
+                m.goPowerGauge = Obj("Gauge");
+                m.goPowerText = Obj("GaugeText");
+                m.goDango = Obj("Dango");
+                m.goSenbei = Obj("Senbei");
+                m.goDangoNum = Obj("DangoKazu");
+                foreach (GameObject go in new[] { m.goPowerGauge, m.goPowerText, m.goDango, m.goSenbei, m.goDangoNum }) go.isPlaceholder = true;
+            });
+            Add<NtpTimeManager>(Obj("NtpTimeManager"));
+            Add<CompleteProject.PurchaseM>(Obj("PurchaseM"));
+        }
+
+        // ---- helpers ----------------------------------------------------------------------------
+        public static GameObject Obj(string name, string tag = "Untagged")
+        {
+            return new GameObject(name) { tag = tag };
+        }
+
+        /// <summary>Adds a component as a scene holds it: its reference fields filled with blank
+        /// placeholders, then the given Inspector values, then Awake.</summary>
+        public static T Add<T>(GameObject go, Action<T> set = null) where T : Component
+        {
+            return Engine.AddComponent<T>(go, c => { set?.Invoke(c); Fill(c); });
+        }
+
+        static void Fill(Component c)
+        {
+            for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsNotSerialized) continue;
+                    object v = f.GetValue(c);
+                    if (v is UnityEngine.Object o && o != null) continue;
+                    if (f.FieldType == typeof(GameObject)) f.SetValue(c, Placeholder(c, f.Name));
+                    else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
+                        f.SetValue(c, Placeholder(c, f.Name).GetComponent(f.FieldType));
+                    else if (v is GameObject[] arr)
+                        for (int i = 0; i < arr.Length; i++) if (arr[i] == null) arr[i] = Placeholder(c, f.Name + i);
+                }
+        }
+
+        static GameObject Placeholder(Component owner, string name)
+        {
+            var go = new GameObject(name) { isPlaceholder = true };
+            go.transform.parent = owner.transform;
+            return go;
+        }
+    }
+}
