@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using MyLib.MyDT;
 using UnityEngine;
@@ -19,6 +20,9 @@ namespace Host
         {
             Engine.Reset(dataDir);
             Scenes.Register(ntpServer);
+            // BaseNTP's worker thread is outside work the frames must not outrun (see Engine.Tick).
+            FieldInfo running = typeof(BaseNTP).GetField("threadRunning", BindingFlags.NonPublic | BindingFlags.Instance);
+            Engine.Busy.Add(() => BaseNTP.Instance != null && (bool)running.GetValue(BaseNTP.Instance));
             UnityEngine.SceneManagement.SceneManager.LoadScene("Title");
             Engine.Tick();
         }

@@ -28,6 +28,8 @@ namespace UnityStandIn
         public static string ResourcesDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources");
         public static System.Random Rng = new System.Random(1);
 
+        /// <summary>Tells whether outside work the scripts wait on is in flight (see Tick).</summary>
+        public static readonly List<Func<bool>> Busy = new List<Func<bool>>();
         internal static bool Building;
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Component> pendingStart = new List<Component>();
@@ -48,7 +50,7 @@ namespace UnityStandIn
         {
             foreach (GameObject go in objects.ToList()) DestroyNow(go, false);
             objects.Clear(); pendingStart.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear();
-            pendingScene = null; ActiveScene = ""; Now = 0; Frame = 0; QuitRequested = false;
+            pendingScene = null; ActiveScene = ""; Busy.Clear(); Now = 0; Frame = 0; QuitRequested = false;
             LogLines.Clear(); Rng = new System.Random(1);
             SceneManager.ClearHandlers();
             Resources.ClearCache();
@@ -305,9 +307,10 @@ namespace UnityStandIn
         /// <summary>Runs one frame: a pending scene load, Start, Update, Invoke, coroutines, end of frame, Destroy.</summary>
         public static void Tick()
         {
-            // A frame takes at least a millisecond of real time, so a reply from a worker thread
-            // (BaseNTP's socket, a web request) on this machine comes within its simulated time-out.
-            System.Threading.Thread.Sleep(1);
+            // While a worker thread waits on this machine (a web request, BaseNTP's socket), time runs
+            // at most ten times real time, so the reply comes within its simulated time-out.
+            if (Fetch.Pending > 0 || Busy.Any(b => b()))
+                System.Threading.Thread.Sleep((int)(Step * 100));
             Frame++;
             Now += Step;
             if (pendingScene != null) LoadPendingScene();

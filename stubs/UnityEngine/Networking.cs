@@ -19,10 +19,15 @@ namespace UnityStandIn
         public WebHeaderCollection headers = new WebHeaderCollection();
         Task task;
         public bool Done { get { return task == null || task.IsCompleted; } }
+        static int pending;
+        public static int Pending { get { return pending; } }
 
         public Fetch(string url, string method, int timeoutSec)
         {
-            if (url.StartsWith("http://") || url.StartsWith("https://")) task = Task.Run(() => Http(url, method, timeoutSec));
+            if (url.StartsWith("http://") || url.StartsWith("https://")) {
+                System.Threading.Interlocked.Increment(ref pending);
+                task = Task.Run(() => { try { Http(url, method, timeoutSec); } finally { System.Threading.Interlocked.Decrement(ref pending); } });
+            }
             else Local(url);
         }
 
