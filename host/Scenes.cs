@@ -10,7 +10,7 @@ using UnityStandIn;
 
 namespace Host
 {
-    public static class Scenes
+    public static partial class Scenes
     {
         static string ntpServer;
         static bool registered;
@@ -30,7 +30,10 @@ namespace Host
                     case "Title": Title(); break;
                     case "Load": Add<LoadManager>(Obj("LoadManager")); break;
                     case "Mypage": Mypage(); break;
-                    case "Start": Add<StartManager>(Obj("SceneManager", "SceneManager")); break;
+                    case "Start": Start(); break;
+                    case "Game": Game(); break;
+                    case "Result": Result(); break;
+                    case "Gallery": Gallery(); break;
                     default: Debug.LogError("Host: no scene named " + scene.name); break;
                 }
             };
@@ -47,22 +50,6 @@ namespace Host
             Add<TimeManager>(Obj("TimeManager"));
             Add<QualityManager>(Obj("QualityManager"));
             Add<TitleManager>(Obj("SceneManager", "SceneManager"));
-        }
-
-        static void Mypage()
-        {
-            GameObject sm = Obj("SceneManager", "SceneManager");
-            Add<MypageManager>(sm, m =>
-            {
-                m.goPowerGauge = Obj("Gauge");
-                m.goPowerText = Obj("GaugeText");
-                m.goDango = Obj("Dango");
-                m.goSenbei = Obj("Senbei");
-                m.goDangoNum = Obj("DangoKazu");
-                foreach (GameObject go in new[] { m.goPowerGauge, m.goPowerText, m.goDango, m.goSenbei, m.goDangoNum }) go.isPlaceholder = true;
-            });
-            Add<NtpTimeManager>(Obj("NtpTimeManager"));
-            Add<CompleteProject.PurchaseM>(Obj("PurchaseM"));
         }
 
         // ---- helpers ----------------------------------------------------------------------------
