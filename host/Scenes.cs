@@ -49,7 +49,21 @@ namespace Host
             Add<SocialManager>(Obj("SocialManager", "SocialManager"));
             Add<TimeManager>(Obj("TimeManager"));
             Add<QualityManager>(Obj("QualityManager"));
-            Add<TitleManager>(Obj("SceneManager", "SceneManager"));
+            Add<TitleManager>(Obj("SceneManager", "SceneManager"), t =>
+            {
+                // The title-after set starts hidden; Mai and Imigo in it show by the endings seen.
+                t.goTitleAfterSet = Obj("goTitleAfterSet");
+                t.goTitleAfterSet.transform.parent = t.transform;
+                foreach (string chara in new[] { "Mai", "Imigo" })
+                {
+                    GameObject c = Obj(chara);
+                    c.transform.parent = t.goTitleAfterSet.transform;
+                    Obj("Eye").transform.parent = c.transform;
+                    c.transform.Find("Eye").gameObject.AddComponent<UISprite>();
+                    c.SetActive(false);
+                }
+                t.goTitleAfterSet.SetActive(false);
+            });
         }
 
         // ---- helpers ----------------------------------------------------------------------------
