@@ -126,6 +126,17 @@ public class ED5 : StgBase
 		}
 	}
 
+	private IEnumerator scStart7Talk(int iTalk)
+	{
+		setBottomObj("Common/FadeInOut3");
+
+		yield return new WaitForSeconds(3.0f);
+		setBottomObj("Common/BlackBg", ref goStillEvent);
+
+		yield return new WaitForSeconds(3.0f);
+		ctrlTalk(iTalk, true);
+	}
+
 	private IEnumerator scEndingTitleShow()
 	{
 		// Cleared before the title so the ending state does not carry over.

@@ -399,6 +399,20 @@ public class GameManager : MonoBehaviour {
 		StartCoroutine( "scMoveTitleScene" );
 	}
 
+	/// <summary>
+	/// Fades for 4 seconds, then loads Title through the Load scene. Leaving an ending or a short
+	/// story midway ends it, so the next Game scene opens a chapter again.
+	/// </summary>
+	System.Collections.IEnumerator scMoveTitleScene()
+	{
+		goFade.SetActive( true );
+		yield return new WaitForSeconds( 4.0f );
+		AppManager.instance.bEndingFlg = false;
+		AppManager.instance.bProfileFlg = false;
+		AppManager.instance.strLoadScene = "Title";
+		AppManager.instance.setMoveScene( "Load" );
+	}
+
 	public void setTextSpeedUp()
 	{
 		// This changes only the interval field of the current TypingText; nothing here restores

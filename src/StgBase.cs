@@ -1,0 +1,611 @@
+using System.Collections;
+using System.Globalization;
+using UnityEngine;
+using MyLib;
+
+/// <summary>
+/// Base of every script the Game scene runs (chapters Stg1-14, endings ED1-12, short stories
+/// Profile1-9). It sits on GameManager's object and owns the engine messages: Awake calls AwakeStg,
+/// Start calls StartStg. It runs the talk window from the script's talk table, the black-screen
+/// cards, backgrounds, stills, BGM, the standing character, popups and the moves out of the scene.
+/// A subclass hooks in through the protected virtual members.
+/// </summary>
+public abstract class StgBase : MonoBehaviour
+{
+	protected GameManager GC_GameManager;
+
+	// 背景・演出
+	protected int iNowBg;
+	protected GameObject goBg;
+	protected GameObject goStill;
+	protected GameObject goEffect;
+	protected GameObject goStillEvent;
+	protected GameObject goFadeInOut;
+	protected GameObject goOpeningText;
+	protected GameObject goArchiveItem;
+	protected GameObject goQuestionMenu;
+	protected TweenAlpha twaTmp;
+
+	// 音
+	protected string strBeforBGMName;
+
+	// 状態
+	protected bool bTalkingFlg;
+	protected bool bEndFooterMenuLock;
+	protected bool bEndingComp;
+	protected bool bCharaStandBg;
+	protected string strStandChara;
+	protected bool bArchiveItem1, bArchiveItem2, bArchiveItem3, bArchiveItem4, bArchiveItem5, bArchiveItem6, bArchiveItem7;
+
+	/// <summary>
+	/// The talk table, a row per line: No, Name, Chara, Bg, Still, End, Fade, Next, Move, Text, Ans
+	/// (see the README). A block runs from its first row down the file to a row whose End is "E"
+	/// (ends on the next tap) or "Q" (asks a question).
+	/// </summary>
+	private string[,] strArrTalkData;
+	private const int TALK_NO = 0, TALK_NAME = 1, TALK_CHARA = 2, TALK_BG = 3, TALK_STILL = 4, TALK_END = 5,
+		TALK_FADE = 6, TALK_NEXT = 7, TALK_MOVE = 8, TALK_TEXT = 9, TALK_ANS = 10;
+	// The row on screen; -1 when no talk runs.
+	private int iTalkRow = -1;
+
+	private GameObject goPopUp;
+	private bool bAppQuit;
+
+	void Awake()
+	{
+		GC_GameManager = GetComponent<GameManager>();
+
+		// Sounds the scripts play without registering them.
+		foreach (string strSound in new string[] { "button", "cancel", "get", "start", "walk", "keyopen" })
+		{
+			AudioManager.instance._SetData(strSound, enumSoundType.SE, false, 1f, false);
+		}
+		AudioManager.instance._SetData("water", enumSoundType.SE, false, 1f, true);
+
+		// The scripts take Substrings of these at once; Mypage writes them full length on first
+		// launch, a scene opened any other way may find them short.
+		padStringPrefs("ArchiveItem", 14);
+		padStringPrefs("EndingFlg", 12);
+		padStringPrefs("GalleryCard1Flg", 9);
+		padStringPrefs("GalleryCard2Flg", 9);
+		bEndingComp = PlayerPrefs.GetString("EndingFlg").Contains("1");
+
+		AwakeStg();
+	}
+
+	void Start()
+	{
+		StartStg();
+	}
+
+	void OnApplicationQuit()
+	{
+		bAppQuit = true;
+	}
+
+	/// <summary>
+	/// Leaving the scene frees the sounds registered meanwhile (AudioManager has 48 slots); at quit
+	/// AudioManager has already let them all go.
+	/// </summary>
+	void OnDestroy()
+	{
+		if (!bAppQuit)
+		{
+			AudioManager.instance._Destroy(false);
+		}
+	}
+
+	protected abstract void AwakeStg();
+	protected abstract void StartStg();
+
+	#region 会話
+	protected void setCsvData()
+	{
+		loadTalkData("Stg" + AppManager.instance.iChallengeStgNum);
+	}
+
+	protected void setEDCsvData()
+	{
+		loadTalkData("ED" + AppManager.instance.iEndingNum);
+	}
+
+	protected void setProfileCsvData()
+	{
+		loadTalkData("Profile" + AppManager.instance.iProfileNum);
+	}
+
+	private void loadTalkData(string strName)
+	{
+		TextAsset taTalkCsv = Resources.Load("CSV/Talk/" + strName) as TextAsset;
+		strArrTalkData = MyCSV.CSVLoad(ref taTalkCsv);
+	}
+
+	/// <summary>
+	/// Opens the talk window at talk iTalkNo. Every caller passes true for both flags (or leaves
+	/// them out); they change nothing.
+	/// </summary>
+	protected void ctrlTalk(int iTalkNo, bool bArg1 = true, bool bArg2 = true)
+	{
+		iTalkRow = -1;
+		for (int i = 0; i < strArrTalkData.GetLength(0); ++i)
+		{
+			if (strArrTalkData[i, TALK_NO] == iTalkNo.ToString())
+			{
+				iTalkRow = i;
+				break;
+			}
+		}
+		bTalkingFlg = true;
+		showTalkLine();
+	}
+
+	/// <summary>
+	/// The talk window's tap (its button, or "send tapTalk"): the next line, or the end of the
+	/// block after its last line. A question waits for its answer instead.
+	/// </summary>
+	private void tapTalk()
+	{
+		if (iTalkRow < 0 || "Q" == strArrTalkData[iTalkRow, TALK_END])
+		{
+			return;
+		}
+		if ("E" == strArrTalkData[iTalkRow, TALK_END])
+		{
+			endTalk();
+			return;
+		}
+		++iTalkRow;
+		showTalkLine();
+	}
+
+	private void showTalkLine()
+	{
+		GC_GameManager.C_TalkObj.goParrent.SetActive(true);
+		GC_GameManager.UilNameRabel.text = strArrTalkData[iTalkRow, TALK_NAME];
+		if ("" != strArrTalkData[iTalkRow, TALK_CHARA])
+		{
+			setCharaAllProcess(strArrTalkData[iTalkRow, TALK_CHARA]);
+		}
+		if ("" != strArrTalkData[iTalkRow, TALK_BG])
+		{
+			iNowBg = int.Parse(strArrTalkData[iTalkRow, TALK_BG]);
+			setObjBg();
+		}
+		if ("" != strArrTalkData[iTalkRow, TALK_STILL])
+		{
+			setStill(strArrTalkData[iTalkRow, TALK_STILL]);
+		}
+		string strText = strArrTalkData[iTalkRow, TALK_TEXT];
+		GC_GameManager.goTyperText.GetComponent<TypingText>().setText(strText);
+
+		string[] strArrTalkNo = new string[] { strArrTalkData[iTalkRow, TALK_NO] };
+		setNextTalkOpt(strArrTalkNo);
+		// The script has taken over (an ending): the talk stops here.
+		if (chkEndingFlg(strArrTalkNo))
+		{
+			iTalkRow = -1;
+			bTalkingFlg = false;
+			GC_GameManager.C_TalkObj.goParrent.SetActive(false);
+			return;
+		}
+		if ("Q" == strArrTalkData[iTalkRow, TALK_END])
+		{
+			StartCoroutine(scShowQuestion(strText, strArrTalkData[iTalkRow, TALK_ANS]));
+		}
+	}
+
+	private void endTalk()
+	{
+		string[] strArrOption = new string[8] {
+			strArrTalkData[iTalkRow, TALK_NO], strArrTalkData[iTalkRow, TALK_FADE],
+			strArrTalkData[iTalkRow, TALK_NEXT], strArrTalkData[iTalkRow, TALK_MOVE], "", "", "", "" };
+		iTalkRow = -1;
+		bTalkingFlg = false;
+		GC_GameManager.C_TalkObj.goParrent.SetActive(false);
+		setEndTalkOption(strArrOption);
+	}
+
+	/// <summary>
+	/// Once the prompt is typed out in full, the answer menu: Ans1-Ans4 with the labels of the Ans
+	/// cell ("|" between them; an empty label hides its button), each sending setQuestionAns {"n"}
+	/// to the script. The prompt stays in the talk label for the answer to be told by.
+	/// </summary>
+	private IEnumerator scShowQuestion(string strPrompt, string strAnswers)
+	{
+		UILabel uilText = GC_GameManager.goTyperText.GetComponent<UILabel>();
+		yield return new WaitUntil(() => uilText.text == strPrompt);
+
+		setMiddleObj("Common/Question", ref goQuestionMenu);
+		string[] strArrAnswers = strAnswers.Split('|');
+		for (int i = 0; i < 4; ++i)
+		{
+			GameObject goAns = goQuestionMenu.transform.Find("Ans" + (i + 1)).gameObject;
+			string strAnswer = i < strArrAnswers.Length ? strArrAnswers[i] : "";
+			goAns.GetComponent<UILabel>().text = strAnswer;
+			goAns.SetActive("" != strAnswer);
+			MyMethod.setBm(ref goAns, "setQuestionAns", MyDT.EnumBtnTarget.SceneManager, new string[] { (i + 1).ToString() });
+		}
+	}
+
+	/// <summary>
+	/// Runs as each line shows; [0] is its talk number.
+	/// </summary>
+	protected virtual void setNextTalkOpt(string[] iTalkNo)
+	{
+	}
+
+	/// <summary>
+	/// Asked as each line shows; true means the script has taken the story elsewhere.
+	/// </summary>
+	protected virtual bool chkEndingFlg(string[] strArrArgs)
+	{
+		return false;
+	}
+
+	/// <summary>
+	/// Runs once when a block ends, with its last line's option array { No, Fade, Next, Move, "",
+	/// "", "", "" }. Every script's override starts scAutoFadeMoveTalk with it, as this does.
+	/// </summary>
+	protected virtual void setEndTalkOption(string[] strArrArg)
+	{
+		StartCoroutine("scAutoFadeMoveTalk", strArrArg);
+	}
+
+	/// <summary>
+	/// What an option array holds: [1] a fade of that many seconds, [3] the background to move to
+	/// behind it, then scAutoFadeMoveTalkOpt with the ended talk [0], then talk [2]. An empty field
+	/// does nothing.
+	/// </summary>
+	protected IEnumerator scAutoFadeMoveTalk(string[] strArrArg)
+	{
+		if ("" != strArrArg[1])
+		{
+			setBottomObj("Common/FadeInOut3", ref goFadeInOut);
+			yield return new WaitForSeconds(float.Parse(strArrArg[1], CultureInfo.InvariantCulture));
+		}
+		if ("" != strArrArg[3])
+		{
+			iNowBg = int.Parse(strArrArg[3]);
+			setObjBg();
+		}
+		if ("" != strArrArg[0])
+		{
+			scAutoFadeMoveTalkOpt(int.Parse(strArrArg[0]));
+		}
+		if ("" != strArrArg[2])
+		{
+			ctrlTalk(int.Parse(strArrArg[2]));
+		}
+	}
+
+	protected virtual void scAutoFadeMoveTalkOpt(int iEndTalkNum)
+	{
+	}
+	#endregion
+
+	#region 黒画面テキスト
+	/// <summary>
+	/// A narration card of up to three lines on the black screen ("Red" text for strColor "Red").
+	/// After fTime seconds the tap prompt shows; its tap runs the script's coroutine strNextFunc,
+	/// which removes the card.
+	/// </summary>
+	protected IEnumerator scBlackScreenText(string strText1, string strText2, string strText3, float fTime, string strNextFunc, string strColor = "")
+	{
+		GC_GameManager.goBlackScreen.SetActive(true);
+		setMiddleObj("Common/OpeningText", ref goOpeningText);
+		string[] strArrText = new string[] { strText1, strText2, strText3 };
+		for (int i = 0; i < 3; ++i)
+		{
+			UILabel uilLine = goOpeningText.transform.Find((i + 1).ToString()).GetComponent<UILabel>();
+			uilLine.text = strArrText[i];
+			if ("Red" == strColor)
+			{
+				uilLine.color = new Color(1f, 0f, 0f, 1f);
+			}
+		}
+
+		yield return new WaitForSeconds(fTime);
+
+		MyMethod.setBm(ref GC_GameManager.goTap, strNextFunc);
+		GC_GameManager.goTap.SetActive(true);
+	}
+
+	protected void resetBlackScreenText()
+	{
+		GC_GameManager.goBlackScreen.SetActive(false);
+	}
+	#endregion
+
+	#region 背景
+	/// <summary>
+	/// Builds background iNowBg and dresses it: setObjBaseBgN, then setObjOpteBgN (found by name).
+	/// </summary>
+	protected void setObjBg()
+	{
+		gameObject.SendMessage("setObjBaseBg" + iNowBg);
+		gameObject.SendMessage("setObjOpteBg" + iNowBg);
+	}
+
+	// A background replaces the one before it.
+	private void setBaseBg(int iBgNum)
+	{
+		Destroy(goBg);
+		setBottomObj("Bg/Bg" + iBgNum, ref goBg);
+	}
+
+	protected void setObjBaseBg1() { setBaseBg(1); }
+	protected void setObjBaseBg2() { setBaseBg(2); }
+	protected void setObjBaseBg3() { setBaseBg(3); }
+	protected void setObjBaseBg4() { setBaseBg(4); }
+	protected void setObjBaseBg5() { setBaseBg(5); }
+	protected void setObjBaseBg6() { setBaseBg(6); }
+	protected void setObjBaseBg7() { setBaseBg(7); }
+	protected void setObjBaseBg8() { setBaseBg(8); }
+	protected void setObjBaseBg9() { setBaseBg(9); }
+	protected void setObjBaseBg10() { setBaseBg(10); }
+	protected void setObjBaseBg11() { setBaseBg(11); }
+	protected void setObjBaseBg20() { setBaseBg(20); }
+	protected void setObjBaseBg21() { setBaseBg(21); }
+	protected void setObjBaseBg22() { setBaseBg(22); }
+	protected void setObjBaseBg23() { setBaseBg(23); }
+	protected void setObjBaseBg24() { setBaseBg(24); }
+	protected void setObjBaseBg26() { setBaseBg(26); }
+	protected void setObjBaseBg31() { setBaseBg(31); }
+	protected void setObjBaseBg32() { setBaseBg(32); }
+	protected void setObjBaseBg33() { setBaseBg(33); }
+	protected void setObjBaseBg37() { setBaseBg(37); }
+	protected void setObjBaseBg40() { setBaseBg(40); }
+
+	// 背景固有の設定（各スクリプト）
+	protected virtual void setObjOpteBg1() { }
+	protected virtual void setObjOpteBg2() { }
+	protected virtual void setObjOpteBg3() { }
+	protected virtual void setObjOpteBg4() { }
+	protected virtual void setObjOpteBg5() { }
+	protected virtual void setObjOpteBg6() { }
+	protected virtual void setObjOpteBg7() { }
+	protected virtual void setObjOpteBg8() { }
+	protected virtual void setObjOpteBg9() { }
+	protected virtual void setObjOpteBg10() { }
+	protected virtual void setObjOpteBg11() { }
+	protected virtual void setObjOpteBg20() { }
+	protected virtual void setObjOpteBg21() { }
+	protected virtual void setObjOpteBg22() { }
+	protected virtual void setObjOpteBg23() { }
+	protected virtual void setObjOpteBg24() { }
+	protected virtual void setObjOpteBg26() { }
+	protected virtual void setObjOpteBg31() { }
+	protected virtual void setObjOpteBg32() { }
+	protected virtual void setObjOpteBg33() { }
+	protected virtual void setObjOpteBg37() { }
+	protected virtual void setObjOpteBg40() { }
+
+	/// <summary>
+	/// Greys the footer buttons (alpha 0.3) for a scripted part.
+	/// </summary>
+	protected void setButtonColorGray()
+	{
+		foreach (GameObject goBtn in new GameObject[] { GC_GameManager.goFileBtn, GC_GameManager.goMoveBtn, GC_GameManager.goSearchBtn })
+		{
+			goBtn.GetComponent<UISprite>().color = new Color(1f, 1f, 1f, 0.3f);
+		}
+	}
+	#endregion
+
+	#region 静止画・エフェクト
+	protected void setStill(string strStillName)
+	{
+		Destroy(goStill);
+		setBottomObj("Still/" + strStillName, ref goStill);
+	}
+
+	protected void resetStill()
+	{
+		Destroy(goStill);
+		goStill = null;
+	}
+
+	/// <summary>
+	/// A screen effect by its code ("f", "rf", "vqf", "vqrf"), over everything.
+	/// </summary>
+	protected void setEffect(string strEffect)
+	{
+		Destroy(goEffect);
+		goEffect = MyMethod.setInstantiate("Effect/" + strEffect);
+		MyMethod.setParrent(ref goEffect, ref GC_GameManager.goTopObj);
+	}
+	#endregion
+
+	#region 音
+	/// <summary>
+	/// Stops the BGM and plays strBGMName; "no" leaves silence.
+	/// </summary>
+	protected void setBGM(string strBGMName)
+	{
+		AudioManager.instance._Stop(enumSoundType.BGM);
+		if ("no" != strBGMName)
+		{
+			AudioManager.instance._Play(strBGMName);
+		}
+		strBeforBGMName = strBGMName;
+	}
+
+	protected void setSE(string strSEName)
+	{
+		AudioManager.instance._Play(strSEName);
+	}
+	#endregion
+
+	#region 立ち絵
+	/// <summary>
+	/// Stands character strCharaNum ("40", "03" …) as the full-body sprite with its atlas; a tap on
+	/// it sends setCharaTap { strCharaNum }.
+	/// </summary>
+	protected void setStandChara(string strCharaNum)
+	{
+		GameObject goChara = GC_GameManager.goFullBody;
+		goChara.GetComponent<UISprite>().atlas = (UIAtlas)typeof(GameManager).GetField("uiaFullBodyChara_" + strCharaNum).GetValue(GC_GameManager);
+		MyMethod.setBm(ref goChara, "setCharaTap", MyDT.EnumBtnTarget.SceneManager, new string[] { strCharaNum });
+		goChara.SetActive(true);
+		bCharaStandBg = true;
+		strStandChara = strCharaNum;
+	}
+
+	protected void resetStandChara()
+	{
+		GC_GameManager.goFullBody.SetActive(false);
+		bCharaStandBg = false;
+	}
+
+	/// <summary>
+	/// Shows a character: the talk table's Chara cell comes here.
+	/// </summary>
+	protected virtual void setCharaAllProcess(string strCharaNum)
+	{
+		resetStandChara();
+		setStandChara(strCharaNum);
+		chkComment(strCharaNum);
+	}
+
+	protected virtual void chkComment(string strTargetCharaNum)
+	{
+	}
+
+	protected virtual void setCharaTap(string[] strCharaNum)
+	{
+	}
+	#endregion
+
+	#region レイヤー
+	protected void setBottomObj(string strPrefabPath)
+	{
+		GameObject goObj = null;
+		setBottomObj(strPrefabPath, ref goObj);
+	}
+
+	protected void setBottomObj(string strPrefabPath, ref GameObject goObj)
+	{
+		goObj = MyMethod.setInstantiate(strPrefabPath);
+		MyMethod.setParrent(ref goObj, ref GC_GameManager.goBottomObj);
+	}
+
+	protected void setMiddleObj(string strPrefabPath)
+	{
+		GameObject goObj = null;
+		setMiddleObj(strPrefabPath, ref goObj);
+	}
+
+	protected void setMiddleObj(string strPrefabPath, ref GameObject goObj)
+	{
+		goObj = MyMethod.setInstantiate(strPrefabPath);
+		MyMethod.setParrent(ref goObj, ref GC_GameManager.goMiddleObj);
+	}
+	#endregion
+
+	#region ポップアップ
+	/// <summary>
+	/// "Common/PopUp" with the message and its Yes and No buttons (ED9's "Review" asks yes or no);
+	/// strYesBtnColor "Red" keeps the prefab's button sprites.
+	/// </summary>
+	protected void setPopUp(string strPopMessage, string strBtnType, string strYesBtnColor)
+	{
+		setMiddleObj("Common/PopUp", ref goPopUp);
+		goPopUp.transform.Find("PopUpMessage").GetComponent<UILabel>().text = strPopMessage;
+		goPopUp.transform.Find("YesNo").gameObject.SetActive(true);
+		if ("Red" != strYesBtnColor)
+		{
+			goPopUp.transform.Find("YesNo/Yes").GetComponent<UISprite>().spriteName = "button_yes";
+			goPopUp.transform.Find("YesNo/No").GetComponent<UISprite>().spriteName = "button_no_red";
+		}
+	}
+
+	/// <summary>
+	/// Binds the popup's buttons; "setReview": Yes leaves a review, No closes.
+	/// </summary>
+	protected void setPopUpBtnAddFunc(string strFunc, string strTarget = "", string strTarget2 = "")
+	{
+		if ("setReview" == strFunc)
+		{
+			GameObject goYes = goPopUp.transform.Find("YesNo/Yes").gameObject;
+			GameObject goNo = goPopUp.transform.Find("YesNo/No").gameObject;
+			MyMethod.setBm(ref goYes, "setReview");
+			MyMethod.setBm(ref goNo, "closePopUp");
+		}
+	}
+
+	private void setReview()
+	{
+		AudioManager.instance._Play("button");
+		Destroy(goPopUp);
+		goPopUp = null;
+		SocialManager.Instance.call_ReviewURL();
+	}
+
+	private void closePopUp()
+	{
+		AudioManager.instance._Play("cancel");
+		Destroy(goPopUp);
+		goPopUp = null;
+	}
+	#endregion
+
+	#region セーブ・シーン移動
+	/// <summary>
+	/// Sets character iIndex of the "0"/"1" string strKey (iLength long) to "1".
+	/// </summary>
+	protected void upDateStringPrefs(string strKey, int iIndex, int iLength)
+	{
+		string strFlags = padStringPrefs(strKey, iLength);
+		PlayerPrefs.SetString(strKey, strFlags.Substring(0, iIndex) + "1" + strFlags.Substring(iIndex + 1));
+	}
+
+	private string padStringPrefs(string strKey, int iLength)
+	{
+		string strFlags = PlayerPrefs.GetString(strKey).PadRight(iLength, '0');
+		PlayerPrefs.SetString(strKey, strFlags);
+		return strFlags;
+	}
+
+	/// <summary>
+	/// Archive pickups: each script grants its own.
+	/// </summary>
+	protected virtual void ctrlGetArchive(string[] strTargetArchiveItem)
+	{
+	}
+
+	/// <summary>
+	/// Fades out and goes through Load to scene [0] ("Title", "Mypage").
+	/// </summary>
+	protected void nextScene(params string[] strArrArgs)
+	{
+		StartCoroutine(scNextScene(strArrArgs[0]));
+	}
+
+	private IEnumerator scNextScene(string strSceneName)
+	{
+		GC_GameManager.goAllNotActive.SetActive(true);
+		setBottomObj("Common/FadeInOut4");
+		yield return new WaitForSeconds(4f);
+		AppManager.instance.strLoadScene = strSceneName;
+		AppManager.instance.setMoveScene("Load");
+	}
+
+	/// <summary>
+	/// A chapter reaches ending iEndingNum: its flag in "EndingFlg", the chapter no longer to
+	/// resume, then the Game scene again with the ending. Every caller passes true for bArg (or
+	/// leaves it out); it changes nothing.
+	/// </summary>
+	protected IEnumerator scGoToEnding(int iEndingNum, bool bArg = true)
+	{
+		upDateStringPrefs("EndingFlg", iEndingNum - 1, 12);
+		PlayerPrefs.SetInt("PlayingGame", 100);
+		GC_GameManager.goAllNotActive.SetActive(true);
+		setBottomObj("Common/FadeInOut4");
+		yield return new WaitForSeconds(4f);
+		AppManager.instance.bEndingFlg = true;
+		AppManager.instance.iEndingNum = iEndingNum;
+		AppManager.instance.strLoadScene = "Game";
+		AppManager.instance.setMoveScene("Load");
+	}
+	#endregion
+}
