@@ -20,6 +20,17 @@ public class EndingTests
         return p;
     }
 
+    /// <summary>Title's start button, then Mypage once it is up (the first network time of a run
+    /// may take a while).</summary>
+    public static Play ToMypage()
+    {
+        var p = new Play();
+        p.Do("wait 1", "send scGoToNextScene Mypage 2.0");
+        for (int s = 0; s < 30 && SceneManager.GetActiveScene().name != "Mypage"; s++) p.Do("wait 1");
+        p.Do("wait 1");
+        return p;
+    }
+
     /// <summary>Plays as a player would, tapping the talk window and the narration cards, until
     /// `done`; returns the lines shown, in order.</summary>
     public static List<string> PlayUntil(Play p, System.Func<bool> done)
