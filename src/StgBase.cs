@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Globalization;
+using System.Reflection;
 using UnityEngine;
 using MyLib;
 
@@ -36,6 +37,9 @@ public abstract class StgBase : MonoBehaviour
 	protected bool bCharaStandBg;
 	protected string strStandChara;
 	protected bool bArchiveItem1, bArchiveItem2, bArchiveItem3, bArchiveItem4, bArchiveItem5, bArchiveItem6, bArchiveItem7;
+	// Place NN has been shown before (set once setObjBg has built and dressed it).
+	protected bool bFirstShowPlaceBg01, bFirstShowPlaceBg02, bFirstShowPlaceBg03, bFirstShowPlaceBg04, bFirstShowPlaceBg05, bFirstShowPlaceBg06,
+		bFirstShowPlaceBg07, bFirstShowPlaceBg08, bFirstShowPlaceBg09, bFirstShowPlaceBg10, bFirstShowPlaceBg11;
 
 	/// <summary>
 	/// The talk table, a row per line: No, Name, Chara, Bg, Still, End, Fade, Next, Move, Text, Ans
@@ -253,8 +257,8 @@ public abstract class StgBase : MonoBehaviour
 
 	/// <summary>
 	/// What an option array holds: [1] a fade of that many seconds, [3] the background to move to
-	/// behind it, then scAutoFadeMoveTalkOpt with the ended talk [0], then talk [2]. An empty field
-	/// does nothing.
+	/// behind it, talk [2], then scAutoFadeMoveTalkOpt with the ended talk [0]. An empty field does
+	/// nothing.
 	/// </summary>
 	protected IEnumerator scAutoFadeMoveTalk(string[] strArrArg)
 	{
@@ -268,13 +272,13 @@ public abstract class StgBase : MonoBehaviour
 			iNowBg = int.Parse(strArrArg[3]);
 			setObjBg();
 		}
-		if ("" != strArrArg[0])
-		{
-			scAutoFadeMoveTalkOpt(int.Parse(strArrArg[0]));
-		}
 		if ("" != strArrArg[2])
 		{
 			ctrlTalk(int.Parse(strArrArg[2]));
+		}
+		if ("" != strArrArg[0])
+		{
+			scAutoFadeMoveTalkOpt(int.Parse(strArrArg[0]));
 		}
 	}
 
@@ -318,12 +322,18 @@ public abstract class StgBase : MonoBehaviour
 
 	#region 背景
 	/// <summary>
-	/// Builds background iNowBg and dresses it: setObjBaseBgN, then setObjOpteBgN (found by name).
+	/// Builds background iNowBg and dresses it: setObjBaseBgN, then setObjOpteBgN (found by name),
+	/// which sees bFirstShowPlaceBgNN false on the place's first visit only.
 	/// </summary>
 	protected void setObjBg()
 	{
 		gameObject.SendMessage("setObjBaseBg" + iNowBg);
 		gameObject.SendMessage("setObjOpteBg" + iNowBg);
+		FieldInfo fiFirstShow = typeof(StgBase).GetField("bFirstShowPlaceBg" + iNowBg.ToString("00"), BindingFlags.NonPublic | BindingFlags.Instance);
+		if (null != fiFirstShow)
+		{
+			fiFirstShow.SetValue(this, true);
+		}
 	}
 
 	// A background replaces the one before it.

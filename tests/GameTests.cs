@@ -15,6 +15,7 @@ public class TalkProbe : StgBase
     public bool EndingComp { get { return bEndingComp; } }
     public void Talk(int n) { ctrlTalk(n); }
     public IEnumerator GoToEnding(int n) { return scGoToEnding(n); }
+    public void Bgm(string name) { setBGM(name); }
 
     protected override void AwakeStg() { }
     protected override void StartStg()
@@ -31,6 +32,7 @@ public class TalkProbe : StgBase
     }
     protected override void scAutoFadeMoveTalkOpt(int no) { Seen.Add("opt " + no); }
     protected override void setCharaTap(string[] chara) { Seen.Add("tap " + chara[0]); }
+    protected override void setObjOpteBg10() { Seen.Add("bg 10 seen before " + bFirstShowPlaceBg10); }
     IEnumerator setQuestionAns(string[] answer)
     {
         Seen.Add("answer " + answer[0] + " to " + GC_GameManager.uilFullLabel.text);
@@ -45,7 +47,7 @@ public class TalkProbe : StgBase
             "1,Imigo,40,,,,,,,Typed one letter at a time.,",
             "2,,,,,E,1.5,5,10,Two.,",
             "5,,,,,Q,,,,I……,||Yes|No",
-            "9,,,,,,,,,Nine.," });
+            "9,,,10,,,,,,Nine.," });
         p = EndingTests.OpenGame(a => { a.bEndingFlg = true; a.iEndingNum = 99; });
         var probe = GameObject.Find("SceneManager").AddComponent<TalkProbe>();
         p.Do("wait 0.1");
@@ -137,7 +139,7 @@ public class GameTests
 
         p.Do("wait 1.5");    // after the fade: background 10, the hook, then talk 5, a question
         Assert.NotNull(GameObject.Find("Bg10(Clone)"));
-        Assert.Equal(new[] { "opt 2", "line 5" }, probe.Seen.Skip(4));
+        Assert.Equal(new[] { "bg 10 seen before False", "line 5", "opt 2" }, probe.Seen.Skip(4));
         p.Do("wait 1", "send tapTalk");
         Assert.Null(GameObject.Find("Ans1"));
         Assert.Equal("Yes", GameObject.Find("Ans3").GetComponent<UILabel>().text);
@@ -147,7 +149,7 @@ public class GameTests
         probe.Talk(9);    // the script takes over at talk 9: the talk stops
         p.Do("wait 1", "send tapTalk");
         Assert.Null(GameObject.Find("goTalkCommon"));
-        Assert.Equal("line 9", probe.Seen.Last());
+        Assert.Equal(new[] { "bg 10 seen before True", "line 9" }, probe.Seen.Skip(8));
     }
 
     [Fact]
@@ -167,7 +169,10 @@ public class GameTests
     {
         TalkProbe probe = TalkProbe.Open(out Play p);
         Assert.False(probe.EndingComp);
-        Assert.Equal(1f, AudioManager.instance._ReturnSoundVolume("youki"));
+        probe.Bgm("youki");
+        Assert.True(AudioManager.instance.isPlaySound("youki"));
+        probe.Bgm("no");    // silence
+        Assert.False(AudioManager.instance.isPlaySound("youki"));
         probe.StartCoroutine(probe.GoToEnding(3));
         p.Do("wait 6");
         Assert.Equal("001000000000", Play.Pref("EndingFlg"));
