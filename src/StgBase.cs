@@ -15,7 +15,7 @@ public abstract class StgBase : MonoBehaviour
 {
 	protected GameManager GC_GameManager;
 
-	// 背景・演出
+	// Scene objects
 	protected int iNowBg;
 	protected GameObject goBg;
 	protected GameObject goStill;
@@ -27,10 +27,10 @@ public abstract class StgBase : MonoBehaviour
 	protected GameObject goQuestionMenu;
 	protected TweenAlpha twaTmp;
 
-	// 音
+	// Sound
 	protected string strBeforBGMName;
 
-	// 状態
+	// State
 	protected bool bTalkingFlg;
 	protected bool bEndFooterMenuLock;
 	protected bool bEndingComp;
@@ -88,8 +88,8 @@ public abstract class StgBase : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Leaving the scene frees the sounds registered meanwhile (AudioManager has 48 slots); at quit
-	/// AudioManager has already let them all go.
+	/// Leaving the scene frees the registered sounds, the script's among them (AudioManager has 48
+	/// slots; each scene registers what it plays). At quit AudioManager has let them go already.
 	/// </summary>
 	void OnDestroy()
 	{
@@ -102,7 +102,7 @@ public abstract class StgBase : MonoBehaviour
 	protected abstract void AwakeStg();
 	protected abstract void StartStg();
 
-	#region 会話
+	#region Talk
 	protected void setCsvData()
 	{
 		loadTalkData("Stg" + AppManager.instance.iChallengeStgNum);
@@ -287,7 +287,7 @@ public abstract class StgBase : MonoBehaviour
 	}
 	#endregion
 
-	#region 黒画面テキスト
+	#region Black-screen cards
 	/// <summary>
 	/// A narration card of up to three lines on the black screen ("Red" text for strColor "Red").
 	/// After fTime seconds the tap prompt shows; its tap runs the script's coroutine strNextFunc,
@@ -320,7 +320,7 @@ public abstract class StgBase : MonoBehaviour
 	}
 	#endregion
 
-	#region 背景
+	#region Backgrounds
 	/// <summary>
 	/// Builds background iNowBg and dresses it: setObjBaseBgN, then setObjOpteBgN (found by name),
 	/// which sees bFirstShowPlaceBgNN false on the place's first visit only.
@@ -366,7 +366,7 @@ public abstract class StgBase : MonoBehaviour
 	protected void setObjBaseBg37() { setBaseBg(37); }
 	protected void setObjBaseBg40() { setBaseBg(40); }
 
-	// 背景固有の設定（各スクリプト）
+	// Each script's dressing of background N
 	protected virtual void setObjOpteBg1() { }
 	protected virtual void setObjOpteBg2() { }
 	protected virtual void setObjOpteBg3() { }
@@ -402,7 +402,7 @@ public abstract class StgBase : MonoBehaviour
 	}
 	#endregion
 
-	#region 静止画・エフェクト
+	#region Stills and effects
 	protected void setStill(string strStillName)
 	{
 		Destroy(goStill);
@@ -426,7 +426,7 @@ public abstract class StgBase : MonoBehaviour
 	}
 	#endregion
 
-	#region 音
+	#region Sound
 	/// <summary>
 	/// Stops the BGM and plays strBGMName; "no" leaves silence.
 	/// </summary>
@@ -446,7 +446,7 @@ public abstract class StgBase : MonoBehaviour
 	}
 	#endregion
 
-	#region 立ち絵
+	#region Standing character
 	/// <summary>
 	/// Stands character strCharaNum ("40", "03" …) as the full-body sprite with its atlas; a tap on
 	/// it sends setCharaTap { strCharaNum }.
@@ -486,7 +486,7 @@ public abstract class StgBase : MonoBehaviour
 	}
 	#endregion
 
-	#region レイヤー
+	#region Layers
 	protected void setBottomObj(string strPrefabPath)
 	{
 		GameObject goObj = null;
@@ -512,7 +512,7 @@ public abstract class StgBase : MonoBehaviour
 	}
 	#endregion
 
-	#region ポップアップ
+	#region Popups
 	/// <summary>
 	/// "Common/PopUp" with the message and its Yes and No buttons (ED9's "Review" asks yes or no);
 	/// strYesBtnColor "Red" keeps the prefab's button sprites.
@@ -559,7 +559,7 @@ public abstract class StgBase : MonoBehaviour
 	}
 	#endregion
 
-	#region セーブ・シーン移動
+	#region Saved flags and scene moves
 	/// <summary>
 	/// Sets character iIndex of the "0"/"1" string strKey (iLength long) to "1".
 	/// </summary>
