@@ -7,23 +7,45 @@ namespace Host
     {
         static void Mypage()
         {
+            // The daily cross-promotion list: its panel "GameObject" stays hidden until showAds.
+            GameObject ads = Obj("AdsScrollView");
+            Obj("close").transform.parent = ads.transform;
+            GameObject panel = Obj("GameObject");
+            panel.isPlaceholder = true;
+            panel.transform.parent = ads.transform;
+            panel.SetActive(false);
+            var list = Add<AdsScrollViewController>(ads, a => a.go_Grid = panel.transform.Find("Grid").GetComponent<UIGrid>());
+            Add<btnSet>(ads);
+
             GameObject sm = Obj("SceneManager", "SceneManager");
-            Add<MypageManager>(sm, m =>
+            var mypage = Add<MypageManager>(sm, m =>
             {
+                m.mTelvovoAds = list;
                 m.goPowerGauge = Obj("Gauge");
                 m.goPowerText = Obj("GaugeText");
                 m.goDango = Obj("Dango");
                 m.goSenbei = Obj("Senbei");
                 m.goDangoNum = Obj("DangoKazu");
                 foreach (GameObject go in new[] { m.goPowerGauge, m.goPowerText, m.goDango, m.goSenbei, m.goDangoNum }) go.isPlaceholder = true;
+                // The ending buttons are the ones the list finds by name.
+                m.goStgSelectMenu = Placeholder(m, "goStgSelectMenu");
+                Transform buttons = m.goStgSelectMenu.transform.Find("Scroll View/BtnBase");
+                for (int i = 1; i <= 12; i++) typeof(MypageManager).GetField("goED" + i).SetValue(m, buttons.Find("ED" + i).gameObject);
             });
+            // What the scene shows only when asked for.
+            foreach (GameObject go in new[] { mypage.goStgSelectMenu, mypage.goArchiveMenu, mypage.goPopUpBack, mypage.goGrayScreen,
+                mypage.goParticle, mypage.goKakinMenu, mypage.goArchiveNew, mypage.goGalleryNew, mypage.goFade })
+                go.SetActive(false);
             Add<NtpTimeManager>(Obj("NtpTimeManager"));
             Add<CompleteProject.PurchaseM>(Obj("PurchaseM"));
         }
 
         static void Start()
         {
-            Add<StartManager>(Obj("SceneManager", "SceneManager"));
+            var start = Add<StartManager>(Obj("SceneManager", "SceneManager"));
+            // Shown in turn by the stage card's animation, or by the start button.
+            foreach (GameObject go in new[] { start.goCricle, start.goStartSet, start.goFlash, start.goBtnSet, start.goFade })
+                go.SetActive(false);
         }
     }
 }
