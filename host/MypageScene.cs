@@ -27,10 +27,18 @@ namespace Host
                 m.goSenbei = Obj("Senbei");
                 m.goDangoNum = Obj("DangoKazu");
                 foreach (GameObject go in new[] { m.goPowerGauge, m.goPowerText, m.goDango, m.goSenbei, m.goDangoNum }) go.isPlaceholder = true;
-                // The ending buttons are the ones the list finds by name.
+                // What shows inside a menu is its child; the ending buttons are the ones the list finds by name.
                 m.goStgSelectMenu = Placeholder(m, "goStgSelectMenu");
+                m.goArchiveMenu = Placeholder(m, "goArchiveMenu");
+                m.goKakinMenu = Placeholder(m, "goKakinMenu");
+                m.goArchiveCompRitu = m.goArchiveMenu.transform.Find("CompRitu").gameObject;
                 Transform buttons = m.goStgSelectMenu.transform.Find("Scroll View/BtnBase");
-                for (int i = 1; i <= 12; i++) typeof(MypageManager).GetField("goED" + i).SetValue(m, buttons.Find("ED" + i).gameObject);
+                for (int i = 1; i <= 12; i++) Field(m, "goED" + i, buttons.Find("ED" + i));
+                for (int i = 1; i <= 6; i++)
+                {
+                    Field(m, "goPlaceLabel" + i, m.goKakinMenu.transform.Find("PlaceLabel" + i));
+                    Field(m, "goKakinBtn" + i + "Lock", m.goKakinMenu.transform.Find("Btn" + i + "Lock"));
+                }
             });
             // What the scene shows only when asked for.
             foreach (GameObject go in new[] { mypage.goStgSelectMenu, mypage.goArchiveMenu, mypage.goPopUpBack, mypage.goGrayScreen,
@@ -38,6 +46,11 @@ namespace Host
                 go.SetActive(false);
             Add<NtpTimeManager>(Obj("NtpTimeManager"));
             Add<CompleteProject.PurchaseM>(Obj("PurchaseM"));
+        }
+
+        static void Field(Component c, string name, Transform value)
+        {
+            c.GetType().GetField(name).SetValue(c, value.gameObject);
         }
 
         static void Start()

@@ -306,7 +306,7 @@ public class MypageManager : MonoBehaviour
         goAllNotActive.SetActive(true);
 
         AudioManager.instance._Play("button");
-        StartCoroutine("scMoveTitleScene");
+        StartCoroutine("scGoToTitle");
     }
 
     //titleからmypageへ移行処理
@@ -1561,9 +1561,9 @@ public class MypageManager : MonoBehaviour
 
         float fPowerNow = goPowerGauge.GetComponent<UISprite>().fillAmount;
         fPowerNow = setMarumeProccese(fPowerNow);
+        PlayerPrefs.SetFloat("Sutamina", fPowerNow);
         fPowerNow = fPowerNow * 100;
         goPowerText.GetComponent<UILabel>().text = fPowerNow.ToString() + "/100";
-        PlayerPrefs.SetFloat("Sutamina", fPowerNow);
         PlayerPrefs.Save();
     }
 
