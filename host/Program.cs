@@ -43,6 +43,7 @@ namespace Host
                 case "pause": Engine.Broadcast("OnApplicationPause", true, true); Engine.Tick(); break;
                 case "resume": Engine.Broadcast("OnApplicationPause", false, true); Engine.Tick(); break;
                 case "quit": Quit(); break;
+                case "example": Examples.Make(words.Skip(1).ToArray()); Engine.Tick(); break;
                 default: Engine.Log("Host: unknown action '" + words[0] + "'"); break;
             }
             return string.Join("\n", Engine.LogLines.Skip(from));

@@ -115,9 +115,19 @@ public class InvEquipment : MonoBehaviour
     }
 }
 
+// A slot that shows the item it watches: each frame its label reads the item's name, or nothing
+// when it is empty.
 public abstract class UIItemSlot : MonoBehaviour
 {
+    public UILabel label;
+
     protected abstract InvGameItem observedItem { get; }
 
     protected abstract InvGameItem Replace(InvGameItem item);
+
+    void Update()
+    {
+        InvGameItem item = observedItem;
+        label.text = item == null ? "" : item.baseItem.name;
+    }
 }
