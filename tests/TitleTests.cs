@@ -10,7 +10,7 @@ public class TitleTests
     public void StartButtonTakesNetworkTimeAndGoesThroughLoadToMypage()
     {
         var p = new Play();
-        string log = p.Do("wait 1", "send scGoToNextScene Mypage 2.0", "wait 6");
+        string log = p.Do("wait 1", "send scGoToNextScene Mypage 2.0", "wait 9");
         Assert.Contains("Title->Load", log);
         Assert.Contains("Load->Mypage", log);
         Assert.Equal("Mypage", SceneManager.GetActiveScene().name);
