@@ -18,7 +18,16 @@ namespace Host
                 foreach (GameObject go in new[] { m.goPowerGauge, m.goPowerText, m.goDango, m.goSenbei, m.goDangoNum }) go.isPlaceholder = true;
             });
             Add<NtpTimeManager>(Obj("NtpTimeManager"));
-            Add<CompleteProject.PurchaseM>(Obj("PurchaseM"));
+            // The shop's buttons (buyProductBtn) and its history button (call_history) are scene buttons.
+            Add<CompleteProject.PurchaseM>(sm);
+            Add<kakinMenuManager>(sm);
+            Add<SocialManager>(Obj("SocialManager", "SocialManager"), s =>
+            {
+                s.Android_URL = "https://play.google.com/store/apps/details?id=" + Application.identifier;
+                s.iOS_URL = "https://apps.apple.com/app/id0000000000";
+                s.PushText[0] = "Share text";
+                s.PicturePath[0] = AppPackage.SharePicture;
+            });
         }
 
         static void Start()

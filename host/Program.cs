@@ -19,6 +19,7 @@ namespace Host
         public Session(string dataDir, string ntpServer = "127.0.0.1")
         {
             Engine.Reset(dataDir);
+            AppPackage.Lay();
             Scenes.Register(ntpServer);
             // BaseNTP's worker thread is outside work the frames must not outrun (see Engine.Tick).
             FieldInfo running = typeof(BaseNTP).GetField("threadRunning", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -48,13 +49,15 @@ namespace Host
             return string.Join("\n", Engine.LogLines.Skip(from));
         }
 
-        /// <summary>What a button of the scene does: a BtnMng aimed at the "SceneManager" object, clicked.</summary>
+        /// <summary>What a button of the scene does: a BtnMng aimed at the "SceneManager" object, clicked;
+        /// or at another target of BtnMng's, named before a dot ("SocialManager.call_kiyakuURL").</summary>
         static void Send(string method, string[] args)
         {
             var go = new GameObject("HostButton");
             var bm = go.AddComponent<BtnMng>();
-            bm.strFuncName = method;
-            bm.BtnTarget = EnumBtnTarget.SceneManager;
+            string[] to = method.Split('.');
+            bm.strFuncName = to.Last();
+            bm.BtnTarget = to.Length > 1 ? (EnumBtnTarget)Enum.Parse(typeof(EnumBtnTarget), to[0]) : EnumBtnTarget.SceneManager;
             bm.strArrArg = args;
             go.SendMessage("OnClick");
             UnityEngine.Object.Destroy(go);

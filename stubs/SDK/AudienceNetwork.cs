@@ -1,7 +1,9 @@
 // Stand-in for the Audience Network SDK (namespace AudienceNetwork): a rewarded video that loads at
-// once and, when shown, is watched to the end and closed.
+// once (unless a test turns the fill off, StandIns.NoAdFillForTest) and, when shown, is watched to
+// the end and closed.
 using System;
 using UnityEngine;
+using UnityStandIn;
 
 namespace AudienceNetwork
 {
@@ -28,8 +30,15 @@ namespace AudienceNetwork
 
 		public void LoadAd()
 		{
-			loaded = true;
-			RewardedVideoAdDidLoad?.Invoke();
+			loaded = !StandIns.NoAdFillForTest;
+			if (loaded)
+			{
+				RewardedVideoAdDidLoad?.Invoke();
+			}
+			else
+			{
+				RewardedVideoAdDidFailWithError?.Invoke("No fill");
+			}
 		}
 
 		public bool IsValid()

@@ -1,10 +1,10 @@
 // Stand-in for the Google Mobile Ads SDK (namespace GoogleMobileAds.Api; declaring it also gives the
-// root namespace GoogleMobileAds its `using` needs). Loading succeeds; showing an ad raises the
-// events of a view watched to the end; a banner only logs.
-// The failure events are declared for their subscribers but never raised: loading always succeeds.
-#pragma warning disable CS0067
+// root namespace GoogleMobileAds its `using` needs). Loading succeeds (unless a test turns the
+// fill off, StandIns.NoAdFillForTest); showing an ad raises the events of a view watched to the
+// end; a banner only logs.
 using System;
 using UnityEngine;
+using UnityStandIn;
 
 namespace GoogleMobileAds.Api
 {
@@ -42,6 +42,11 @@ namespace GoogleMobileAds.Api
 
 	public class AdFailedToLoadEventArgs : EventArgs
 	{
+		internal AdFailedToLoadEventArgs(string message)
+		{
+			Message = message;
+		}
+
 		public string Message { get; }
 	}
 
@@ -75,6 +80,7 @@ namespace GoogleMobileAds.Api
 		}
 	}
 
+#pragma warning disable CS0067 // OnAdLeavingApplication: the viewer never leaves the app here.
 	/// <summary>A full-screen ad: loads at once; Show opens it and closes it.</summary>
 	public class InterstitialAd
 	{
@@ -94,8 +100,15 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request)
 		{
-			loaded = true;
-			OnAdLoaded?.Invoke(this, EventArgs.Empty);
+			loaded = !StandIns.NoAdFillForTest;
+			if (loaded)
+			{
+				OnAdLoaded?.Invoke(this, EventArgs.Empty);
+			}
+			else
+			{
+				OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs("No fill"));
+			}
 		}
 
 		public bool IsLoaded()
@@ -111,11 +124,12 @@ namespace GoogleMobileAds.Api
 			OnAdClosed?.Invoke(this, EventArgs.Empty);
 		}
 	}
+#pragma warning restore CS0067
 
 	/// <summary>The one rewarded video: loads at once; Show rewards and closes.</summary>
 	public class RewardBasedVideoAd
 	{
-		private static readonly RewardBasedVideoAd instance = new RewardBasedVideoAd();
+		private static RewardBasedVideoAd instance = new RewardBasedVideoAd();
 		private bool loaded;
 
 		public event EventHandler<EventArgs> OnAdLoaded;
@@ -128,10 +142,23 @@ namespace GoogleMobileAds.Api
 			get { return instance; }
 		}
 
+		/// <summary>A new app run starts with a new video and no handlers.</summary>
+		internal static void Reset()
+		{
+			instance = new RewardBasedVideoAd();
+		}
+
 		public void LoadAd(AdRequest request, string adUnitId)
 		{
-			loaded = true;
-			OnAdLoaded?.Invoke(this, EventArgs.Empty);
+			loaded = !StandIns.NoAdFillForTest;
+			if (loaded)
+			{
+				OnAdLoaded?.Invoke(this, EventArgs.Empty);
+			}
+			else
+			{
+				OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs("No fill"));
+			}
 		}
 
 		public bool IsLoaded()

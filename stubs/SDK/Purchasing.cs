@@ -1,5 +1,5 @@
 // Stand-in for Unity IAP (namespaces UnityEngine.Purchasing and UnityEngine.Purchasing.Security).
-// The store initializes with the products the code configures, each at one plain price, and
+// The store initializes with the products the code configures, each with its own price, and
 // answers every purchase unpaid (OnPurchaseFailed). Only a test may make it answer paid, through
 // UnityPurchasing.AnswerPaidForTest. The receipt validator has no store key: it refuses every
 // receipt, and the tangle classes hold no data.
@@ -109,22 +109,28 @@ namespace UnityEngine.Purchasing
 
 	public class ProductMetadata
 	{
-		public string localizedPriceString { get; } = "¥120";
-		public decimal localizedPrice { get; } = 120m;
-		public string isoCurrencyCode { get; } = "JPY";
+		internal ProductMetadata(decimal localizedPrice)
+		{
+			this.localizedPrice = localizedPrice;
+		}
+
+		public decimal localizedPrice { get; }
+		public string localizedPriceString { get { return "¥" + localizedPrice; } }
+		public string isoCurrencyCode { get { return "JPY"; } }
 	}
 
 	public class Product
 	{
-		internal Product(ProductDefinition definition, string receipt, string transactionID)
+		internal Product(ProductDefinition definition, ProductMetadata metadata, string receipt, string transactionID)
 		{
 			this.definition = definition;
+			this.metadata = metadata;
 			this.receipt = receipt;
 			this.transactionID = transactionID;
 		}
 
 		public ProductDefinition definition { get; }
-		public ProductMetadata metadata { get; } = new ProductMetadata();
+		public ProductMetadata metadata { get; }
 		public bool availableToPurchase { get { return true; } }
 		public string receipt { get; }
 		public string transactionID { get; }
@@ -172,8 +178,10 @@ namespace UnityEngine.Purchasing
 
 		public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
 		{
+			// Each product is priced by its place in the configuration: ¥100, ¥200, ...
 			string storeSpecificId = storeIDs.Cast<string>().First();
-			store.products.list.Add(new Product(new ProductDefinition(id, storeSpecificId), null, null));
+			ProductMetadata metadata = new ProductMetadata(100m * (store.products.list.Count + 1));
+			store.products.list.Add(new Product(new ProductDefinition(id, storeSpecificId), metadata, null, null));
 			return this;
 		}
 	}
@@ -214,7 +222,7 @@ namespace UnityEngine.Purchasing
 			transactions++;
 			string transactionID = "test-transaction-" + transactions;
 			Debug.Log("Purchase paid (test): " + product.definition.id + " " + transactionID);
-			Product paid = new Product(product.definition, "test receipt " + transactionID, transactionID);
+			Product paid = new Product(product.definition, product.metadata, "test receipt " + transactionID, transactionID);
 			listener.ProcessPurchase(new PurchaseEventArgs(paid));
 		}
 

@@ -1,6 +1,7 @@
-// Stand-in for Unity Ads (namespace UnityEngine.Advertisements): always ready; a shown ad is
-// watched to the end (ShowResult.Finished).
+// Stand-in for Unity Ads (namespace UnityEngine.Advertisements): ready (unless a test turns the
+// fill off, StandIns.NoAdFillForTest); a shown ad is watched to the end (ShowResult.Finished).
 using System;
+using UnityStandIn;
 
 namespace UnityEngine.Advertisements
 {
@@ -20,7 +21,7 @@ namespace UnityEngine.Advertisements
 	{
 		public static bool IsReady()
 		{
-			return true;
+			return !StandIns.NoAdFillForTest;
 		}
 
 		public static void Show(string placementId, ShowOptions showOptions)

@@ -53,6 +53,7 @@ namespace UnityStandIn
             pendingScene = null; ActiveScene = ""; Busy.Clear(); Now = 0; Frame = 0; QuitRequested = false;
             LogLines.Clear(); Rng = new System.Random(1);
             SceneManager.ClearHandlers();
+            StandIns.Reset();
             Resources.ClearCache();
             DataDir = dataDir;
             Directory.CreateDirectory(Application.persistentDataPath);
