@@ -11,7 +11,7 @@ using MyLib;
 /// cards, backgrounds, stills, BGM, the standing character, popups and the moves out of the scene.
 /// A subclass hooks in through the protected virtual members.
 /// </summary>
-public abstract class StgBase : MonoBehaviour
+public abstract partial class StgBase : MonoBehaviour
 {
 	protected GameManager GC_GameManager;
 
