@@ -506,6 +506,7 @@ public class ResultManager : MonoBehaviour
                         int currentCount = PlayerPrefs.GetInt("AdsWatchedCount", 0);
                         currentCount += 1;
                         PlayerPrefs.SetInt("AdsWatchedCount", currentCount);
+                        PlayerPrefs.SetString("AdsLastTimeRecovery", BaseNTP.Instance.DateTime.ToString());
 
                         setKaifukuPower();
                         NGUITools.Destroy(popup);

@@ -115,7 +115,8 @@ namespace GoogleMobileAds.Api
 	/// <summary>The one rewarded video: loads at once; Show rewards and closes.</summary>
 	public class RewardBasedVideoAd
 	{
-		private static readonly RewardBasedVideoAd instance = new RewardBasedVideoAd();
+		private static RewardBasedVideoAd instance;
+		private static int run;
 		private bool loaded;
 
 		public event EventHandler<EventArgs> OnAdLoaded;
@@ -125,7 +126,16 @@ namespace GoogleMobileAds.Api
 
 		public static RewardBasedVideoAd Instance
 		{
-			get { return instance; }
+			get
+			{
+				// One per run of the game: the handlers of an earlier run's objects go with it.
+				if (run != UnityStandIn.Engine.Runs)
+				{
+					instance = new RewardBasedVideoAd();
+					run = UnityStandIn.Engine.Runs;
+				}
+				return instance;
+			}
 		}
 
 		public void LoadAd(AdRequest request, string adUnitId)

@@ -19,6 +19,8 @@ namespace UnityStandIn
         public static float Step = 1f / 30f;
         public static double Now { get; private set; }
         public static int Frame { get; private set; }
+        /// <summary>Counts the starts (Reset): a stand-in that keeps a static begins afresh with each.</summary>
+        public static int Runs { get; private set; }
         public static string ActiveScene { get; private set; } = "";
         public static bool QuitRequested { get; internal set; }
         /// <summary>Every line written by Debug, in order; echoed to the console when Echo is set.</summary>
@@ -50,7 +52,7 @@ namespace UnityStandIn
         {
             foreach (GameObject go in objects.ToList()) DestroyNow(go, false);
             objects.Clear(); pendingStart.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear();
-            pendingScene = null; ActiveScene = ""; Busy.Clear(); Now = 0; Frame = 0; QuitRequested = false;
+            pendingScene = null; ActiveScene = ""; Busy.Clear(); Now = 0; Frame = 0; QuitRequested = false; Runs++;
             LogLines.Clear(); Rng = new System.Random(1);
             SceneManager.ClearHandlers();
             Resources.ClearCache();
