@@ -15,12 +15,16 @@ public class ResultTests
         prefs?.Invoke();
         PPManager.instance.getPP("ClearStgNum");
         AppManager.instance.iChallengeStgNum = stage;
-        p.Do("send scGoToNextScene Result 0.1");
-        for (int i = 0; i < 20 && SceneManager.GetActiveScene().name != "Result"; i++) p.Do("wait 1");
-        Assert.Equal("Result", SceneManager.GetActiveScene().name);
+        Goto(p, "Result");
         p.Do("wait 4");
         if (!offer) p.Do("tap No");
         return p;
+    }
+    static void Goto(Play p, string scene)
+    {
+        p.Do("send scGoToNextScene " + scene + " 0.1");
+        for (int i = 0; i < 20 && SceneManager.GetActiveScene().name != scene; i++) p.Do("wait 1");
+        Assert.Equal(scene, SceneManager.GetActiveScene().name);
     }
     static ResultManager Rm { get { return (ResultManager)UnityEngine.Object.FindObjectOfType(typeof(ResultManager)); } }
     static bool Shown(string name) { return GameObject.Find(name) != null; }
@@ -182,7 +186,7 @@ public class ResultTests
         Assert.False(Shown("KojinDoui(Clone)"));
         Assert.True(Shown("goNendNetiveAd"));
 
-        p.Do("send setRecovoryPower", "tap Yes", "wait 1", "send scGoToNextScene Mypage 1");
+        p.Do("send setRecovoryPower", "tap Yes", "send scGoToNextScene Mypage 1");
         Assert.Equal(0.53f, PlayerPrefs.GetFloat("Sutamina"));
         Assert.Contains("Load->Mypage", p.Do("wait 6"));
         p = AfterClear(3);
@@ -209,9 +213,12 @@ public class ResultTests
 
         // Network time lost: the popup; its OK asks again once the server answers.
         p = new Play();
-        p.Do("wait 1", "send scGoToNextScene Mypage 0.1", "wait 8");
+        p.Do("wait 1");
+        Goto(p, "Mypage");
         BaseNTP.Instance.strNtpServer = "127.0.0.2";
-        p.Do("pause", "resume", "send scGoToNextScene Result 0.1", "wait 18");
+        p.Do("pause", "resume");
+        Goto(p, "Result");
+        p.Do("wait 12");
         Assert.Contains("There is no internet connection", p.Do("screen"));
         BaseNTP.Instance.strNtpServer = "127.0.0.1";
         p.Do("tap OK", "wait 12");
