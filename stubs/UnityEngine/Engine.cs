@@ -19,8 +19,6 @@ namespace UnityStandIn
         public static float Step = 1f / 30f;
         public static double Now { get; private set; }
         public static int Frame { get; private set; }
-        /// <summary>Counts the starts (Reset): a stand-in that keeps a static begins afresh with each.</summary>
-        public static int Runs { get; private set; }
         public static string ActiveScene { get; private set; } = "";
         public static bool QuitRequested { get; internal set; }
         /// <summary>Every line written by Debug, in order; echoed to the console when Echo is set.</summary>
@@ -52,9 +50,10 @@ namespace UnityStandIn
         {
             foreach (GameObject go in objects.ToList()) DestroyNow(go, false);
             objects.Clear(); pendingStart.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear();
-            pendingScene = null; ActiveScene = ""; Busy.Clear(); Now = 0; Frame = 0; QuitRequested = false; Runs++;
+            pendingScene = null; ActiveScene = ""; Busy.Clear(); Now = 0; Frame = 0; QuitRequested = false;
             LogLines.Clear(); Rng = new System.Random(1);
             SceneManager.ClearHandlers();
+            StandIns.Reset();
             Resources.ClearCache();
             DataDir = dataDir;
             Directory.CreateDirectory(Application.persistentDataPath);
