@@ -1,0 +1,47 @@
+using UnityEngine;
+
+/// <summary>
+/// What chapters 8-14 need of StgBase beside its shared part: the drawer's dial lock, the bells'
+/// swing, the water's volume, the battles' state and the scene objects only those chapters use.
+/// </summary>
+public abstract partial class StgBase
+{
+	// The drawer's dial lock: each chapter's setDaiyaruNum turns wheel 1-3 (the counters, 0-9),
+	// notes that the wheel was touched (bDaiyaru*) and opens the lock (bDaiyaruLockOpen) on its
+	// number; its resetBgZmOpt sets the counters back to 0 when the zoom closes.
+	protected int iDaiyaruCounterOne, iDaiyaruCounterTwo, iDaiyaruCounterThree;
+	protected bool bDaiyaruOne, bDaiyaruTwo, bDaiyaruThree, bDaiyaruLockOpen;
+
+	// The two bells' swings while a chapter's scStartSuzuGimik runs.
+	protected TweenPosition twpTmp, twpTmp2;
+
+	// A battle is on: the Search menu's Reset stays as the battle left it.
+	protected bool bResetBtnOff;
+
+	// Backgrounds greyed by the talk (Stg9).
+	protected bool bBgGlayColor;
+
+	// The event backdrop behind the black-screen cards (Stg12, Stg14) and Stg12's second fade.
+	protected GameObject goEventBuck;
+	protected GameObject goFadeInOut2;
+
+	// Stg12's archive 5 (set with bArchiveItem5).
+	protected bool bArchiveSyuki1005;
+
+	/// <summary>
+	/// Clears the scratch references a gimmick used (the bells' tweens).
+	/// </summary>
+	protected void tmpNull()
+	{
+		twpTmp = null;
+		twpTmp2 = null;
+	}
+
+	/// <summary>
+	/// Puts the "water" loop at fVolume (0.2 in a place, 0.7 with the basin zoomed).
+	/// </summary>
+	protected void setWaterVolume(float fVolume)
+	{
+		AudioManager.instance.chageVolume("water", fVolume);
+	}
+}
