@@ -25,10 +25,3 @@ public class Stg4 : PendingChapter { }
 public class Stg5 : PendingChapter { }
 public class Stg6 : PendingChapter { }
 public class Stg7 : PendingChapter { }
-public class Stg8 : PendingChapter { }
-public class Stg9 : PendingChapter { }
-public class Stg10 : PendingChapter { }
-public class Stg11 : PendingChapter { }
-public class Stg12 : PendingChapter { }
-public class Stg13 : PendingChapter { }
-public class Stg14 : PendingChapter { }
