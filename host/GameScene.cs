@@ -9,7 +9,7 @@ namespace Host
         static void Game()
         {
             GameObject sm = Obj("SceneManager", "SceneManager");
-            Add<GameManager>(sm, g =>
+            GameManager gm = Add<GameManager>(sm, g =>
             {
                 // As many item slots as ItemManager has icon places, each with its selection frame.
                 g.iItemMaxNum = 8;
@@ -39,7 +39,38 @@ namespace Host
                     go.SetActive(false);
                     typeof(GameManager).GetField(hidden).SetValue(g, go);
                 }
+                // The mask behind a talk menu closes it; the zoom cancel button closes a zoom view.
+                Add<BtnMng>(g.goMask, b => { b.strFuncName = "closeTalkMenu"; b.BtnTarget = EnumBtnTarget.SceneManager; });
+                Add<BtnMng>(g.goZmBgCancel, b => { b.strFuncName = "resetBgZm"; b.BtnTarget = EnumBtnTarget.SceneManager; });
+
+                // The footer's buttons open the Search, File (items) and Move menus, which start
+                // hidden. The Move menu holds a button for each place, to moveView with its
+                // background's number.
+                g.goFooter = Placeholder(g, "goFooter");
+                foreach (string menu in new[] { "Search", "File", "Move" })
+                {
+                    GameObject btn = Obj("go" + menu + "Btn");
+                    btn.transform.parent = g.goFooter.transform;
+                    btn.AddComponent<UISprite>();
+                    Add<BtnMng>(btn, b => { b.strFuncName = "openFooterMenu"; b.strArrArg = new[] { menu, "" }; b.BtnTarget = EnumBtnTarget.SceneManager; });
+                    typeof(GameManager).GetField("go" + menu + "Btn").SetValue(g, btn);
+                    GameObject panel = Placeholder(g, "go" + menu + "Menu");
+                    panel.SetActive(false);
+                    typeof(GameManager).GetField("go" + menu + "Menu").SetValue(g, panel);
+                }
+                string[] places = { "goHondenmae", "goHonden", "goHaidennai", "goHaidenmae", "goEmakakesyo", "goMassya", "goTyouzusya", "goSandou", "goRoumon", "goTorii", "goHigannoniwa" };
+                for (int i = 0; i < places.Length; i++)
+                {
+                    GameObject place = Obj(places[i]);
+                    place.transform.parent = g.goMoveMenu.transform;
+                    string bg = (i + 1).ToString();
+                    Add<BtnMng>(place, b => { b.strFuncName = "moveView"; b.strArrArg = new[] { bg }; b.BtnTarget = EnumBtnTarget.SceneManager; });
+                    typeof(GameManager).GetField(places[i]).SetValue(g, place);
+                }
             });
+            // The item slots' selection frames and the zoomed item's backdrop show when needed.
+            foreach (GameObject go in gm.goArrItemSelectBg) go.SetActive(false);
+            gm.goZmItemBg.SetActive(false);
             Add<ItemManager>(sm);
             // The review popup of the ninth ending leaves its review through it.
             Add<SocialManager>(Obj("SocialManager", "SocialManager"));

@@ -18,9 +18,6 @@ public abstract class PendingChapter : StgBase
 	}
 }
 
-public class Stg1 : PendingChapter { }
-public class Stg2 : PendingChapter { }
-public class Stg3 : PendingChapter { }
 public class Stg4 : PendingChapter { }
 public class Stg5 : PendingChapter { }
 public class Stg6 : PendingChapter { }

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
 using UnityEngine;
@@ -9,7 +10,9 @@ using MyLib;
 /// Profile1-9). It sits on GameManager's object and owns the engine messages: Awake calls AwakeStg,
 /// Start calls StartStg. It runs the talk window from the script's talk table, the black-screen
 /// cards, backgrounds, stills, BGM, the standing character, popups and the moves out of the scene.
-/// A subclass hooks in through the protected virtual members.
+/// For the chapters it also runs the footer menus (search, items, moving), the zoom views, the
+/// items, the characters' talk menus, cards and the result. A subclass hooks in through the
+/// protected virtual members.
 /// </summary>
 public abstract partial class StgBase : MonoBehaviour
 {
@@ -55,9 +58,52 @@ public abstract partial class StgBase : MonoBehaviour
 	private GameObject goPopUp;
 	private bool bAppQuit;
 
+	// ---- The chapters' part ----
+	protected ItemManager GC_ItemManager;
+
+	// Investigation: the zoom view on screen, the footer menus open, the places the Move menu offers
+	protected GameObject goZmBg;
+	protected bool bSearchMenuOpen, bFileMenuOpen;
+	// Which footer menu was open when the talk on screen started
+	protected bool bSearchModeTalking, bFileModeTalking;
+	// A chapter of one place: the Move menu stays shut.
+	protected bool bMoveInPossible;
+	protected List<GameObject> listGoMovePossiblePlace = new List<GameObject>();
+
+	// Items: those held ("item1"…), the one selected ("" for none), and those got in this run
+	protected List<string> listStrItem = new List<string>();
+	protected string strSelectItemName = "";
+	protected bool bItem1Get, bItem2Get, bItem3Get, bItem4Get, bItem5Get, bItem6Get, bItem7Get, bItem8Get, bItem9Get, bItem10Get,
+		bItem11Get, bItem12Get, bItem13Get, bItem14Get, bItem15Get, bItem16Get, bItem17Get, bItem18Get, bItem19Get, bItem20Get,
+		bItem21Get, bItem22Get, bItem23Get, bItem24Get, bItem25Get, bItem26Get, bItem27Get, bItem28Get, bItem29Get, bItem30Get,
+		bItem31Get, bItem32Get, bItem33Get, bItem34Get;
+
+	// Characters: the talk menu, who was talked to, and per character a "0"/"1" for each topic heard
+	protected GameObject goTalkMenu;
+	protected bool bTalkingChara;
+	protected string strTalkingChara;
+	protected bool bItemWrongTalking;
+	protected bool bDestroyZmItemTalking;
+	protected string strImigoTalkStatus = "0000", strTagataTalkStatus = "0000", strKuroSiroTalkStatus = "0000";
+
+	// Cards got in this run, first and second copy (N = gallery index + 1)
+	protected GameObject goCardItem;
+	protected bool bCardItem1, bCardItem2, bCardItem3, bCardItem4, bCardItem5, bCardItem6, bCardItem7, bCardItem8, bCardItem9;
+	protected bool bCard2Item1, bCard2Item2, bCard2Item3, bCard2Item4, bCard2Item5, bCard2Item6, bCard2Item7, bCard2Item8, bCard2Item9;
+
+	// Scratch references
+	protected GameObject goTmp, goTmp2, goTmp3, goTmp4;
+	protected TweenPosition twpTmp, twpTmp2;
+
+	private GameObject goHelp;
+	private int iHelpCounter;
+	// The row of the last block end (the omikuji draw reads its Ans cell)
+	private int iLastEndRow = -1;
+
 	void Awake()
 	{
 		GC_GameManager = GetComponent<GameManager>();
+		GC_ItemManager = GetComponent<ItemManager>();
 
 		// Sounds the scripts play without registering them.
 		foreach (string strSound in new string[] { "button", "cancel", "get", "start", "walk", "keyopen" })
@@ -140,6 +186,8 @@ public abstract partial class StgBase : MonoBehaviour
 			}
 		}
 		bTalkingFlg = true;
+		bSearchModeTalking = bSearchMenuOpen;
+		bFileModeTalking = bFileMenuOpen;
 		showTalkLine();
 	}
 
@@ -203,9 +251,22 @@ public abstract partial class StgBase : MonoBehaviour
 		string[] strArrOption = new string[8] {
 			strArrTalkData[iTalkRow, TALK_NO], strArrTalkData[iTalkRow, TALK_FADE],
 			strArrTalkData[iTalkRow, TALK_NEXT], strArrTalkData[iTalkRow, TALK_MOVE], "", "", "", "" };
+		iLastEndRow = iTalkRow;
 		iTalkRow = -1;
 		bTalkingFlg = false;
 		GC_GameManager.C_TalkObj.goParrent.SetActive(false);
+
+		// The scripted part that locked the footer ends with its talk: the footer is free again.
+		// A talk menu's mask goes, and a card or archive shown meanwhile is done with (chkEvent).
+		// The script's end options come last and may lock it again.
+		bEndFooterMenuLock = false;
+		setFooterButtonColor(1f);
+		if (bTalkingChara)
+		{
+			GC_GameManager.goMask.SetActive(false);
+			bTalkingChara = false;
+		}
+		chkEvent();
 		setEndTalkOption(strArrOption);
 	}
 
@@ -391,14 +452,29 @@ public abstract partial class StgBase : MonoBehaviour
 	protected virtual void setObjOpteBg40() { }
 
 	/// <summary>
-	/// Greys the footer buttons (alpha 0.3) for a scripted part.
+	/// Greys the footer buttons (alpha 0.3) and locks the footer for a scripted part, until a
+	/// talk block ends.
 	/// </summary>
 	protected void setButtonColorGray()
 	{
-		foreach (GameObject goBtn in new GameObject[] { GC_GameManager.goFileBtn, GC_GameManager.goMoveBtn, GC_GameManager.goSearchBtn })
-		{
-			goBtn.GetComponent<UISprite>().color = new Color(1f, 1f, 1f, 0.3f);
-		}
+		bEndFooterMenuLock = true;
+		setFooterButtonColor(0.3f);
+	}
+
+	/// <summary>
+	/// Greys the Move button only.
+	/// </summary>
+	protected void setMoveButtonColorGray()
+	{
+		GC_GameManager.goMoveBtn.GetComponent<UISprite>().color = new Color(1f, 1f, 1f, 0.3f);
+	}
+
+	// The footer buttons at alpha fAlpha; Move stays grey in a chapter of one place.
+	private void setFooterButtonColor(float fAlpha)
+	{
+		GC_GameManager.goFileBtn.GetComponent<UISprite>().color = new Color(1f, 1f, 1f, fAlpha);
+		GC_GameManager.goSearchBtn.GetComponent<UISprite>().color = new Color(1f, 1f, 1f, fAlpha);
+		GC_GameManager.goMoveBtn.GetComponent<UISprite>().color = new Color(1f, 1f, 1f, bMoveInPossible ? 0.3f : fAlpha);
 	}
 	#endregion
 
@@ -556,6 +632,14 @@ public abstract partial class StgBase : MonoBehaviour
 		AudioManager.instance._Play("cancel");
 		Destroy(goPopUp);
 		goPopUp = null;
+		closePopUpOpt();
+	}
+
+	/// <summary>
+	/// Runs when the popup closes on its No.
+	/// </summary>
+	protected virtual void closePopUpOpt()
+	{
 	}
 	#endregion
 
@@ -615,6 +699,398 @@ public abstract partial class StgBase : MonoBehaviour
 		AppManager.instance.bEndingFlg = true;
 		AppManager.instance.iEndingNum = iEndingNum;
 		AppManager.instance.strLoadScene = "Game";
+		AppManager.instance.setMoveScene("Load");
+	}
+	#endregion
+
+	#region Footer menus and moving
+	/// <summary>
+	/// The footer's buttons: [0] "Search", "File" (the items) or "Move". One menu is open at a
+	/// time; none opens while the footer is locked, nor Move in a chapter of one place. Search and
+	/// File close on their "Reset", and File shows the item box; Move takes the footer's place and
+	/// offers the places of listGoMovePossiblePlace.
+	/// </summary>
+	protected void openFooterMenu(string[] strArrArgs)
+	{
+		if (bEndFooterMenuLock || ("Move" == strArrArgs[0] && bMoveInPossible))
+		{
+			return;
+		}
+		AudioManager.instance._Play("button");
+		if (bSearchMenuOpen && "Search" != strArrArgs[0])
+		{
+			closeFooterMenu(new string[] { "Search", "" });
+		}
+		if (bFileMenuOpen && "File" != strArrArgs[0])
+		{
+			closeFooterMenu(new string[] { "File", "" });
+		}
+		switch (strArrArgs[0])
+		{
+			case "Search":
+				bSearchMenuOpen = true;
+				openMenu(GC_GameManager.goSearchMenu, "Search");
+				break;
+			case "File":
+				bFileMenuOpen = true;
+				openMenu(GC_GameManager.goFileMenu, "File");
+				MyMethod.setDestroyTag("ItemIcon");
+				setItemBox();
+				break;
+			case "Move":
+				GC_GameManager.goFooter.SetActive(false);
+				foreach (GameObject goPlace in new GameObject[] { GC_GameManager.goHondenmae, GC_GameManager.goHonden, GC_GameManager.goHaidennai,
+					GC_GameManager.goHaidenmae, GC_GameManager.goEmakakesyo, GC_GameManager.goMassya, GC_GameManager.goTyouzusya,
+					GC_GameManager.goSandou, GC_GameManager.goRoumon, GC_GameManager.goTorii, GC_GameManager.goHigannoniwa })
+				{
+					goPlace.SetActive(listGoMovePossiblePlace.Contains(goPlace));
+				}
+				GC_GameManager.goMoveMenu.SetActive(true);
+				break;
+		}
+	}
+
+	private void openMenu(GameObject goMenu, string strMenu)
+	{
+		goMenu.SetActive(true);
+		GameObject goReset = goMenu.transform.Find("Reset").gameObject;
+		MyMethod.setBm(ref goReset, "closeFooterMenu", MyDT.EnumBtnTarget.SceneManager, new string[] { strMenu, "SoundOn" });
+	}
+
+	/// <summary>
+	/// Closes menu [0] ("Search", "File", "Move"); [1] "SoundOn" with the cancel sound, "" without.
+	/// Closing Search closes its zoom view too, then runs resetSerchOpt.
+	/// </summary>
+	protected void closeFooterMenu(string[] strArrArgs)
+	{
+		if ("SoundOn" == strArrArgs[1])
+		{
+			AudioManager.instance._Play("cancel");
+		}
+		switch (strArrArgs[0])
+		{
+			case "Search":
+				if (null != goZmBg)
+				{
+					resetBgZm();
+				}
+				GC_GameManager.goSearchMenu.SetActive(false);
+				bSearchMenuOpen = false;
+				resetSerchOpt();
+				break;
+			case "File":
+				GC_GameManager.goFileMenu.SetActive(false);
+				bFileMenuOpen = false;
+				break;
+			case "Move":
+				GC_GameManager.goMoveMenu.SetActive(false);
+				GC_GameManager.goFooter.SetActive(true);
+				break;
+		}
+	}
+
+	/// <summary>
+	/// Runs when the Search menu closes.
+	/// </summary>
+	protected virtual void resetSerchOpt()
+	{
+	}
+
+	/// <summary>
+	/// Goes to the place of background [0] (the Move menu's place buttons, a door). Under a fade
+	/// the menus and the zoom view close and the standing character leaves, then the place is
+	/// built (setObjBg) and the footer is back.
+	/// </summary>
+	protected void moveView(string[] strArrArgs)
+	{
+		StartCoroutine(scMoveView(int.Parse(strArrArgs[0])));
+	}
+
+	private IEnumerator scMoveView(int iBgNum)
+	{
+		AudioManager.instance._Play("walk");
+		GC_GameManager.goMoveMenu.SetActive(false);
+		setBottomObj("Common/FadeInOut3", ref goFadeInOut);
+		yield return new WaitForSeconds(1.5f);
+		if (bSearchMenuOpen)
+		{
+			closeFooterMenu(new string[] { "Search", "" });
+		}
+		if (bFileMenuOpen)
+		{
+			closeFooterMenu(new string[] { "File", "" });
+		}
+		resetStandChara();
+		GC_GameManager.goComment.SetActive(false);
+		iNowBg = iBgNum;
+		setObjBg();
+		GC_GameManager.goFooter.SetActive(true);
+	}
+	#endregion
+
+	#region Investigation
+	/// <summary>
+	/// A tap on the background or a zoom view, [0] the collider's name. The scripts act on it only
+	/// while the Search menu is open.
+	/// </summary>
+	protected virtual void setBgCollider(string[] strArrArgs)
+	{
+	}
+
+	/// <summary>
+	/// Opens the zoom view strZmName ("BgZm/" prefab) over the background; a tap on it sends
+	/// setBgCollider { strZmName }, and Search's Reset closes it first.
+	/// </summary>
+	protected void setBgZm(string strZmName)
+	{
+		Destroy(goZmBg);
+		setMiddleObj("BgZm/" + strZmName, ref goZmBg);
+		MyMethod.setBm(ref goZmBg, "setBgCollider", MyDT.EnumBtnTarget.SceneManager, new string[] { strZmName });
+		GC_GameManager.goOverRay.SetActive(true);
+		GameObject goReset = GC_GameManager.goSearchMenu.transform.Find("Reset").gameObject;
+		MyMethod.setBm(ref goReset, "resetBgZm");
+	}
+
+	/// <summary>
+	/// Closes the zoom view (Search's Reset, the zoom cancel button), then resetBgZmOpt.
+	/// </summary>
+	protected void resetBgZm()
+	{
+		Destroy(goZmBg);
+		goZmBg = null;
+		GC_GameManager.goZmBgCancel.SetActive(false);
+		GC_GameManager.goOverRay.SetActive(false);
+		GC_GameManager.bZmBgSelect = false;
+		GameObject goReset = GC_GameManager.goSearchMenu.transform.Find("Reset").gameObject;
+		MyMethod.setBm(ref goReset, "closeFooterMenu", MyDT.EnumBtnTarget.SceneManager, new string[] { "Search", "SoundOn" });
+		resetBgZmOpt();
+	}
+
+	protected virtual void resetBgZmOpt()
+	{
+	}
+
+	protected void setWaterVolume(float fVolume)
+	{
+		AudioManager.instance.chageVolume("water", fVolume);
+	}
+
+	protected void tmpNull()
+	{
+		twaTmp = null;
+		twpTmp = null;
+		twpTmp2 = null;
+	}
+	#endregion
+
+	#region Items
+	/// <summary>
+	/// The item box in the File menu: an icon per held item ("Item/<name>icon", tagged "ItemIcon")
+	/// in ItemManager's slots, the selected one framed; a tap on an icon sends setItemSelect
+	/// { name }. A selection whose item is no longer held is dropped. Callers remove the old icons.
+	/// </summary>
+	protected void setItemBox()
+	{
+		if (!listStrItem.Contains(strSelectItemName))
+		{
+			strSelectItemName = "";
+		}
+		for (int i = 0; i < GC_ItemManager.strArrItemHave.Length; ++i)
+		{
+			bool bHeld = i < listStrItem.Count;
+			GC_ItemManager.strArrItemHave[i] = bHeld ? listStrItem[i] : null;
+			GC_ItemManager.goArrItemIcon[i] = null;
+			GC_ItemManager.setItemChoiceOnOff(new string[] { (i + 1).ToString() }, bHeld && listStrItem[i] == strSelectItemName);
+			if (bHeld)
+			{
+				GameObject goIcon = MyMethod.setInstantiate("Item/" + listStrItem[i] + "icon");
+				goIcon.tag = "ItemIcon";
+				MyMethod.setParrent(ref goIcon, ref GC_GameManager.goFileMenu, Vector3.one, ItemManager.v3ArrIconPositions[i]);
+				MyMethod.setBm(ref goIcon, "setItemSelect", MyDT.EnumBtnTarget.SceneManager, new string[] { listStrItem[i] });
+				GC_ItemManager.goArrItemIcon[i] = goIcon;
+			}
+		}
+	}
+
+	/// <summary>
+	/// An item icon's tap: the first selects the item (its frame on, the others off), the next
+	/// shows it in the zoom view. Selecting an item and then tapping another item's zoom view is
+	/// the drop that combines them (setItemGousei).
+	/// </summary>
+	private void setItemSelect(string[] strArrArgs)
+	{
+		if (strArrArgs[0] == strSelectItemName)
+		{
+			showZmItem(strArrArgs[0]);
+			return;
+		}
+		AudioManager.instance._Play("pikon");
+		strSelectItemName = strArrArgs[0];
+		GC_GameManager.bItemSelect = true;
+		GC_ItemManager.setItemChoiceOnOff(new string[] { GC_ItemManager.chkTargetItemNum(strSelectItemName).ToString() }, true);
+		GC_ItemManager.setOtherItemChoiceoff(strSelectItemName);
+	}
+
+	// Item strItemName's zoom view, unless one is up: a tap on it sends setItemGousei { name },
+	// its "batu" destroyZmItem.
+	private void showZmItem(string strItemName)
+	{
+		if (GC_GameManager.bZmItemSelect)
+		{
+			return;
+		}
+		GC_ItemManager.setZmItem(strItemName);
+		GameObject goZmItem = GC_ItemManager.goZmItem;
+		MyMethod.setBm(ref goZmItem, "setItemGousei", MyDT.EnumBtnTarget.SceneManager, new string[] { strItemName });
+		GameObject goBatu = goZmItem.transform.Find("batu").gameObject;
+		MyMethod.setBm(ref goBatu, "destroyZmItem", MyDT.EnumBtnTarget.SceneManager, new string[0]);
+	}
+
+	/// <summary>
+	/// The player gets item [0] ("itemN"): it joins listStrItem, bItemNGet is set and its zoom
+	/// view shows.
+	/// </summary>
+	protected void ctrlGetItem(params string[] strArrArgs)
+	{
+		AudioManager.instance._Play("get");
+		listStrItem.Add(strArrArgs[0]);
+		typeof(StgBase).GetField("bItem" + strArrArgs[0].Substring(4) + "Get", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this, true);
+		showZmItem(strArrArgs[0]);
+	}
+
+	/// <summary>
+	/// The selected item (strSelectItemName) dropped on item [0], whose zoom view is up.
+	/// </summary>
+	protected virtual void setItemGousei(string[] strArrArgs)
+	{
+	}
+
+	/// <summary>
+	/// Closes the zoomed item (its "batu"), then destroyZmItemTalkOpt { its name }.
+	/// </summary>
+	protected void destroyZmItem()
+	{
+		string strItemName = GC_ItemManager.strNowZmItemName;
+		Destroy(GC_ItemManager.goZmItem);
+		GC_ItemManager.execZmItemOut();
+		GC_GameManager.bZmItemSelect = false;
+		destroyZmItemTalkOpt(new string[] { strItemName });
+	}
+
+	/// <summary>
+	/// Runs after a zoomed item closes, [0] its name: the script's talk about it.
+	/// </summary>
+	protected virtual void destroyZmItemTalkOpt(string[] strArrArgs)
+	{
+	}
+	#endregion
+
+	#region Characters' talk menus
+	/// <summary>
+	/// A topic of a character's talk menu: [0] the topic ("1"…"4"), [1] the character.
+	/// </summary>
+	protected virtual void setTalkMenuSelect(string[] strArrArgs)
+	{
+	}
+
+	/// <summary>
+	/// The mask behind a talk menu, tapped: the menu closes with no topic.
+	/// </summary>
+	private void closeTalkMenu()
+	{
+		AudioManager.instance._Play("cancel");
+		Destroy(goTalkMenu);
+		goTalkMenu = null;
+		GC_GameManager.goMask.SetActive(false);
+		GC_GameManager.goFooter.SetActive(true);
+		bTalkingChara = false;
+	}
+
+	/// <summary>
+	/// strStatus with topic iTopicNo marked heard: ("0000", 1) gives "1000".
+	/// </summary>
+	protected string setStatusChage(string strStatus, int iTopicNo)
+	{
+		return strStatus.Substring(0, iTopicNo - 1) + "1" + strStatus.Substring(iTopicNo);
+	}
+	#endregion
+
+	#region Cards, help and the end of a chapter
+	/// <summary>
+	/// Card pickups, [0] the card, [1] "1" or "2" (which copy): each script grants its own.
+	/// </summary>
+	protected virtual void ctrlGetCard(params string[] strTargetCardItem)
+	{
+	}
+
+	/// <summary>
+	/// Runs at every block end, before setEndTalkOption: a card or archive shown with the talk is
+	/// done with, and the script checks its progress.
+	/// </summary>
+	protected virtual void chkEvent()
+	{
+	}
+
+	/// <summary>
+	/// The help pages ("Common/Help", help1 to help5): a tap turns the page, past the last it
+	/// closes; its "Close" closes it.
+	/// </summary>
+	protected void showHelpPopUp()
+	{
+		setMiddleObj("Common/Help", ref goHelp);
+		iHelpCounter = 1;
+		goHelp.GetComponent<UISprite>().spriteName = "help1";
+		MyMethod.setBm(ref goHelp, "setNextHelp");
+		GameObject goClose = goHelp.transform.Find("Close").gameObject;
+		MyMethod.setBm(ref goClose, "closeHelpPopUp");
+	}
+
+	private void setNextHelp()
+	{
+		if (5 == iHelpCounter)
+		{
+			closeHelpPopUp();
+			return;
+		}
+		AudioManager.instance._Play("pera");
+		++iHelpCounter;
+		goHelp.GetComponent<UISprite>().spriteName = "help" + iHelpCounter;
+	}
+
+	private void closeHelpPopUp()
+	{
+		AudioManager.instance._Play("cancel");
+		Destroy(goHelp);
+		goHelp = null;
+	}
+
+	/// <summary>
+	/// The omikuji draw, after the box has shaken: one of the fortune talks listed ("|" between
+	/// them) in the Ans cell of the row whose block end set it off. The first is the rare one,
+	/// drawn one time in iLotteryNum; else one of the others.
+	/// </summary>
+	protected IEnumerator scLotteryGimmikOmikuji(int iLotteryNum)
+	{
+		string[] strArrFortunes = strArrTalkData[iLastEndRow, TALK_ANS].Split('|');
+		int iFortune = 1 == Random.Range(0, iLotteryNum) ? 0 : Random.Range(1, strArrFortunes.Length);
+		AudioManager.instance._Play("pikon");
+		yield return new WaitForSeconds(1f);
+		GC_GameManager.goAllNotActive.SetActive(false);
+		ctrlTalk(int.Parse(strArrFortunes[iFortune]));
+	}
+
+	/// <summary>
+	/// The chapter is cleared: the clear count keeps the highest chapter cleared, there is no
+	/// chapter to resume, and the Result scene follows through Load.
+	/// </summary>
+	protected IEnumerator scGoToResult()
+	{
+		PPManager.instance.setPP("ClearStgNum", System.Math.Max(PPManager.instance.getPP("ClearStgNum"), AppManager.instance.iChallengeStgNum));
+		PlayerPrefs.SetInt("PlayingGame", 100);
+		GC_GameManager.goAllNotActive.SetActive(true);
+		setBottomObj("Common/FadeInOut4");
+		yield return new WaitForSeconds(4f);
+		AppManager.instance.strLoadScene = "Result";
 		AppManager.instance.setMoveScene("Load");
 	}
 	#endregion
