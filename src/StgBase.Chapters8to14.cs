@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// What chapters 8-14 need of StgBase beside its shared part: the drawer's dial lock, the bells'
-/// swing, the water's volume, the battles' state and the scene objects only those chapters use.
+/// What chapters 8-14 need of StgBase beside its shared part: the drawer's dial lock, Stg10's
+/// talk statuses, the battles' state and the scene objects only those chapters use.
 /// </summary>
 public abstract partial class StgBase
 {
@@ -12,8 +12,8 @@ public abstract partial class StgBase
 	protected int iDaiyaruCounterOne, iDaiyaruCounterTwo, iDaiyaruCounterThree;
 	protected bool bDaiyaruOne, bDaiyaruTwo, bDaiyaruThree, bDaiyaruLockOpen;
 
-	// The two bells' swings while a chapter's scStartSuzuGimik runs.
-	protected TweenPosition twpTmp, twpTmp2;
+	// Stg10's talk statuses of Shiro and Kuro, a "0"/"1" per topic heard
+	protected string strSiroTalkStatus = "0000", strKuroTalkStatus = "0000";
 
 	// A battle is on: the Search menu's Reset stays as the battle left it.
 	protected bool bResetBtnOff;
@@ -27,21 +27,4 @@ public abstract partial class StgBase
 
 	// Stg12's archive 5 (set with bArchiveItem5).
 	protected bool bArchiveSyuki1005;
-
-	/// <summary>
-	/// Clears the scratch references a gimmick used (the bells' tweens).
-	/// </summary>
-	protected void tmpNull()
-	{
-		twpTmp = null;
-		twpTmp2 = null;
-	}
-
-	/// <summary>
-	/// Puts the "water" loop at fVolume (0.2 in a place, 0.7 with the basin zoomed).
-	/// </summary>
-	protected void setWaterVolume(float fVolume)
-	{
-		AudioManager.instance.chageVolume("water", fVolume);
-	}
 }
