@@ -41,6 +41,8 @@ namespace Host
                 }
             });
             Add<ItemManager>(sm);
+            // The zoomed-item prefabs carry the tag by which ItemManager.execZmItemOut removes them.
+            for (int i = 1; i <= 34; i++) ((GameObject)Resources.Load("ZmItem/ZmItem_item" + i)).tag = "ZmItem";
             // The review popup of the ninth ending leaves its review through it.
             Add<SocialManager>(Obj("SocialManager", "SocialManager"));
         }
