@@ -70,6 +70,12 @@ public class Chapter8to14Tests
     static T F<T>(string name) { return (T)typeof(StgBase).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Stg); }
     static string Line() { GameObject go = GameObject.Find("goTalkCommon/FullLabel"); return go == null ? null : go.GetComponent<UILabel>().text; }
     static void Until(Play p, Func<bool> done) { for (int i = 0; i < 300 && !done(); i++) p.Do("wait 0.1"); Assert.True(done()); }
+    static float Water()
+    {
+        foreach (object c in (Array)typeof(AudioManager).GetField("C_SoundClass", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AudioManager.instance))
+            if ((string)c.GetType().GetField("SoundName").GetValue(c) == "water") return ((AudioSource)c.GetType().GetField("ASource").GetValue(c)).volume;
+        return -1f;
+    }
     static string Scene { get { return SceneManager.GetActiveScene().name; } }
 
     /// <summary>Asserts the chapter went on to the Result scene or to ending n (its flag set).</summary>
@@ -294,7 +300,7 @@ public class Chapter8to14Tests
     }
 
     [Fact]
-    public void Stg13OonusaOnItem17GivesItem33ThatStg14HoldsAndLeavingClearsIt()
+    public void Stg13OonusaOnItem17GivesItem33ThatStg14HoldsAndLeavingAfterTheTalksClearsIt()
     {
         var p = Chapter(13, "ClearStgNum", 12, "EndingFlg", "000000010000");
         Go(p, A("wait 1", "T2", MoveTo("Honden"), "wait 1", "T", "tap goSearchBtn", Pick("Oonusa", "item28"), "T",
@@ -304,7 +310,12 @@ public class Chapter8to14Tests
         Assert.Equal(new[] { "item32", "item24", "item28", "item33" }, F<List<string>>("listStrItem"));
         Assert.Equal("1", Play.Pref("item28get"));
         Assert.Equal("1", Play.Pref("item33get"));
-        Go(p, A("T", MoveTo("Tyouzusya"), Topic(1), Topic(2), MoveTo("Sandou"), Topic(1), Topic(2), MoveTo("Torii"), Topic(1), Topic(2), Topic(3), "wait 3"));
+        // The basin's zoom raises the water, closing it puts it back.
+        Go(p, A("T", MoveTo("Tyouzusya"), "tap goSearchBtn", "send setBgCollider Tyouzubati"));
+        Assert.Equal(0.7f, Water());
+        Go(p, "tap goZmBgCancel");
+        Assert.Equal(0.2f, Water());
+        Go(p, A(Topic(1), Topic(2), MoveTo("Sandou"), Topic(1), Topic(2), MoveTo("Torii"), Topic(1), Topic(2), Topic(3), "wait 3"));
         Assert.Equal("Will you get out of the shrine?", Line());
         Ended(Go(p, "tap Ans3", "wait 2", "T2", "wait 7", "T2", "wait 7", "T2", "wait 7", "T2", "wait 6"), 0);
         Assert.Equal(13, PlayerPrefs.GetInt("ClearStgNum"));
