@@ -272,7 +272,7 @@ public class Chapter8to14Tests
     public void Stg12ScriptedChainRunsToTheClearWithArchive5()
     {
         var p = Chapter(12, "ClearStgNum", 11, "BunkiStg", "12");
-        Go(p, "wait 1", "T2", "wait 7", "T2", "wait 7", "T4");
+        Go(p, "wait 1", "T3", "wait 6", "T2", "wait 7", "T4");    // a tap with no talk up does nothing
         Assert.Equal("still_38(Clone)", F<GameObject>("goStill").name);
         Go(p, "wait 9", "tap goTap", "wait 7", "tap goTap", "wait 7");
         Assert.Equal("Please cleanse my body and soul.", GameObject.Find("OpeningText(Clone)/1").GetComponent<UILabel>().text);
