@@ -35,7 +35,7 @@ public class Stg4 : StgBase
 	protected override void StartStg()
 	{
 		this.iNowBg = 21;
-		this.listStrItem.Add("Item30");
+		this.listStrItem.Add("item30");
 		this.setObjBaseBg21();
 		this.bMoveInPossible = true;
 		this.setButtonColorGray();
@@ -222,8 +222,6 @@ public class Stg4 : StgBase
 						if (text == "Makoto")
 						{
 							AudioManager.instance._Play("button");
-							// The name is compared in lower case here, while StartStg adds
-							// "Item30".
 							if (this.strSelectItemName == "item30")
 							{
 								this.goBg.transform.Find("Makoto").gameObject.SetActive(false);
