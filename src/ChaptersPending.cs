@@ -21,10 +21,6 @@ public abstract class PendingChapter : StgBase
 public class Stg1 : PendingChapter { }
 public class Stg2 : PendingChapter { }
 public class Stg3 : PendingChapter { }
-public class Stg4 : PendingChapter { }
-public class Stg5 : PendingChapter { }
-public class Stg6 : PendingChapter { }
-public class Stg7 : PendingChapter { }
 public class Stg8 : PendingChapter { }
 public class Stg9 : PendingChapter { }
 public class Stg10 : PendingChapter { }
