@@ -18,9 +18,6 @@ public abstract class PendingChapter : StgBase
 	}
 }
 
-public class Stg1 : PendingChapter { }
-public class Stg2 : PendingChapter { }
-public class Stg3 : PendingChapter { }
 public class Stg8 : PendingChapter { }
 public class Stg9 : PendingChapter { }
 public class Stg10 : PendingChapter { }
