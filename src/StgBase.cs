@@ -971,7 +971,6 @@ public abstract partial class StgBase : MonoBehaviour
 	protected void destroyZmItem()
 	{
 		string strItemName = GC_ItemManager.strNowZmItemName;
-		Destroy(GC_ItemManager.goZmItem);
 		GC_ItemManager.execZmItemOut();
 		GC_GameManager.bZmItemSelect = false;
 		destroyZmItemTalkOpt(new string[] { strItemName });
