@@ -3,6 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Short story 2: it runs its talk table from talk 1 to talk 3 and then returns to Mypage.
+/// Short stories 3-9 do the same, each with its own table (setProfileCsvData reads iProfileNum).
 /// </summary>
 public class Profile2 : StgBase
 {
