@@ -74,6 +74,8 @@ namespace Host
             Add<ItemManager>(sm);
             // The zoomed-item prefabs carry the tag by which ItemManager.execZmItemOut removes them.
             for (int i = 1; i <= 34; i++) ((GameObject)Resources.Load("ZmItem/ZmItem_item" + i)).tag = "ZmItem";
+            // The offering stand's zoom shows its first picture, which the chapters compare on a tap.
+            ((GameObject)Resources.Load("BgZm/bg_haidennai_zmtakatuki")).GetComponent<UISprite>().spriteName = "bg_haidennai_zmtakatuki1";
             // The review popup of the ninth ending leaves its review through it.
             Add<SocialManager>(Obj("SocialManager", "SocialManager"));
         }

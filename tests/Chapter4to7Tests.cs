@@ -126,7 +126,6 @@ public class Chapter4to7Tests
         Assert.StartsWith("Stg7 talk 229", Label);    // nothing to wipe it with
         Run(p, "read", "tap goFileBtn", "tap item16icon(Clone)", "tap goSearchBtn", "send setBgCollider ZmKanban", "send setBgCollider bg_torii_zmkanban",
             "wait 3", "read", "go goHaidennai", "send ctrlGetCard card_kuro 1", "read", "tap goSearchBtn", "send setBgCollider ZmTakatuki");
-        ((GameObject)Base("goZmBg")).GetComponent<UISprite>().spriteName = "bg_haidennai_zmtakatuki1";    // the prefab's first picture
         Run(p, "send setBgCollider bg_haidennai_zmtakatuki", "go goEmakakesyo", "tap goSearchBtn", "send setBgCollider Emakakejyo_ZmOmikuji",
             "send setBgCollider bg_emakakejyo_zmOmikuji", "read", "wait 6");
         Assert.Contains(": a fortune.", Label);

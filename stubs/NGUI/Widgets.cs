@@ -27,7 +27,9 @@ public class UISprite : UIBasicSprite
 {
     public UIAtlas atlas { get; set; }
 
-    public string spriteName { get; set; }
+    // Kept in a serialized field, as a prefab's sprite is, so a copy of the prefab shows it too.
+    [SerializeField] string mSpriteName;
+    public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
 }
 
 public class UILabel : UIWidget
