@@ -15,7 +15,7 @@ public abstract partial class StgBase
 	// Stg10's talk statuses of Shiro and Kuro, a "0"/"1" per topic heard
 	protected string strSiroTalkStatus = "0000", strKuroTalkStatus = "0000";
 
-	// A battle is on: the Search menu's Reset stays as the battle left it.
+	// Set when a battle starts (Stg10, Stg14; Stg14 also hides the Search menu's Reset).
 	protected bool bResetBtnOff;
 
 	// Backgrounds greyed by the talk (Stg9).
