@@ -755,6 +755,8 @@ public abstract partial class StgBase : MonoBehaviour
 		goMenu.SetActive(true);
 		GameObject goReset = goMenu.transform.Find("Reset").gameObject;
 		MyMethod.setBm(ref goReset, "closeFooterMenu", MyDT.EnumBtnTarget.SceneManager, new string[] { strMenu, "SoundOn" });
+		// In a battle (bResetBtnOff) Search has no Reset.
+		if ("Search" == strMenu) goReset.SetActive(!bResetBtnOff);
 	}
 
 	/// <summary>

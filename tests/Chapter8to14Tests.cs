@@ -187,6 +187,7 @@ public class Chapter8to14Tests
             Assert.Equal("battle_text", GameObject.Find("goSearchMenu/SearchText").GetComponent<UISprite>().spriteName);
             // A wrong item calls up a hand at once.
             Assert.Contains("damage", Go(p, A(Select("item17"), "send setBgCollider YotumegamiBattle")));
+            Assert.Null(GameObject.Find("goSearchMenu/Reset"));    // no Reset in a battle
             if (item == null) log = Go(p, "wait 22", "T2", "wait 1", "T2", "wait 6");
             else
             {
