@@ -1,51 +1,18 @@
 // Chapters 4-7, each from the Start scene's button to its result (or ending 1) with a harmless
 // mistake on the way that the chapter's code checks.
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static ChapterTests;
 
 public class Chapter4to7Tests
 {
     static Play Start(int n)
     {
-        var p = new Play();
-        p.Do("wait 1");
-        AppManager.instance.iChallengeStgNum = n;
-        AppManager.instance.strLoadScene = "Start";
-        AppManager.instance.setMoveScene("Load");
-        p.Do("wait 3");
-        Assert.Contains("Load->Game", p.Do("send startGameStart", "wait 6"));
+        Play p = ChapterTests.Start(n);
         Run(p, "wait 5", "read");
         return p;
-    }
-
-    /// <summary>Runs the actions; "read" taps the talk window until it closes or asks a question;
-    /// "go PLACE" moves there through the Move menu.</summary>
-    static string Run(Play p, params string[] actions)
-    {
-        string log = "";
-        foreach (string a in actions)
-        {
-            if (a.StartsWith("go ")) log += p.Do("tap goMoveBtn", "tap " + a.Substring(3), "wait 2") + "\n";
-            else if (a != "read") log += p.Do(a) + "\n";
-            else for (int i = 0; i < 40 && Shown("goTalkCommon") && !Shown("Question(Clone)"); i++) log += p.Do("send tapTalk", "wait 0.2") + "\n";
-        }
-        return log;
-    }
-
-    static bool Shown(string name) { return GameObject.Find(name) != null; }
-    static object Base(string field) { return typeof(StgBase).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GameObject.Find("SceneManager").GetComponent<StgBase>()); }
-    static string Label { get { return GameObject.Find("goTalkCommon/FullLabel").GetComponent<UILabel>().text; } }
-
-    static void Cleared(string log, int stage)
-    {
-        Assert.Contains("Load->Result", log);
-        Assert.Equal(stage, PlayerPrefs.GetInt("ClearStgNum"));
-        Assert.Equal(100, PlayerPrefs.GetInt("PlayingGame"));
-        List<string> lines = UnityStandIn.Engine.LogLines;
-        Assert.DoesNotContain(lines.GetRange(0, lines.IndexOf("Game->Load")), l => l.StartsWith("ERROR"));
     }
 
     [Fact]

@@ -10,7 +10,7 @@ using Xunit;
 public class ChapterTests
 {
     /// <summary>Chapter n's Start scene, then its button to the Game scene.</summary>
-    static Play Start(int n)
+    internal static Play Start(int n)
     {
         var p = new Play();
         p.Do("wait 1");
@@ -22,24 +22,26 @@ public class ChapterTests
         return p;
     }
 
-    /// <summary>Runs the actions; "read" taps the talk window until it closes or asks a question.</summary>
-    static string Run(Play p, params string[] actions)
+    /// <summary>Runs the actions; "read" taps the talk window until it closes or asks a question;
+    /// "go PLACE" moves there through the Move menu.</summary>
+    internal static string Run(Play p, params string[] actions)
     {
         string log = "";
         foreach (string a in actions)
         {
-            if (a != "read") { log += p.Do(a) + "\n"; continue; }
-            for (int i = 0; i < 40 && Shown("goTalkCommon") && !Shown("Question(Clone)"); i++) log += p.Do("send tapTalk", "wait 0.2") + "\n";
+            if (a.StartsWith("go ")) log += p.Do("tap goMoveBtn", "tap " + a.Substring(3), "wait 2") + "\n";
+            else if (a != "read") log += p.Do(a) + "\n";
+            else for (int i = 0; i < 40 && Shown("goTalkCommon") && !Shown("Question(Clone)"); i++) log += p.Do("send tapTalk", "wait 0.2") + "\n";
         }
         return log;
     }
 
-    static bool Shown(string name) { return GameObject.Find(name) != null; }
+    internal static bool Shown(string name) { return GameObject.Find(name) != null; }
     static StgBase Stg { get { return GameObject.Find("SceneManager").GetComponent<StgBase>(); } }
-    static object Base(string field) { return typeof(StgBase).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Stg); }
-    static string Label { get { return GameObject.Find("goTalkCommon/FullLabel").GetComponent<UILabel>().text; } }
+    internal static object Base(string field) { return typeof(StgBase).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Stg); }
+    internal static string Label { get { return GameObject.Find("goTalkCommon/FullLabel").GetComponent<UILabel>().text; } }
 
-    static void Cleared(string log, int stage)
+    internal static void Cleared(string log, int stage)
     {
         Assert.Contains("Game->Load", log);
         Assert.Equal("Result", SceneManager.GetActiveScene().name);
