@@ -10,10 +10,7 @@ namespace Host
             // The daily cross-promotion list: its panel "GameObject" stays hidden until showAds.
             GameObject ads = Obj("AdsScrollView");
             Obj("close").transform.parent = ads.transform;
-            GameObject panel = Obj("GameObject");
-            panel.isPlaceholder = true;
-            panel.transform.parent = ads.transform;
-            panel.SetActive(false);
+            GameObject panel = Child(ads, "GameObject", false);
             var list = Add<AdsScrollViewController>(ads, a => a.go_Grid = panel.transform.Find("Grid").GetComponent<UIGrid>());
             Add<btnSet>(ads);
 
@@ -21,12 +18,7 @@ namespace Host
             var mypage = Add<MypageManager>(sm, m =>
             {
                 m.mTelvovoAds = list;
-                m.goPowerGauge = Obj("Gauge");
-                m.goPowerText = Obj("GaugeText");
-                m.goDango = Obj("Dango");
-                m.goSenbei = Obj("Senbei");
-                m.goDangoNum = Obj("DangoKazu");
-                foreach (GameObject go in new[] { m.goPowerGauge, m.goPowerText, m.goDango, m.goSenbei, m.goDangoNum }) go.isPlaceholder = true;
+                Counters(m);
                 // What shows inside a menu is its child; the ending buttons are the ones the list finds by name.
                 m.goStgSelectMenu = Placeholder(m, "goStgSelectMenu");
                 m.goArchiveMenu = Placeholder(m, "goArchiveMenu");

@@ -10,13 +10,7 @@ namespace Host
             GameObject sm = Obj("SceneManager", "SceneManager");
             Add<ResultManager>(sm, m =>
             {
-                // The objects PurchaseM finds by name when a purchase lands here.
-                m.goPowerGauge = Obj("Gauge");
-                m.goPowerText = Obj("GaugeText");
-                m.goDango = Obj("Dango");
-                m.goSenbei = Obj("Senbei");
-                m.goDangoNum = Obj("DangoKazu");
-                foreach (GameObject go in new[] { m.goPowerGauge, m.goPowerText, m.goDango, m.goSenbei, m.goDangoNum }) go.isPlaceholder = true;
+                Counters(m);
                 // The shop, with its price labels and buttons, and its screen start hidden.
                 m.goKakinMenu = Child(sm, "goKakinMenu", false);
                 m.goGrayScreen = Child(sm, "goGrayScreen", false);
@@ -50,15 +44,6 @@ namespace Host
                 foreach (GameObject go in new[] { m.goFullBody, m.goCard1off, m.goCard2on, m.goCard2Set, m.goFaceUp, m.goFaceDown }) go.SetActive(false);
                 m.goCard2Lock.GetComponent<UISprite>().spriteName = "Lock";
             });
-        }
-
-        /// <summary>A blank placeholder child, active or not as the scene saves it.</summary>
-        static GameObject Child(GameObject parent, string name, bool active)
-        {
-            var go = new GameObject(name) { isPlaceholder = true };
-            go.transform.parent = parent.transform;
-            go.SetActive(active);
-            return go;
         }
     }
 }

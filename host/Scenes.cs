@@ -101,5 +101,23 @@ namespace Host
             go.transform.parent = owner.transform;
             return go;
         }
+
+        /// <summary>A blank placeholder child, active or not as the scene saves it.</summary>
+        static GameObject Child(GameObject parent, string name, bool active)
+        {
+            GameObject go = Placeholder(parent.transform, name);
+            go.SetActive(active);
+            return go;
+        }
+
+        /// <summary>The power gauge and the snack counts of a manager (Mypage, Result): loose
+        /// placeholders that PurchaseM finds by name when a purchase lands.</summary>
+        static void Counters(Component m)
+        {
+            string[] fields = { "goPowerGauge", "goPowerText", "goDango", "goSenbei", "goDangoNum" };
+            string[] names = { "Gauge", "GaugeText", "Dango", "Senbei", "DangoKazu" };
+            for (int i = 0; i < fields.Length; i++)
+                m.GetType().GetField(fields[i]).SetValue(m, new GameObject(names[i]) { isPlaceholder = true });
+        }
     }
 }

@@ -1,6 +1,7 @@
 /// <summary>
-/// Short story 5: as short story 2, with its own talk table.
+/// Short story 5: plays as short story 1 does, from its own talk table (setProfileCsvData reads
+/// iProfileNum).
 /// </summary>
-public class Profile5 : Profile2
+public class Profile5 : Profile1
 {
 }

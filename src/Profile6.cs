@@ -1,6 +1,7 @@
 /// <summary>
-/// Short story 6: as short story 2, with its own talk table.
+/// Short story 6: plays as short story 1 does, from its own talk table (setProfileCsvData reads
+/// iProfileNum).
 /// </summary>
-public class Profile6 : Profile2
+public class Profile6 : Profile1
 {
 }

@@ -1,6 +1,7 @@
 /// <summary>
-/// Short story 7: as short story 2, with its own talk table.
+/// Short story 7: plays as short story 1 does, from its own talk table (setProfileCsvData reads
+/// iProfileNum).
 /// </summary>
-public class Profile7 : Profile2
+public class Profile7 : Profile1
 {
 }

@@ -1,6 +1,7 @@
 /// <summary>
-/// Short story 8: as short story 2, with its own talk table.
+/// Short story 8: plays as short story 1 does, from its own talk table (setProfileCsvData reads
+/// iProfileNum).
 /// </summary>
-public class Profile8 : Profile2
+public class Profile8 : Profile1
 {
 }

@@ -1,6 +1,7 @@
 /// <summary>
-/// Short story 9: as short story 2, with its own talk table.
+/// Short story 9: plays as short story 1 does, from its own talk table (setProfileCsvData reads
+/// iProfileNum).
 /// </summary>
-public class Profile9 : Profile2
+public class Profile9 : Profile1
 {
 }

@@ -608,7 +608,7 @@ public abstract partial class StgBase : MonoBehaviour
 	/// <summary>
 	/// Binds the popup's buttons; "setReview": Yes leaves a review, No closes.
 	/// </summary>
-	protected void setPopUpBtnAddFunc(string strFunc, string strTarget = "", string strTarget2 = "")
+	protected void setPopUpBtnAddFunc(string strFunc)
 	{
 		if ("setReview" == strFunc)
 		{
@@ -945,7 +945,7 @@ public abstract partial class StgBase : MonoBehaviour
 		GameObject goZmItem = GC_ItemManager.goZmItem;
 		MyMethod.setBm(ref goZmItem, "setItemGousei", MyDT.EnumBtnTarget.SceneManager, new string[] { strItemName });
 		GameObject goBatu = goZmItem.transform.Find("batu").gameObject;
-		MyMethod.setBm(ref goBatu, "destroyZmItem", MyDT.EnumBtnTarget.SceneManager, new string[0]);
+		MyMethod.setBm(ref goBatu, "destroyZmItem");
 	}
 
 	/// <summary>

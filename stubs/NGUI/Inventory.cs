@@ -7,14 +7,9 @@ public class InvBaseItem
 {
     public enum Slot
     {
-        None,
         Weapon,
         Shield,
-        Body,
         Head,
-        Hands,
-        Feet,
-        Trinket,
     }
 
     public int id16;
@@ -43,14 +38,12 @@ public class InvGameItem
         Legendary,
     }
 
-    public int id;
     public InvBaseItem baseItem;
     public Quality quality;
     public int itemLevel;
 
     public InvGameItem(int id, InvBaseItem bi)
     {
-        this.id = id;
         baseItem = bi;
     }
 }
@@ -76,14 +69,11 @@ public class InvDatabase : MonoBehaviour
         all.Add(this);
     }
 
-    // The item the ID names, or null if there is no such table or item.
+    // The item the ID names, or null if its table has no such item.
     public static InvBaseItem FindByID(int id)
     {
-        InvDatabase[] tables = list;
-        int table = id >> 16;
         int id16 = id & 0xFFFF;
-        if (table >= tables.Length) return null;
-        return tables[table].items.Find(item => item.id16 == id16);
+        return list[id >> 16].items.Find(item => item.id16 == id16);
     }
 }
 
@@ -97,11 +87,9 @@ public class InvEquipment : MonoBehaviour
         return Replace(item.baseItem.slot, item);
     }
 
-    // Puts the item (or null, to empty it) into the slot and returns what it held before. An item
-    // made for another slot is refused and handed back.
+    // Puts the item (or null, to empty it) into the slot and returns what it held before.
     public InvGameItem Replace(InvBaseItem.Slot slot, InvGameItem item)
     {
-        if (item != null && item.baseItem.slot != slot) return item;
         InvGameItem previous = GetItem(slot);
         equipped[slot] = item;
         return previous;

@@ -62,15 +62,14 @@ public class TweenAlpha : UITweener
     }
 }
 
+// Moves from the parent's origin (nothing sets a start) to `to`.
 public class TweenPosition : UITweener
 {
-    public Vector3 from;
     public Vector3 to;
 
     protected override void Apply(float factor)
     {
-        transform.localPosition = new Vector3(from.x + (to.x - from.x) * factor,
-            from.y + (to.y - from.y) * factor, from.z + (to.z - from.z) * factor);
+        transform.localPosition = new Vector3(to.x * factor, to.y * factor, to.z * factor);
     }
 }
 

@@ -47,13 +47,12 @@ namespace AudienceNetwork
 		}
 
 		/// <summary>Shows the video: its impression, then its close.</summary>
-		public bool Show()
+		public void Show()
 		{
 			Debug.Log("Rewarded video shown: " + placementId);
 			loaded = false;
 			RewardedVideoAdWillLogImpression?.Invoke();
 			RewardedVideoAdDidClose?.Invoke();
-			return true;
 		}
 
 		public void Dispose()

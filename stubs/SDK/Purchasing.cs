@@ -176,13 +176,12 @@ namespace UnityEngine.Purchasing
 			return (T)(object)store;
 		}
 
-		public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
+		public void AddProduct(string id, ProductType type, IDs storeIDs)
 		{
 			// Each product is priced by its place in the configuration: ¥100, ¥200, ...
 			string storeSpecificId = storeIDs.Cast<string>().First();
 			ProductMetadata metadata = new ProductMetadata(100m * (store.products.list.Count + 1));
 			store.products.list.Add(new Product(new ProductDefinition(id, storeSpecificId), metadata, null, null));
-			return this;
 		}
 	}
 

@@ -32,7 +32,7 @@ namespace SQLite4Unity3d
 		/// sqlite-net knows only its own key attribute, so the row is updated here by the column
 		/// marked with this namespace's PrimaryKey.
 		/// </summary>
-		public new int Update(object obj)
+		public new void Update(object obj)
 		{
 			TableMapping map = GetMapping(obj.GetType());
 			TableMapping.Column key = map.Columns.First(c => c.PropertyInfo.IsDefined(typeof(PrimaryKeyAttribute), true));
@@ -40,7 +40,7 @@ namespace SQLite4Unity3d
 			string sql = string.Format("update \"{0}\" set {1} where \"{2}\" = ?", map.TableName,
 				string.Join(", ", others.Select(c => "\"" + c.Name + "\" = ?")), key.Name);
 			object[] args = others.Select(c => c.GetValue(obj)).Concat(new[] { key.GetValue(obj) }).ToArray();
-			return Execute(sql, args);
+			Execute(sql, args);
 		}
 	}
 }

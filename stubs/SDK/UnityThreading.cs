@@ -6,23 +6,17 @@ using UnityEngine;
 
 namespace UnityThreading
 {
-	/// <summary>What Dispatch returns; nothing reads it.</summary>
-	public class Task
-	{
-	}
-
 	/// <summary>Queues actions from any thread for the main thread.</summary>
 	public class Dispatcher
 	{
 		private Queue<Action> queue = new Queue<Action>();
 
-		public Task Dispatch(Action action)
+		public void Dispatch(Action action)
 		{
 			lock (queue)
 			{
 				queue.Enqueue(action);
 			}
-			return new Task();
 		}
 
 		/// <summary>Runs the actions queued before this frame; later ones wait for the next.</summary>

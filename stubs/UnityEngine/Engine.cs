@@ -147,7 +147,7 @@ namespace UnityStandIn
             if (c.destroyed) return;
             if (notify && c.awoken) Message(c, "OnDestroy", null, false);
             c.destroyed = true;
-            if (!(c is Transform)) c.gameObject.components.Remove(c);
+            if (!(c is Transform)) c.gameObject.components.RemoveAll(k => ReferenceEquals(k, c));
             foreach (Coroutine co in coroutines) if (co.owner == (object)c) co.done = true;
             invokes.RemoveAll(i => i.owner == (object)c);
         }
@@ -171,7 +171,6 @@ namespace UnityStandIn
             map[src.transform] = dst.transform;
             dst.transform.localPosition = src.transform.localPosition;
             dst.transform.localScale = src.transform.localScale;
-            dst.transform.rotation = src.transform.rotation;
             foreach (Component c in src.Live())
             {
                 if (c is Transform) continue;
@@ -278,10 +277,6 @@ namespace UnityStandIn
                 case Coroutine c2: co.wait = () => c2.done; break;
                 case CustomYieldInstruction cy: co.wait = () => !cy.keepWaiting; break;
                 case AsyncOperation op: co.wait = () => op.isDone; break;
-                case IEnumerator ie:
-                    Coroutine nested = StartCoroutine(co.owner, ie);
-                    co.wait = nested == null ? (Func<bool>)(() => Frame > f) : () => nested.done;
-                    break;
                 default: co.wait = () => Frame > f; break;
             }
         }
@@ -296,7 +291,7 @@ namespace UnityStandIn
         {
             string name = pendingScene;
             pendingScene = null;
-            foreach (GameObject go in SceneObjects().Where(g => g.transform.parent == null && !g.persistent && !g.isAsset).ToList())
+            foreach (GameObject go in SceneObjects().Where(g => g.transform.parent == null && !g.persistent).ToList())
                 DestroyNow(go, true);
             FlushDestroy();
             var prev = new Scene(ActiveScene);

@@ -77,7 +77,7 @@ namespace UnityEngine
         public byte[] bytes { get { return fetch.bytes; } }
         public string text { get { return System.Text.Encoding.UTF8.GetString(fetch.bytes); } }
         public string error { get { return fetch.error; } }
-        public Texture2D texture { get { return new Texture2D(fetch.bytes); } }
+        public Texture2D texture { get { return new Texture2D(); } }
         public void Dispose() { }
     }
 }
@@ -92,7 +92,7 @@ namespace UnityEngine.Networking
 
     public sealed class DownloadHandlerTexture : DownloadHandler
     {
-        public Texture2D texture { get { return new Texture2D(fetch.bytes); } }
+        public Texture2D texture { get { return new Texture2D(); } }
         public static Texture2D GetContent(UnityWebRequest www) { return ((DownloadHandlerTexture)www.downloadHandler).texture; }
     }
 

@@ -18,7 +18,6 @@ namespace UnityEngine
         public string name
         {
             get { return this is Component c && c.gameObject is GameObject g ? g.objName : objName; }
-            set { if (this is Component c && c.gameObject is GameObject g) g.objName = value; else objName = value; }
         }
 
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
@@ -29,20 +28,14 @@ namespace UnityEngine
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public override bool Equals(object o) { return o is Object u ? this == u : (o == null && IsNull(this)); }
-        public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
         public static void Destroy(Object obj) { Engine.Destroy(obj); }
-        public static void DontDestroyOnLoad(Object target)
-        {
-            GameObject go = target is Component c ? c.gameObject : target as GameObject;
-            if (go != null) go.transform.Root.gameObject.persistent = true;
-        }
+        public static void DontDestroyOnLoad(Object target) { ((GameObject)target).transform.Root.gameObject.persistent = true; }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
         public static Object Instantiate(Object original)
         {
             if (original is GameObject go) return Engine.Clone(go);
-            if (original is Component c) return Engine.Clone(c.gameObject).GetComponent(c.GetType());
             throw new ArgumentException("The Object you want to instantiate is null.");
         }
         public static Object FindObjectOfType(Type type)
@@ -64,7 +57,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         readonly Transform tf;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             objName = name;
@@ -139,7 +131,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         internal bool awoken, started;
     }
 
@@ -151,16 +142,16 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
+        public void StartCoroutine(string methodName) { StartCoroutine(methodName, null); }
+        public void StartCoroutine(string methodName, object value)
         {
             MethodInfo m = Engine.FindMethod(GetType(), methodName);
             if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
             {
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
+                return;
             }
-            return StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null));
+            StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null));
         }
         public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, routine); }
         public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }

@@ -11,9 +11,7 @@ using UnityStandIn;
 
 namespace UnityEngine
 {
-    public class YieldInstruction { }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal System.Collections.IEnumerator routine;
@@ -22,20 +20,17 @@ namespace UnityEngine
         internal int stepFrame;
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForEndOfFrame { }
 
-    public abstract class CustomYieldInstruction : System.Collections.IEnumerator
+    public abstract class CustomYieldInstruction
     {
         public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
     }
 
     public sealed class WaitUntil : CustomYieldInstruction
@@ -45,9 +40,9 @@ namespace UnityEngine
         public override bool keepWaiting { get { return !predicate(); } }
     }
 
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
-        internal Func<bool> done = () => true;
+        internal Func<bool> done;
         public bool isDone { get { return done(); } }
     }
 
@@ -59,7 +54,7 @@ namespace UnityEngine
     }
 
     public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public class Application
     {
@@ -142,8 +137,7 @@ namespace UnityEngine
 
         public static void DeleteAll() { values.Clear(); }
         public static void DeleteKey(string key) { values.Remove(key); }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
+        public static float GetFloat(string key) { return values.TryGetValue(key, out object v) && v is float f ? f : 0f; }
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
         public static string GetString(string key) { return GetString(key, ""); }
@@ -171,11 +165,11 @@ namespace UnityEngine
             switch (file == null ? "" : Path.GetExtension(file).ToLowerInvariant())
             {
                 case ".csv": case ".txt": case ".json": case ".bytes":
-                    asset = new TextAsset(File.ReadAllText(file)) { name = name }; break;
+                    asset = new TextAsset(File.ReadAllText(file)); break;
                 case ".wav": case ".ogg":
                     asset = new AudioClip(name, File.ReadAllBytes(file)); break;
                 case ".png":
-                    asset = new Texture2D(File.ReadAllBytes(file)) { name = name }; break;
+                    asset = new Texture2D(); break;
                 case "":
                     GameObject prefab = Engine.NewAsset(name);
                     prefab.isPlaceholder = true;
@@ -185,7 +179,7 @@ namespace UnityEngine
             cache[path] = asset;
             return asset;
         }
-        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
+        public static void UnloadUnusedAssets() { }
     }
 
     public class TextAsset : Object
@@ -201,15 +195,13 @@ namespace UnityEngine
     {
         internal static readonly byte[] BlankPng = Convert.FromBase64String(
             "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
-        internal readonly byte[] data;
-        public Texture2D(byte[] data) { this.data = data; }
     }
 
     public sealed class AudioClip : Object
     {
         public AudioClip(string name, byte[] wav)
         {
-            this.name = name;
+            objName = name;
             // A RIFF/WAVE header: byte rate at 28, the data chunk's size after "data".
             if (wav.Length >= 44)
             {
@@ -256,26 +248,26 @@ namespace UnityEngine
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
-        public override string ToString() { return "(" + x.ToString("F1") + ", " + y.ToString("F1") + ", " + z.ToString("F1") + ")"; }
     }
 
+    /// <summary>No rotation is shown or read back, so a rotation keeps no angles.</summary>
     public struct Quaternion
     {
-        public Vector3 eulerAngles;
-        public static Quaternion Euler(Vector3 euler) { return new Quaternion { eulerAngles = euler }; }
+        public static Quaternion Euler(Vector3 euler) { return new Quaternion(); }
     }
 
+    /// <summary>Only the alpha is read (by TweenAlpha and the tests), so only the alpha is kept.</summary>
     public struct Color
     {
-        public float r, g, b, a;
-        public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+        public float a;
+        public Color(float r, float g, float b, float a) { this.a = a; }
     }
 
     public struct Color32
     {
-        public byte r, g, b, a;
-        public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-        public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
+        byte a;
+        public Color32(byte r, byte g, byte b, byte a) { this.a = a; }
+        public static implicit operator Color(Color32 c) { return new Color { a = c.a / 255f }; }
     }
 
     public class Random
