@@ -77,7 +77,7 @@ namespace Host
             // The offering stand's zoom shows its first picture, which the chapters compare on a tap.
             ((GameObject)Resources.Load("BgZm/bg_haidennai_zmtakatuki")).GetComponent<UISprite>().spriteName = "bg_haidennai_zmtakatuki1";
             // The review popup of the ninth ending leaves its review through it.
-            Add<SocialManager>(Obj("SocialManager", "SocialManager"));
+            Social();
         }
     }
 }

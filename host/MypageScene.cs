@@ -40,13 +40,7 @@ namespace Host
             // The shop's buttons (buyProductBtn) and its history button (call_history) are scene buttons.
             Add<CompleteProject.PurchaseM>(sm);
             Add<kakinMenuManager>(sm);
-            Add<SocialManager>(Obj("SocialManager", "SocialManager"), s =>
-            {
-                s.Android_URL = "https://play.google.com/store/apps/details?id=" + Application.identifier;
-                s.iOS_URL = "https://apps.apple.com/app/id0000000000";
-                s.PushText[0] = "Share text";
-                s.PicturePath[0] = AppPackage.SharePicture;
-            });
+            Social();
         }
 
         static void Field(Component c, string name, Transform value)

@@ -54,6 +54,8 @@ namespace Host
         /// or at another target of BtnMng's, named before a dot ("SocialManager.call_kiyakuURL").</summary>
         static void Send(string method, string[] args)
         {
+            // MypageManager's debug block grants purchases with no store: no button of the released game reaches it.
+            if (method.Split('.').Last().StartsWith("debug")) { Engine.Log("Host: refused, a debug method: " + method); return; }
             var go = new GameObject("HostButton");
             var bm = go.AddComponent<BtnMng>();
             string[] to = method.Split('.');
@@ -70,6 +72,8 @@ namespace Host
         {
             GameObject go = GameObject.Find(path);
             if (go == null) { Engine.Log("Host: nothing to tap at " + path); return; }
+            Collider collider = Engine.Peek<Collider>(go);
+            if (collider != null && !collider.enabled) { Engine.Log("Host: the collider of " + path + " is disabled, no tap"); return; }
             go.SendMessage("OnClick");
             Engine.Tick();
         }

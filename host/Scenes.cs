@@ -46,7 +46,7 @@ namespace Host
             Add<BaseNTP>(Obj("BaseNTP"), n => n.strNtpServer = ntpServer);
             Add<TelvovoAdsManager>(Obj("TelvovoAdsManager"), t => t.S3URL = AdsUrl);
             Add<AdsManager>(Obj("AdsManager"));
-            Add<SocialManager>(Obj("SocialManager", "SocialManager"));
+            Social();
             Add<TimeManager>(Obj("TimeManager"));
             Add<QualityManager>(Obj("QualityManager"));
             Add<TitleManager>(Obj("SceneManager", "SceneManager"), t =>
@@ -67,6 +67,18 @@ namespace Host
         }
 
         // ---- helpers ----------------------------------------------------------------------------
+        /// <summary>The SocialManager of a scene, with the store links and share values every scene gives it.</summary>
+        static void Social()
+        {
+            Add<SocialManager>(Obj("SocialManager", "SocialManager"), s =>
+            {
+                s.Android_URL = "https://play.google.com/store/apps/details?id=" + Application.identifier;
+                s.iOS_URL = "https://apps.apple.com/app/id0000000000";
+                s.PushText[0] = "Share text";
+                s.PicturePath[0] = AppPackage.SharePicture;
+            });
+        }
+
         public static GameObject Obj(string name, string tag = "Untagged")
         {
             return new GameObject(name) { tag = tag };

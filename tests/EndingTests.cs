@@ -114,7 +114,7 @@ public class EndingTests
         p.Do("wait 80");
         Assert.Contains("We'd like your reviews.", p.Do("screen"));
         string log = p.Do("tap YesNo/Yes", "wait 1");
-        Assert.Contains("OpenURL: ", log);
+        Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=", log);
         Assert.Equal(1, PlayerPrefs.GetInt("Review"));
         Assert.Null(GameObject.Find("PopUp(Clone)"));
     }

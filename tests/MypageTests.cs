@@ -239,7 +239,9 @@ public class MypageTests
     {
         var p = Back("kaifuku_ticket_senbei", 0);
         p.Do("send setRecovoryPower");
-        Assert.False(GameObject.Find("Recovery/Recovery20").GetComponent<BoxCollider>().enabled);   // none left
+        p.Do("tap Recovery/Recovery20");   // none left: its collider is off and takes no tap
+        Assert.Equal("50/100", Gauge);
+        Assert.Equal(0, PlayerPrefs.GetInt("kaifuku_ticket_senbei"));
         Assert.Contains("Your Spiritual stamina had recovered!", p.Do("tap Recovery/Recovery100", "screen"));
         Assert.Equal("100/100", Gauge);
         Assert.Equal(0, PlayerPrefs.GetInt("kaifuku_ticket_dango"));
@@ -323,6 +325,9 @@ public class MypageTests
         Assert.True(M.goKakinBtn4Lock.GetComponent<BoxCollider>().enabled);
         p.Do("send closeShopMenu");
         Assert.False(M.goKakinMenu.activeSelf);
+        // The debug block is no button of the game: no purchase without the store.
+        Assert.Contains("Host: refused", p.Do("send debugNoAd"));
+        Assert.Equal("0", Play.Pref("yotumegami_eng_noad"));
     }
 
     [Fact]
@@ -348,5 +353,8 @@ public class MypageTests
         string log = p.Do("send moveTitleScene", "wait 5");
         Assert.Contains("Load->Title", log);
         Assert.Equal("Title", SceneManager.GetActiveScene().name);
+        // The second Title's singletons remove themselves in Awake and get no Start: a scene change is handled once.
+        log = p.Do("send scGoToNextScene Mypage 2.0", "wait 9");
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(log, "Load->Mypage"));
     }
 }

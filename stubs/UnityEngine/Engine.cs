@@ -121,6 +121,13 @@ namespace UnityStandIn
         {
             if (!ReferenceEquals(obj, null) && !obj.destroyed && !destroyQueue.Contains(obj)) destroyQueue.Add(obj);
         }
+        /// <summary>Queued for destruction, itself or an object above it: the engine gives it no Start.</summary>
+        static bool Doomed(Component c)
+        {
+            if (destroyQueue.Contains(c)) return true;
+            for (Transform t = c.transform; t != null; t = t.parent) if (destroyQueue.Contains(t.gameObject)) return true;
+            return false;
+        }
         static void FlushDestroy()
         {
             while (destroyQueue.Count > 0)
@@ -312,7 +319,7 @@ namespace UnityStandIn
             if (pendingScene != null) LoadPendingScene();
             foreach (Component c in pendingStart.ToList())
             {
-                if (c.destroyed) { pendingStart.Remove(c); continue; }
+                if (c.destroyed || Doomed(c)) { pendingStart.Remove(c); continue; }
                 if (!c.gameObject.activeInHierarchy || c is Behaviour b && !b.enabled) continue;
                 pendingStart.Remove(c);
                 c.started = true;
