@@ -765,6 +765,11 @@ public abstract partial class StgBase : MonoBehaviour
 	/// </summary>
 	protected void closeFooterMenu(string[] strArrArgs)
 	{
+		// In a battle Search's Reset does nothing, even where Search was open before the battle began.
+		if (bResetBtnOff && "Search" == strArrArgs[0] && "SoundOn" == strArrArgs[1])
+		{
+			return;
+		}
 		if ("SoundOn" == strArrArgs[1])
 		{
 			AudioManager.instance._Play("cancel");
@@ -1026,10 +1031,15 @@ public abstract partial class StgBase : MonoBehaviour
 
 	/// <summary>
 	/// Runs at every block end, before setEndTalkOption: a card or archive shown with the talk is
-	/// done with, and the script checks its progress.
+	/// done with, and the script checks its progress. Stg12's archive 5 (bArchiveSyuki1005) is
+	/// recorded here, in the slot of ArchiveItem where Stg11 records the same archive.
 	/// </summary>
 	protected virtual void chkEvent()
 	{
+		if (bArchiveSyuki1005)
+		{
+			upDateStringPrefs("ArchiveItem", 8, 14);
+		}
 	}
 
 	/// <summary>

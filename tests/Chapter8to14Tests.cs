@@ -185,9 +185,10 @@ public class Chapter8to14Tests
         {
             log = Go(p, "T3");
             Assert.Equal("battle_text", GameObject.Find("goSearchMenu/SearchText").GetComponent<UISprite>().spriteName);
-            // A wrong item calls up a hand at once.
-            Assert.Contains("damage", Go(p, A(Select("item17"), "send setBgCollider YotumegamiBattle")));
-            Assert.Null(GameObject.Find("goSearchMenu/Reset"));    // no Reset in a battle
+            // Search, open since the door, can't be closed in the battle; a wrong item calls up a hand at once.
+            Go(p, "tap goSearchMenu/Reset");
+            Assert.NotNull(GameObject.Find("goSearchMenu"));
+            Assert.Contains("damage", Go(p, "send setBgCollider YotumegamiBattle"));
             if (item == null) log = Go(p, "wait 22", "T2", "wait 1", "T2", "wait 6");
             else
             {
@@ -282,6 +283,7 @@ public class Chapter8to14Tests
         Assert.NotNull(GameObject.Find("archive_05(Clone)"));
         Ended(Go(p, "T", "wait 2", "T2", "wait 7", "T4", "wait 7", "T2", "wait 6"), 0);
         Assert.Equal("1", Play.Pref("ArchiveNew"));
+        Assert.Equal("00000000100000", Play.Pref("ArchiveItem"));    // archive_05, in Stg11's slot
         Assert.Equal(12, PlayerPrefs.GetInt("ClearStgNum"));
     }
 
