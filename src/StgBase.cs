@@ -14,7 +14,7 @@ using MyLib;
 /// items, the characters' talk menus, cards and the result. A subclass hooks in through the
 /// protected virtual members.
 /// </summary>
-public abstract partial class StgBase : MonoBehaviour
+public abstract class StgBase : MonoBehaviour
 {
 	protected GameManager GC_GameManager;
 
@@ -39,7 +39,9 @@ public abstract partial class StgBase : MonoBehaviour
 	protected bool bEndingComp;
 	protected bool bCharaStandBg;
 	protected string strStandChara;
-	protected bool bArchiveItem1, bArchiveItem2, bArchiveItem3, bArchiveItem4, bArchiveItem5, bArchiveItem6, bArchiveItem7;
+	protected bool bArchiveItem1, bArchiveItem2, bArchiveItem3, bArchiveItem5, bArchiveItem6, bArchiveItem7;
+	// Stg12's archive 5 (set with bArchiveItem5); chkEvent records it.
+	protected bool bArchiveSyuki1005;
 	// Place NN has been shown before (set once setObjBg has built and dressed it).
 	protected bool bFirstShowPlaceBg01, bFirstShowPlaceBg02, bFirstShowPlaceBg03, bFirstShowPlaceBg04, bFirstShowPlaceBg05, bFirstShowPlaceBg06,
 		bFirstShowPlaceBg07, bFirstShowPlaceBg08, bFirstShowPlaceBg09, bFirstShowPlaceBg10, bFirstShowPlaceBg11;
@@ -74,8 +76,8 @@ public abstract partial class StgBase : MonoBehaviour
 	protected List<string> listStrItem = new List<string>();
 	protected string strSelectItemName = "";
 	protected bool bItem1Get, bItem2Get, bItem3Get, bItem4Get, bItem5Get, bItem6Get, bItem7Get, bItem8Get, bItem9Get, bItem10Get,
-		bItem11Get, bItem12Get, bItem13Get, bItem14Get, bItem15Get, bItem16Get, bItem17Get, bItem18Get, bItem19Get, bItem20Get,
-		bItem21Get, bItem22Get, bItem23Get, bItem24Get, bItem25Get, bItem26Get, bItem27Get, bItem28Get, bItem29Get, bItem30Get,
+		bItem11Get, bItem12Get, bItem13Get, bItem14Get, bItem16Get, bItem17Get, bItem18Get, bItem19Get, bItem20Get,
+		bItem21Get, bItem22Get, bItem23Get, bItem25Get, bItem27Get, bItem28Get, bItem29Get,
 		bItem31Get, bItem32Get, bItem33Get, bItem34Get;
 
 	// Characters: the talk menu, who was talked to, and per character a "0"/"1" for each topic heard
@@ -90,6 +92,26 @@ public abstract partial class StgBase : MonoBehaviour
 	protected GameObject goCardItem;
 	protected bool bCardItem1, bCardItem2, bCardItem3, bCardItem4, bCardItem5, bCardItem6, bCardItem7, bCardItem8, bCardItem9;
 	protected bool bCard2Item1, bCard2Item2, bCard2Item3, bCard2Item4, bCard2Item5, bCard2Item6, bCard2Item7, bCard2Item8, bCard2Item9;
+
+	// The drawer's dial lock (Stg8, Stg10): each chapter's setDaiyaruNum turns wheel 1-3 (the
+	// counters, 0-9), notes that the wheel was touched (bDaiyaru*) and opens the lock
+	// (bDaiyaruLockOpen) on its number; its resetBgZmOpt sets the counters back to 0 when the zoom closes.
+	protected int iDaiyaruCounterOne, iDaiyaruCounterTwo, iDaiyaruCounterThree;
+	protected bool bDaiyaruOne, bDaiyaruTwo, bDaiyaruThree, bDaiyaruLockOpen;
+
+	// Stg10's talk statuses of Shiro and Kuro, a "0"/"1" per topic heard
+	protected string strSiroTalkStatus = "0000", strKuroTalkStatus = "0000";
+
+	// Set when a battle starts (Stg10, Stg14): Search then has no Reset (openMenu), and a Reset
+	// already on screen does nothing (closeFooterMenu).
+	protected bool bResetBtnOff;
+
+	// Backgrounds greyed by the talk (Stg9).
+	protected bool bBgGlayColor;
+
+	// The event backdrop behind the black-screen cards (Stg12, Stg14) and Stg12's second fade.
+	protected GameObject goEventBuck;
+	protected GameObject goFadeInOut2;
 
 	// Scratch references
 	protected GameObject goTmp, goTmp2, goTmp3, goTmp4;
@@ -112,12 +134,6 @@ public abstract partial class StgBase : MonoBehaviour
 		}
 		AudioManager.instance._SetData("water", enumSoundType.SE, false, 1f, true);
 
-		// The scripts take Substrings of these at once; Mypage writes them full length on first
-		// launch, a scene opened any other way may find them short.
-		padStringPrefs("ArchiveItem", 14);
-		padStringPrefs("EndingFlg", 12);
-		padStringPrefs("GalleryCard1Flg", 9);
-		padStringPrefs("GalleryCard2Flg", 9);
 		bEndingComp = PlayerPrefs.GetString("EndingFlg").Contains("1");
 
 		AwakeStg();
@@ -419,7 +435,6 @@ public abstract partial class StgBase : MonoBehaviour
 	protected void setObjBaseBg21() { setBaseBg(21); }
 	protected void setObjBaseBg22() { setBaseBg(22); }
 	protected void setObjBaseBg23() { setBaseBg(23); }
-	protected void setObjBaseBg24() { setBaseBg(24); }
 	protected void setObjBaseBg26() { setBaseBg(26); }
 	protected void setObjBaseBg31() { setBaseBg(31); }
 	protected void setObjBaseBg32() { setBaseBg(32); }
@@ -649,15 +664,8 @@ public abstract partial class StgBase : MonoBehaviour
 	/// </summary>
 	protected void upDateStringPrefs(string strKey, int iIndex, int iLength)
 	{
-		string strFlags = padStringPrefs(strKey, iLength);
+		string strFlags = PlayerPrefs.GetString(strKey);
 		PlayerPrefs.SetString(strKey, strFlags.Substring(0, iIndex) + "1" + strFlags.Substring(iIndex + 1));
-	}
-
-	private string padStringPrefs(string strKey, int iLength)
-	{
-		string strFlags = PlayerPrefs.GetString(strKey).PadRight(iLength, '0');
-		PlayerPrefs.SetString(strKey, strFlags);
-		return strFlags;
 	}
 
 	/// <summary>

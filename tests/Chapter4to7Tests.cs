@@ -79,6 +79,8 @@ public class Chapter4to7Tests
         Assert.Contains("Load->Game", p.Do("wait 6"));
         Assert.NotNull(GameObject.Find("SceneManager").GetComponent<ED1>());
         Assert.Equal("100000000000", Play.Pref("EndingFlg"));
+        AudioManager.instance._SetData("match", enumSoundType.SE, false, 0.5f, false);
+        Assert.Equal(0.5f, AudioManager.instance._ReturnSoundVolume("match"));    // Stg6's sounds were freed: it registers anew
     }
 
     [Fact]

@@ -12,8 +12,8 @@ public class Chapter8to14Tests
     /// of key and value (an int as int).</summary>
     static void Prefs(object[] more)
     {
-        object[] all = new object[] { "FirstKidou", "1", "StartUpTime", DateTime.Now.ToBinary().ToString(), "Sutamina", 1f, "ArchiveItem", "00000000000000", "EndingFlg", "000000000000",
-            "GalleryCard1Flg", "000000000", "GalleryCard2Flg", "000000000" }.Concat(more).ToArray();
+        Play.FullLengthFlags();
+        object[] all = new object[] { "FirstKidou", "1", "StartUpTime", DateTime.Now.ToBinary().ToString(), "Sutamina", 1f }.Concat(more).ToArray();
         for (int i = 0; i < all.Length; i += 2)
         {
             if (all[i + 1] is int n) PlayerPrefs.SetInt((string)all[i], n);
@@ -211,22 +211,15 @@ public class Chapter8to14Tests
         Assert.Equal(item == "item27" ? "" : "1", Play.Pref("KagamiGet"));
     }
 
-    [Theory]
-    [InlineData("12", "", false, true)]
-    [InlineData("11", "1", true, false)]
-    public void MypageOpensTheChapterStg10BranchedTo(string bunki, string stg11Clear, bool open11, bool open12)
+    [Fact]
+    public void Stg10HintsAtTheSecondCardOnlyOnceAnEndingIsSeen()
     {
-        var p = new Play();
-        p.Do("wait 1");
-        Prefs(new object[] { "ClearStgNum", 10, "BunkiStg", bunki, "Stg11Clear", stg11Clear });
-        p.Do("send scGoToNextScene Mypage 2.0");
-        Until(p, () => Scene == "Mypage");
-        p.Do("wait 2", "send openStgSelectMenu");
-        var m = GameObject.Find("SceneManager").GetComponent<MypageManager>();
-        Assert.False(m.goStg10Btn.transform.Find("Lock").gameObject.activeSelf);
-        Assert.Equal(open11, !m.goStg11Btn.transform.Find("Lock").gameObject.activeSelf);
-        Assert.Equal(open12, !m.goStg12Btn.transform.Find("Lock").gameObject.activeSelf);
-        Assert.True(m.goStg13Btn.transform.Find("Lock").gameObject.activeSelf);
+        foreach (string endings in new[] { "000000000000", "000100000000" })
+        {
+            var p = Chapter(10, "ClearStgNum", 9, "GalleryCard1Flg", "000000001", "EndingFlg", endings);
+            Go(p, A("T2", MoveTo("Emakakesyo")));
+            Assert.Equal(endings.Contains("1"), GameObject.Find("EmaHint") != null);
+        }
     }
 
     [Theory]

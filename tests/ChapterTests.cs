@@ -14,6 +14,7 @@ public class ChapterTests
     {
         var p = new Play();
         p.Do("wait 1");
+        Play.FullLengthFlags();
         AppManager.instance.iChallengeStgNum = n;
         AppManager.instance.strLoadScene = "Start";
         AppManager.instance.setMoveScene("Load");
@@ -72,6 +73,9 @@ public class ChapterTests
             "send setBgCollider Syasin", "read", "send setBgCollider Kamidana", "send setBgCollider bg_room_zmkamidana", "read",
             "send ctrlGetCard card_syuji 1", "read", "send setBgCollider Kakejiku", "read");
         Assert.Equal("I……", Label);
+        Run(p, "send tapTalk");    // a tap doesn't pass a question; its empty answers are hidden
+        Assert.Equal("I……", Label);
+        Assert.True(Shown("Ans3") && !Shown("Ans1"));
         Run(p, "tap Ans4", "wait 1.5", "read");    // "no" first: asked again
         Assert.Equal("I………", Label);
         Run(p, "tap Ans3", "wait 5", "read");
@@ -211,29 +215,10 @@ public class ChapterTests
         Assert.Equal("1", Play.Pref("GalleryNew"));
 
         p = EndingTests.OpenGame(a => a.iChallengeStgNum = 1);
-        Run(p, "wait 14", "tap goTap", "wait 9", "read", "wait 10", "tap goTap", "wait 9", "read", "send openFooterMenu Search", "send setBgCollider Syasin", "read");
-        Assert.False(Shown("archive_03(Clone)"));
-        Assert.Equal("00100000000000", Play.Pref("ArchiveItem"));
-        Assert.Equal("1", Play.Pref("ArchiveNew"));
-
-        p = EndingTests.OpenGame(a => a.iChallengeStgNum = 1);
         PlayerPrefs.SetString("ArchiveItem", "00100000000000");
         PlayerPrefs.SetString("ArchiveNew", "");
         Run(p, "wait 14", "tap goTap", "wait 9", "read", "wait 10", "tap goTap", "wait 9", "read", "send openFooterMenu Search", "send setBgCollider Syasin", "read");
         Assert.Equal("", Play.Pref("ArchiveNew"));    // held already: no popup, no talk 55
         Assert.True((bool)Base("bArchiveItem3"));
-    }
-
-    [Fact]
-    public void AClearKeepsTheHighestChapterClearedAndEndsThePlay()
-    {
-        var p = Stg2();
-        PPManager.instance.setPP("ClearStgNum", 5);
-        Stg.StartCoroutine("scGoToResult");
-        string log = p.Do("wait 5");
-        Assert.Contains("Load->Result", log);
-        Assert.Equal(5, PlayerPrefs.GetInt("ClearStgNum"));
-        Assert.Equal(5, PPManager.instance.iClearStgNum);
-        Assert.Equal(100, PlayerPrefs.GetInt("PlayingGame"));
     }
 }

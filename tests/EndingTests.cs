@@ -13,6 +13,7 @@ public class EndingTests
     {
         p = p ?? new Play();
         p.Do("wait 1");
+        Play.FullLengthFlags();
         flags(AppManager.instance);
         AppManager.instance.strLoadScene = "Game";
         AppManager.instance.setMoveScene("Load");

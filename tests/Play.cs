@@ -32,4 +32,14 @@ public class Play
     }
 
     public static string Pref(string key) { return PlayerPrefs.GetString(key); }
+
+    /// <summary>The flag strings Mypage writes full length on first launch, for a test that opens
+    /// a later scene without passing Mypage.</summary>
+    public static void FullLengthFlags()
+    {
+        PlayerPrefs.SetString("ArchiveItem", "00000000000000");
+        PlayerPrefs.SetString("EndingFlg", "000000000000");
+        PlayerPrefs.SetString("GalleryCard1Flg", "000000000");
+        PlayerPrefs.SetString("GalleryCard2Flg", "000000000");
+    }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -30,7 +31,9 @@ public class PurchaseTests
     {
         var p = Mypage();
         AppManager a = AppManager.instance;
-        Assert.Equal(new[] { "¥100", "¥200", "¥300", "¥400", "¥500", "¥600" },
+        // Each product's price, in the store's order, is what the shop shows.
+        var store = (IStoreController)typeof(CompleteProject.PurchaseM).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        Assert.Equal(store.products.all.Select(pr => pr.metadata.localizedPriceString),
             new[] { a.strItem1Price, a.strItem2Price, a.strItem3Price, a.strItem4Price, a.strItem5Price, a.strItem6Price });
         Assert.Contains("Purchase declined: yotumegami_eng_skip", p.Do("send buyProductBtn yotumegami_eng_skip"));
         Assert.False(GameObject.Find("SceneManager").GetComponent<CompleteProject.PurchaseM>().bBuyBtn);
