@@ -54,11 +54,11 @@ namespace Host
         /// or at another target of BtnMng's, named before a dot ("SocialManager.call_kiyakuURL").</summary>
         static void Send(string method, string[] args)
         {
+            string[] to = method.Split('.');
             // MypageManager's debug block grants purchases with no store: no button of the released game reaches it.
-            if (method.Split('.').Last().StartsWith("debug")) { Engine.Log("Host: refused, a debug method: " + method); return; }
+            if (to.Last().StartsWith("debug")) { Engine.Log("Host: refused, a debug method: " + method); return; }
             var go = new GameObject("HostButton");
             var bm = go.AddComponent<BtnMng>();
-            string[] to = method.Split('.');
             bm.strFuncName = to.Last();
             bm.BtnTarget = to.Length > 1 ? (EnumBtnTarget)Enum.Parse(typeof(EnumBtnTarget), to[0]) : EnumBtnTarget.SceneManager;
             bm.strArrArg = args;
