@@ -157,6 +157,12 @@ public class AdsManager : MonoBehaviour
     {
         string adUnitId = "ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX";
 
+        // The previous ad object is let go before a new one takes its place.
+        if (this.interstitial != null)
+        {
+            this.interstitial.Destroy();
+        }
+
         // 目的の画面に入ったときの広告用のオブジェクトを生成
         this.interstitial = new InterstitialAd(adUnitId);
 

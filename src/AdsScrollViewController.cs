@@ -169,8 +169,7 @@ public class AdsScrollViewController : MonoBehaviour
 		uiTexture.MakePixelPerfect ();
 		
 		UIEventListener.Get (child).onClick += ( sender ) => {
-			// The Android link is always opened, on every platform.
-			Application.OpenURL(adsObj.androidURL);
+			Application.OpenURL(Application.platform == RuntimePlatform.IPhonePlayer ? adsObj.iosURL : adsObj.androidURL);
 		};
 	}
 

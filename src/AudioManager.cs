@@ -263,7 +263,7 @@ public class AudioManager : MonoBehaviour
 		{
 			for( int i = 0; i < MAX_SOUND; ++i )
 			{
-				if( null != C_SoundClass[i].ASource.clip && SoundName == C_SoundClass[i].SoundName )
+				if( null != C_SoundClass[i].ASource && null != C_SoundClass[i].ASource.clip && SoundName == C_SoundClass[i].SoundName )
 				{
 					return C_SoundClass[i].ASource.clip.length;
 				}
@@ -279,7 +279,7 @@ public class AudioManager : MonoBehaviour
 		{
 			for( int i = 0; i < MAX_SOUND; ++i )
 			{
-				if( null != C_SoundClass[i].ASource.clip && SoundName == C_SoundClass[i].SoundName )
+				if( null != C_SoundClass[i].ASource && null != C_SoundClass[i].ASource.clip && SoundName == C_SoundClass[i].SoundName )
 				{
 					return C_SoundClass[i].ASource.volume;
 				}

@@ -140,8 +140,13 @@ public class BaseNTP : MonoBehaviour
 
     private IEnumerator _GetNow(Action<DateTime?> ActionDateTimeReturn, bool WantToWait = false)
     {
-        // A call made while a sync is running exits here and never invokes its callback.
-        if (bSyncing) yield break;
+        // A call made while a sync is running waits for it and gets its result.
+        if (bSyncing)
+        {
+            while (bSyncing) yield return 0;
+            ActionDateTimeReturn.Invoke(mNewTimer);
+            yield break;
+        }
 
         // Cleared so the loop below waits for this request's reply and not an earlier one.
         mNewTimer = null;
@@ -154,9 +159,9 @@ public class BaseNTP : MonoBehaviour
 
         while (mNewTimer == null)
         {
-            time += Time.deltaTime;
+            time += Time.unscaledDeltaTime;
 
-            // The limit is counted in scaled frame time via deltaTime.
+            // The limit is counted in real frame time, so it also ends while timeScale is 0.
             if(time > fTimeLimit)
             {
                 bSyncing = false;
@@ -207,6 +212,8 @@ public class BaseNTP : MonoBehaviour
 /////////////////////////////////////////
 //以降NTP情報取得ルーチンあり。
 /////////////////////////////////////////
+    private IEnumerator ieWaitForRequest;
+
     private void StartRequestData()
     {
         ClearRequestData();
@@ -219,8 +226,9 @@ public class BaseNTP : MonoBehaviour
 
 
 
-        StopCoroutine(WaitForRequest());
-        StartCoroutine(WaitForRequest());
+        if (ieWaitForRequest != null) StopCoroutine(ieWaitForRequest);
+        ieWaitForRequest = WaitForRequest();
+        StartCoroutine(ieWaitForRequest);
     }
 
 // NTPサーバ一覧 http://support.ntp.org/bin/view/Servers/StratumTwoTimeServers

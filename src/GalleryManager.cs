@@ -141,7 +141,7 @@ public class GalleryManager : MonoBehaviour
     IEnumerator startGameStart()
     {
         AppManager.instance.bGameStartFlg = true;
-        AudioManager.instance._StopEffect("title", 3.0f);
+        AudioManager.instance._StopEffect("gallery", 3.0f);
         goAllNotActive.SetActive(true);
         goFade.SetActive(true);
 
@@ -185,6 +185,7 @@ public class GalleryManager : MonoBehaviour
             goGalleryDetail.GetComponent<TweenPosition>().PlayForward();
         }
         goGalleryDetail.SetActive(true);
+        StopCoroutine("scResetChara");
 
         // setFullBody must run before setBody and setFace. It assigns the atlas that their sprite
         // names are looked up in.

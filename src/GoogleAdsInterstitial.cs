@@ -103,7 +103,10 @@ public class GoogleAdsInterstitial : GoogleAdsMovieRewards {
 	/// </summary>
 	private void RequestInterstitial() {
 		// Each call makes a new InterstitialAd with its own handlers, because one instance is
-		// shown only once and must be replaced.
+		// shown only once and must be replaced. The one replaced is destroyed.
+		if(this.interstitial != null) {
+			this.interstitial.Destroy();
+		}
 		this.interstitial = new InterstitialAd(adUnitId);
 
 		// Add Event Handlers

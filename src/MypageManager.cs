@@ -2468,14 +2468,13 @@ public class MypageManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds 3 points (0.03 of a full gauge) to the stored stamina rather than to the gauge, and
-    /// shows the result. Example: a stored 0.47 becomes about 0.5, labelled "50/100". Nothing is
-    /// saved here. The new value reaches PlayerPrefs at the next savePower or game start, which
-    /// read the gauge.
+    /// Adds 3 points (0.03 of a full gauge) to the gauge and shows the result. Example: a gauge of
+    /// 0.47 becomes about 0.5, labelled "50/100". Nothing is saved here. The new value reaches
+    /// PlayerPrefs at the next savePower or game start, which read the gauge.
     /// </summary>
     public void setKaifukuPower()
     {
-        float fPowerNow = UnityEngine.PlayerPrefs.GetFloat("Sutamina");
+        float fPowerNow = goPowerGauge.GetComponent<UISprite>().fillAmount;
 
         //加算式
         fPowerNow += 0.03f;

@@ -52,6 +52,8 @@ public class NetworkExtensions : MonoBehaviour
 		// A missing or unparsable Content-Length, including a failed request, leaves 0.
 		Int64.TryParse(webRequest.GetResponseHeader("Content-Length"),out fileSize);
 
+		webRequest.Dispose();
+
 		// The callback always runs, even on failure.
 		oDataSize.Invoke(this.ConvertBytesToMegabytes(fileSize));
 	}

@@ -978,14 +978,13 @@ public class ResultManager : MonoBehaviour
         };
     }
     /// <summary>
-    /// Starts from the saved stamina rather than the gauge, so 0.5 saved gives 0.53 shown. Nothing
-    /// is written here; the new value reaches PlayerPrefs on the next save, pause, quit or scene
-    /// change.
+    /// Starts from the gauge, so 0.5 shown gives 0.53, and a second ad 0.56. Nothing is written
+    /// here; the new value reaches PlayerPrefs on the next save, pause, quit or scene change.
     /// </summary>
     public void setKaifukuPower()
     {
         float fNowNum = 0.0f;
-        fNowNum = PlayerPrefs.GetFloat("Sutamina");
+        fNowNum = goPowerGauge.GetComponent<UISprite>().fillAmount;
         fNowNum = fNowNum + 0.03f;
         goPowerGauge.GetComponent<UISprite>().fillAmount = setMarumeProccese(fNowNum);
         float tmp = goPowerGauge.GetComponent<UISprite>().fillAmount * 100.0f;

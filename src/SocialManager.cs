@@ -84,11 +84,11 @@ public class SocialManager : MonoBehaviour {
 
 	// お問い合わせ
 	public void call_Mail () {
-		body    = Uri.EscapeDataString(body);
-		subject = Uri.EscapeDataString(subject);
+		string strBody    = Uri.EscapeDataString(body);
+		string strSubject = Uri.EscapeDataString(subject);
 		// Application.version follows the escaped subject text, so the subject ends with the app
 		// version.
-		Application.OpenURL ("mailto:" + email + "?subject=" + subject + Application.version + "&body=" + body);
+		Application.OpenURL ("mailto:" + email + "?subject=" + strSubject + Application.version + "&body=" + strBody);
 	}
 
 	// プライバシーポリシー
@@ -162,9 +162,9 @@ public class SocialManager : MonoBehaviour {
 			// Asset配下のパスを代入する (Android用)
 			string stWWW = "jar:file://" + Application.dataPath + "!/assets/" + m_stPicPath;
 			using (WWW www  = new WWW(stWWW)) {
-				// Waits at most 10 seconds for the read.
+				// Waits at most 10 seconds for the read; one not done by then fails as an error does.
 				yield return StartCoroutine( WWW_TimeOutCheck( www ,10));
-				if (www.error != null) {
+				if (www.error != null || www.isDone == false) {
 					UnityEngine.Debug.Log("DEBUG www.error" + www.error);
 					SNSshareFlg = true;
 					yield break;

@@ -1154,7 +1154,7 @@ public class Stg10 : StgBase
 						Destroy(GameObject.Find("item18icon(Clone)"));
 						ctrlTalk(830);
 					}
-					else if (bDaiyaruLockOpen || bItem34Get)
+					else if (!bDaiyaruLockOpen)
 					{
 						AudioManager.instance._Play("button");
 						ctrlTalk(514);

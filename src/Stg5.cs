@@ -227,8 +227,8 @@ public class Stg5 : StgBase
 			if (this.strSelectItemName == "item5")
 			{
 				AudioManager.instance._Play("get");
-				UnityEngine.Object.Destroy(GameObject.Find("item1icon(Clone)"));
-				UnityEngine.Object.Destroy(GameObject.Find("item2icon(Clone)"));
+				UnityEngine.Object.Destroy(GameObject.Find("item4icon(Clone)"));
+				UnityEngine.Object.Destroy(GameObject.Find("item5icon(Clone)"));
 				UnityEngine.Object.Destroy(GameObject.Find("ZmItem_item4(Clone)"));
 				this.listStrItem.Remove("item4");
 				this.listStrItem.Remove("item5");

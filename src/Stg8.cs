@@ -643,10 +643,14 @@ public class Stg8 : StgBase
 			this.twpTmp2 = this.goBg.transform.Find("SuzuHidari").gameObject.GetComponent<TweenPosition>();
 			this.twpTmp2.enabled = false;
 		}
-		// Input is released here, but a solved sequence returns early above. In that case
-		// scSuzuGimikKiajyo keeps input blocked and hands over to dialogue 631.
+		// Input is released here, but a solved sequence returns early above, and an earlier tap's
+		// swing ending after it leaves input alone. scSuzuGimikKiajyo keeps input blocked and hands
+		// over to dialogue 631.
 		this.tmpNull();
-		GC_GameManager.goAllNotActive.SetActive(false);
+		if (!this.bSuzuGimikProcessing)
+		{
+			GC_GameManager.goAllNotActive.SetActive(false);
+		}
 		yield break;
 	}
 
@@ -1210,6 +1214,7 @@ public class Stg8 : StgBase
 		// left, left, right, right, left.
 		if (this.strSuzuGimikAns == "1000110")
 		{
+			this.bSuzuGimikProcessing = true;
 			base.StartCoroutine("scSuzuGimikKiajyo");
 			return true;
 		}

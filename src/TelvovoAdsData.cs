@@ -52,6 +52,7 @@ public class TelvovoAdsData : MonoBehaviour
 		WWW www = new WWW(url);
 		yield return www;
 		output(www.text);
+		www.Dispose();
 	}
 
 	/// <summary>

@@ -59,12 +59,16 @@ public class TelvovoAdsManager : UnityAdsMovieRewards
 
     /// <summary>
     /// Requests the configuration, then sets up every ad network whether or not the request
-    /// succeeded. OnConpleted runs before the banner images finish loading.
+    /// succeeded. OnConpleted runs before the banner images finish loading. Once that is done, a
+    /// later call only runs OnConpleted.
     /// </summary>
     IEnumerator _FetchData(Action OnConpleted)
     {
         if (_AdsLoadedSuccessful)
+        {
             OnConpleted();
+            yield break;
+        }
         _AdsLoadedSuccessful = true;
         string URL = "";
 
@@ -302,6 +306,7 @@ public class TelvovoAdsManager : UnityAdsMovieRewards
             Texture myTexture = ((DownloadHandlerTexture)www.downloadHandler).texture;
             OnCompleted("", myTexture);
         }
+        www.Dispose();
     }
 
     #region Force

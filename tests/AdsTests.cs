@@ -88,6 +88,18 @@ public class AdsTests
     }
 
     [Fact]
+    public void ASecondFetchOnlyCallsBack()
+    {
+        var p = PurchaseTests.Mypage();
+        int called = 0;
+        int from = Engine.LogLines.Count;
+        TelvovoAdsManager.Instance.FetchData(() => called++);
+        p.Do("wait 1");
+        Assert.Equal(1, called);
+        Assert.DoesNotContain("TelvovoAdsManager :::", string.Join("\n", Engine.LogLines.Skip(from)));
+    }
+
+    [Fact]
     public void BannerAtStartAndInterstitialOnResumeAndOnEachSceneChange()
     {
         var p = PurchaseTests.Mypage();

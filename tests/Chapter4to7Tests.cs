@@ -81,6 +81,7 @@ public class Chapter4to7Tests
         Assert.Equal("100000000000", Play.Pref("EndingFlg"));
         AudioManager.instance._SetData("match", enumSoundType.SE, false, 0.5f, false);
         Assert.Equal(0.5f, AudioManager.instance._ReturnSoundVolume("match"));    // Stg6's sounds were freed: it registers anew
+        Assert.Equal(0f, AudioManager.instance._ReturnSoundVolume("none") + AudioManager.instance._ReturnSoundLength("none"));   // past the free slots
     }
 
     [Fact]

@@ -97,6 +97,9 @@ public class MypageTests
         Assert.Equal(2, grid.GetComponent<UIGrid>().GetChildList().Count);
         Assert.NotNull(grid.Find("adsItemPrefabRef(Clone)").GetComponent<UITexture>().mainTexture);
         Assert.Contains("OpenURL: https://example.com/android/1", p.Do("tap Grid/adsItemPrefabRef(Clone)"));
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        try { Assert.Contains("OpenURL: https://example.com/ios/1", p.Do("tap Grid/adsItemPrefabRef(Clone)")); }
+        finally { Application.platform = RuntimePlatform.Android; }
         p.Do("tap AdsScrollView/close");
         Assert.Null(GameObject.Find("AdsScrollView"));
     }
@@ -261,6 +264,8 @@ public class MypageTests
         Assert.Equal(1, AppManager.instance.iKaifukuSenbeiTicketNum);
         p.Do("tap PopUp(Clone)/OK", "send setRecovoryPowerAds", "tap YesNo/Yes", "wait 1");
         Assert.Equal("73/100", Gauge);
+        p.Do("send setRecovoryPowerAds", "tap YesNo/Yes", "wait 1");
+        Assert.Equal("76/100", Gauge);   // the second ad adds to the first
     }
 
     [Fact]

@@ -2,7 +2,6 @@
 // program drives, with the engine's state in reach. Tests run one at a time (the engine is one).
 using System;
 using System.IO;
-using System.Reflection;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -19,8 +18,6 @@ public class Play
         Dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Dir);
         before?.Invoke(Dir);
-        // One test process holds many app runs, and each run begins without the store that PurchaseM keeps in a static.
-        typeof(CompleteProject.PurchaseM).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Session = new Session(Dir, ntp);
     }
 

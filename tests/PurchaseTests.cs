@@ -32,7 +32,8 @@ public class PurchaseTests
         var p = Mypage();
         AppManager a = AppManager.instance;
         // Each product's price, in the store's order, is what the shop shows.
-        var store = (IStoreController)typeof(CompleteProject.PurchaseM).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        var store = (IStoreController)typeof(CompleteProject.PurchaseM).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Instance)
+            .GetValue(GameObject.Find("SceneManager").GetComponent<CompleteProject.PurchaseM>());
         Assert.Equal(store.products.all.Select(pr => pr.metadata.localizedPriceString),
             new[] { a.strItem1Price, a.strItem2Price, a.strItem3Price, a.strItem4Price, a.strItem5Price, a.strItem6Price });
         Assert.Contains("Purchase declined: yotumegami_eng_skip", p.Do("send buyProductBtn yotumegami_eng_skip"));
@@ -56,6 +57,17 @@ public class PurchaseTests
         Assert.Equal("0", PPManager.instance.getPPPurchase("yotumegami_eng_noad"));
         Assert.False(AppManager.instance.bkakinNoAd);
         Assert.Contains("yotumegami_eng_noad --|-- ×", History(p));
+    }
+
+    [Fact]
+    public void TheStoreAnswersThePurchaseMOfTheSceneOnScreen()
+    {
+        var p = Mypage();
+        p.Do("send scGoToNextScene Result 2.0", "wait 10");
+        Assert.Equal("Result", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        var pm = GameObject.Find("PurchaseM").GetComponent<CompleteProject.PurchaseM>();
+        pm.buyProductBtn(new[] { "yotumegami_eng_skip" });
+        Assert.False(pm.bBuyBtn);   // cleared by its own OnPurchaseFailed
     }
 
     [Fact]

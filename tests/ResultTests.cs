@@ -136,8 +136,9 @@ public class ResultTests
     {
         var p = AfterClear(3, () => PlayerPrefs.SetFloat("Sutamina", 0.5f));
         Assert.Contains("If you watch video ad, You will recovery 3%", p.Do("send setRecovoryPower", "screen"));
-        Assert.Contains("GaugeText \"53/100\"", p.Do("tap Yes", "wait 1", "screen"));
+        Assert.Contains("GaugeText \"53/100\"", p.Do("tap Yes", "wait 0.2", "screen"));
         Assert.Equal(1, PlayerPrefs.GetInt("AdsWatchedCount"));
+        Assert.Contains("GaugeText \"56/100\"", p.Do("send setRecovoryPower", "tap Yes", "wait 0.2", "screen"));
         p.Do("send setRecovoryPower", "tap No");
         Assert.True(Shown("goKakinMenu"));
         p.Do("send closeShopMenu");

@@ -19,6 +19,9 @@ public class SocialTests
         Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.example.adventure", log);
         Assert.Contains("OpenURL: mailto:info-appli-en@company.example?subject=%5BInquiry%3AAdventure%20%281.0%29%5D&body=%0A%0APlease", log);
         Assert.Equal(1, PlayerPrefs.GetInt("Review"));
+        // The inquiry button escapes its fields afresh on each tap.
+        string mail = "OpenURL: mailto:info-appli-en@company.example?subject=%5BInquiry%3A1.0&body=Please%20write%20your%20inquiry%20here";
+        Assert.Contains(mail + "\n" + mail, p.Do("send SocialManager.call_Mail", "send SocialManager.call_Mail"));
     }
 
     [Fact]

@@ -18,11 +18,11 @@ namespace CompleteProject
         public UILabel uilConfirm;
 
         /// <summary>
-        /// Static so one store connection is shared across scene loads and PurchaseM instances.
-        /// Both fields are set together in OnInitialized.
+        /// Each PurchaseM initializes the store in its Start, so the store's callbacks reach the
+        /// PurchaseM of the scene on screen. Both fields are set together in OnInitialized.
         /// </summary>
-        private static IStoreController m_StoreController;
-        private static IExtensionProvider m_StoreExtensionProvider;
+        private IStoreController m_StoreController;
+        private IExtensionProvider m_StoreExtensionProvider;
 
         private static string noconsumable_item_1 = "yotumegami_eng_platinum_set";
         private static string noconsumable_item_2 = "yotumegami_eng_mugen_odango";
@@ -78,8 +78,7 @@ namespace CompleteProject
             {
                 ResultMng = GameObject.Find("SceneManager").GetComponent<ResultManager>();
             }
-            // A PurchaseM in a later scene reuses the static store instead of initializing it
-            // again.
+            // A PurchaseM in a later scene initializes the store again and becomes its listener.
             if (m_StoreController == null)
             {
                 this.InitializePurchasing();
@@ -88,8 +87,7 @@ namespace CompleteProject
             // SE setting
             AudioManager.instance._SetData("button", enumSoundType.SE, false, 0.7f, false);
 
-            // A new DataService is created on every Start, including when the store is already
-            // initialized.
+            // A new DataService is created on every Start.
             mDataService = new DataService("PurchaseDatabase.bytes");
             mDataService.InitSQLite();
 
@@ -563,7 +561,12 @@ namespace CompleteProject
                 //validate success
                 if (bResult)
                 {
-                    ProcessPurchase_GetItem(data);
+                    // A grant that fails leaves the purchase pending, so the store delivers it
+                    // again on a later start.
+                    if (!ProcessPurchase_GetItem(data))
+                    {
+                        return;
+                    }
                 }
                 else
                 {

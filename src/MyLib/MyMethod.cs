@@ -28,8 +28,7 @@ namespace MyLib
         }
         public static void setLocalRotate(ref GameObject goObj, Vector3 v3Rotate)
         {
-            // This sets the world rotation, not the rotation relative to the parent.
-            goObj.transform.rotation = Quaternion.Euler(v3Rotate);
+            goObj.transform.localRotation = Quaternion.Euler(v3Rotate);
         }
         /// <summary>
         /// custom setting

@@ -123,6 +123,11 @@ namespace GoogleMobileAds.Api
 			OnAdOpening?.Invoke(this, EventArgs.Empty);
 			OnAdClosed?.Invoke(this, EventArgs.Empty);
 		}
+
+		public void Destroy()
+		{
+			Debug.Log("Interstitial destroyed: " + adUnitId);
+		}
 	}
 #pragma warning restore CS0067
 

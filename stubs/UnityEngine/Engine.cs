@@ -266,6 +266,10 @@ namespace UnityStandIn
         {
             foreach (Coroutine co in coroutines) if (co.owner == owner && co.routine == routine) co.done = true;
         }
+        internal static void StopCoroutine(MonoBehaviour owner, string name)
+        {
+            foreach (Coroutine co in coroutines) if (co.owner == owner && co.name == name) co.done = true;
+        }
         static void Advance(Coroutine co)
         {
             co.stepFrame = Frame;

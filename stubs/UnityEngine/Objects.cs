@@ -151,9 +151,12 @@ namespace UnityEngine
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return;
             }
-            StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null));
+            Coroutine co = StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null));
+            if (co != null) co.name = methodName;
         }
         public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, routine); }
+        /// <summary>Stops the coroutines of this behaviour started by that name.</summary>
+        public void StopCoroutine(string methodName) { Engine.StopCoroutine(this, methodName); }
         public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
         public void CancelInvoke() { Engine.CancelInvoke(this); }
         public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
@@ -199,7 +202,7 @@ namespace UnityEngine
 
         public Vector3 localPosition { get; set; }
         public Vector3 localScale { get; set; } = Vector3.one;
-        public Quaternion rotation { get; set; }
+        public Quaternion localRotation { get; set; }
         public Vector3 position { get { return parentTf == null ? localPosition : parentTf.position + localPosition; } }
     }
 }

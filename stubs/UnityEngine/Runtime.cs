@@ -15,6 +15,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal System.Collections.IEnumerator routine;
+        internal string name;
         internal Func<bool> wait;
         internal bool done, endOfFrame;
         internal int stepFrame;
@@ -49,6 +50,7 @@ namespace UnityEngine
     public class Time
     {
         public static float deltaTime { get { return Engine.Step; } }
+        public static float unscaledDeltaTime { get { return Engine.Step; } }
         public static float time { get { return (float)Engine.Now; } }
         public static float realtimeSinceStartup { get { return (float)Engine.Now; } }
     }
@@ -64,7 +66,8 @@ namespace UnityEngine
         public static string identifier { get { return "com.example.adventure"; } }
         public static string productName { get { return "Adventure"; } }
         public static string version { get { return "1.0"; } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+        /// <summary>An Android phone; a test may make it another.</summary>
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static int targetFrameRate { get; set; }
         public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
