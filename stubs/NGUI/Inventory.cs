@@ -21,19 +21,19 @@ public class InvBaseItem
 
 public class InvGameItem
 {
-    // Twelve grades, worst first.
+    // Twelve grades, in NGUI's order: Broken first, Legendary last.
     public enum Quality
     {
         Broken,
-        Poor,
+        Cursed,
+        Damaged,
         Worn,
-        Common,
         Sturdy,
-        Fine,
+        Polished,
+        Improved,
+        Crafted,
         Superior,
-        Masterwork,
         Enchanted,
-        Rare,
         Epic,
         Legendary,
     }
