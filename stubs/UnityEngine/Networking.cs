@@ -15,7 +15,7 @@ namespace UnityStandIn
         public byte[] bytes = new byte[0];
         public string error;
         public long status;
-        public bool network;
+        public bool networkError;
         public WebHeaderCollection headers = new WebHeaderCollection();
         Task task;
         public bool Done { get { return task == null || task.IsCompleted; } }
@@ -37,7 +37,7 @@ namespace UnityStandIn
                 : url.StartsWith("file://") ? url.Substring(7) : url;
             if (path.Contains("?")) path = path.Substring(0, path.IndexOf('?'));
             try { bytes = File.ReadAllBytes(Uri.UnescapeDataString(path)); status = 200; }
-            catch (Exception e) { error = "Cannot read " + path + ": " + e.Message; network = true; }
+            catch (Exception e) { error = "Cannot read " + path + ": " + e.Message; networkError = true; }
         }
 
         void Http(string url, string method, int timeoutSec)
@@ -54,7 +54,7 @@ namespace UnityStandIn
                 using (r) Read(r);
                 error = "HTTP/1.1 " + status + " " + r.StatusDescription;
             }
-            catch (Exception e) { error = e.Message; network = true; }
+            catch (Exception e) { error = e.Message; networkError = true; }
         }
 
         void Read(HttpWebResponse resp)
@@ -116,7 +116,7 @@ namespace UnityEngine.Networking
         public DownloadHandler downloadHandler { get { return handler; } }
         public bool isDone { get { return fetch != null && fetch.Done; } }
         public string error { get { return isDone ? fetch.error : null; } }
-        public bool isNetworkError { get { return isDone && fetch.network; } }
+        public bool isNetworkError { get { return isDone && fetch.networkError; } }
         public bool isHttpError { get { return isDone && fetch.status >= 400; } }
         public string GetResponseHeader(string name) { return isDone ? fetch.headers[name] : null; }
 

@@ -209,8 +209,8 @@ namespace UnityEngine
             if (wav.Length >= 44)
             {
                 int byteRate = BitConverter.ToInt32(wav, 28);
-                int data = Encoding.ASCII.GetString(wav).IndexOf("data", 12, StringComparison.Ordinal);
-                if (byteRate > 0 && data > 0) length = BitConverter.ToInt32(wav, data + 4) / (float)byteRate;
+                int dataChunk = Encoding.ASCII.GetString(wav).IndexOf("data", 12, StringComparison.Ordinal);
+                if (byteRate > 0 && dataChunk > 0) length = BitConverter.ToInt32(wav, dataChunk + 4) / (float)byteRate;
             }
         }
         public float length { get; }
