@@ -30,13 +30,13 @@ namespace Host
             {
                 new InvBaseItem { id16 = 0, name = "Sword", slot = InvBaseItem.Slot.Weapon, minItemLevel = 1, maxItemLevel = 10 },
                 new InvBaseItem { id16 = 1, name = "Shield", slot = InvBaseItem.Slot.Shield, minItemLevel = 1, maxItemLevel = 5 },
-                new InvBaseItem { id16 = 2, name = "Helmet", slot = InvBaseItem.Slot.Head, minItemLevel = 2, maxItemLevel = 3 },
+                new InvBaseItem { id16 = 2, name = "Armor", slot = InvBaseItem.Slot.Body, minItemLevel = 2, maxItemLevel = 3 },
             }));
             GameObject player = Scenes.Obj("Player");
             InvEquipment equipment = Scenes.Add<InvEquipment>(player);
             Scenes.Add<EquipItems>(player, e => e.itemIDs = new[] { 0, 2, 9 });
             Scenes.Add<EquipRandomItem>(Scenes.Obj("EquipRandom"), e => e.equipment = equipment);
-            foreach (InvBaseItem.Slot slot in new[] { InvBaseItem.Slot.Weapon, InvBaseItem.Slot.Shield, InvBaseItem.Slot.Head })
+            foreach (InvBaseItem.Slot slot in new[] { InvBaseItem.Slot.Weapon, InvBaseItem.Slot.Shield, InvBaseItem.Slot.Body })
             {
                 GameObject go = Scenes.Obj(slot + "Slot");
                 UILabel label = go.AddComponent<UILabel>();

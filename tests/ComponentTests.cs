@@ -34,10 +34,10 @@ public class ComponentTests
         string screen = p.Do("screen");
         Assert.Contains("WeaponSlot \"Sword\"", screen);
         Assert.Contains("ShieldSlot \"\"", screen);
-        Assert.Contains("HeadSlot \"Helmet\"", screen);
+        Assert.Contains("BodySlot \"Armor\"", screen);
 
         var equipment = Find<InvEquipment>("Player");
-        var slots = new[] { InvBaseItem.Slot.Weapon, InvBaseItem.Slot.Shield, InvBaseItem.Slot.Head };
+        var slots = new[] { InvBaseItem.Slot.Weapon, InvBaseItem.Slot.Shield, InvBaseItem.Slot.Body };
         InvGameItem[] before = slots.Select(equipment.GetItem).ToArray();
         p.Do("tap EquipRandom", "wait 0.2");
         InvGameItem[] after = slots.Select(equipment.GetItem).ToArray();

@@ -9,7 +9,7 @@ public class InvBaseItem
     {
         Weapon,
         Shield,
-        Head,
+        Body,
     }
 
     public int id16;
