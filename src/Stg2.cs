@@ -113,7 +113,7 @@ public class Stg2 : StgBase
         // The auto fade runs for every finished talk; talk 368 additionally moves on to the result
         // screen.
         StartCoroutine("scAutoFadeMoveTalk", strArrArg);
-        switch (((object)strArrArg[0]).ToString())
+        switch (strArrArg[0].ToString())
         {
             case "30":
                 break;
@@ -147,7 +147,7 @@ public class Stg2 : StgBase
 
     protected override void setNextTalkOpt(string[] iTalkNo)
     {
-        string text = ((object)iTalkNo[0]).ToString();
+        string text = iTalkNo[0].ToString();
         if (text == "77")
         {
             goBg.GetComponent<TweenColor>().enabled = true;
@@ -175,7 +175,7 @@ public class Stg2 : StgBase
         {
             return;
         }
-        string strColliderName = ((object)strArrArgs[0]).ToString();
+        string strColliderName = strArrArgs[0].ToString();
         switch (strColliderName)
         {
             case "Toriiue":
@@ -423,7 +423,7 @@ public class Stg2 : StgBase
         AudioManager.instance._Play("button");
         // The chosen answer flashes for one second while input is blocked, then the menu and talk
         // window are removed before the next talk starts.
-        goQuestionMenu.transform.Find("Ans" + ((object)strArrArgs[0]).ToString()).gameObject.GetComponent<TweenColor>().enabled = true;
+        goQuestionMenu.transform.Find("Ans" + strArrArgs[0].ToString()).gameObject.GetComponent<TweenColor>().enabled = true;
         GC_GameManager.goAllNotActive.SetActive(value: true);
         yield return new WaitForSeconds(1f);
         GC_GameManager.goAllNotActive.SetActive(value: false);
@@ -436,7 +436,7 @@ public class Stg2 : StgBase
         switch (GC_GameManager.uilFullLabel.text)
         {
             case "\"Well… What should I do first?\"":
-                if (((object)strArrArgs[0]).ToString() == "4")
+                if (strArrArgs[0].ToString() == "4")
                 {
                     ctrlTalk(303);
                     break;
@@ -444,7 +444,7 @@ public class Stg2 : StgBase
                 ctrlTalk(347);
                 break;
             case "\"Wash the left hand, and then…\"":
-                if (((object)strArrArgs[0]).ToString() == "3")
+                if (strArrArgs[0].ToString() == "3")
                 {
                     ctrlTalk(314);
                     break;
@@ -452,7 +452,7 @@ public class Stg2 : StgBase
                 ctrlTalk(347);
                 break;
             case "\"Well…next…\"":
-                if (((object)strArrArgs[0]).ToString() == "4")
+                if (strArrArgs[0].ToString() == "4")
                 {
                     ctrlTalk(324);
                     break;
@@ -460,7 +460,7 @@ public class Stg2 : StgBase
                 ctrlTalk(347);
                 break;
             case "\"Wash the mouth and…\"":
-                if (((object)strArrArgs[0]).ToString() == "2")
+                if (strArrArgs[0].ToString() == "2")
                 {
                     ctrlTalk(335);
                     break;
@@ -468,7 +468,7 @@ public class Stg2 : StgBase
                 ctrlTalk(347);
                 break;
             case "\"Then last step is…\"":
-                if (((object)strArrArgs[0]).ToString() == "1")
+                if (strArrArgs[0].ToString() == "1")
                 {
                     ctrlTalk(360);
                     break;
@@ -493,7 +493,7 @@ public class Stg2 : StgBase
             AudioManager.instance._Play("button");
             ctrlTalk(369);
             bItemWrongTalking = true;
-            strTalkingChara = ((object)strCharaNum[0]).ToString();
+            strTalkingChara = strCharaNum[0].ToString();
             return;
         }
         if (bCharaStandBg && bItemWrongTalking)
@@ -511,20 +511,20 @@ public class Stg2 : StgBase
         if (bCharaStandBg && bTalkingChara)
         {
             resetStandChara();
-            setStandChara(((object)strCharaNum[0]).ToString());
+            setStandChara(strCharaNum[0].ToString());
         }
         bTalkingChara = true;
         GC_GameManager.goFooter.SetActive(value: false);
         makeQuestion(strCharaNum[0]);
         setChkOn(strCharaNum[0]);
-        strTalkingChara = ((object)strCharaNum[0]).ToString();
+        strTalkingChara = strCharaNum[0].ToString();
     }
 
     protected override void setItemGousei(string[] strArrArgs)
     {
         if (!(strSelectItemName == ""))
         {
-            string strTargetItem = ((object)strArrArgs[0]).ToString();
+            string strTargetItem = strArrArgs[0].ToString();
             // Combining works only by dropping item1 onto item2. Both are removed from the list
             // and their icons destroyed before item3 is granted, so the item box is rebuilt
             // without them.
@@ -548,7 +548,7 @@ public class Stg2 : StgBase
 
     protected override void destroyZmItemTalkOpt(string[] strArrArgs)
     {
-        switch (((object)strArrArgs[0]).ToString())
+        switch (strArrArgs[0].ToString())
         {
             case "item1":
                 ctrlTalk(272);
@@ -591,10 +591,10 @@ public class Stg2 : StgBase
         Object.Destroy(goTalkMenu);
         goTalkMenu = null;
         GC_GameManager.goFooter.SetActive(value: true);
-        string text = ((object)strArrArgs[0]).ToString();
+        string text = strArrArgs[0].ToString();
         if (text == "1")
         {
-            if (((object)strArrArgs[1]).ToString() == "40")
+            if (strArrArgs[1].ToString() == "40")
             {
                 ctrlTalk(110);
                 strImigoTalkStatus = setStatusChage(strImigoTalkStatus, 1);
@@ -602,7 +602,7 @@ public class Stg2 : StgBase
         }
         else if (text == "2")
         {
-            if (((object)strArrArgs[1]).ToString() == "40")
+            if (strArrArgs[1].ToString() == "40")
             {
                 ctrlTalk(131);
                 strImigoTalkStatus = setStatusChage(strImigoTalkStatus, 2);
