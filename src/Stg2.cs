@@ -147,8 +147,7 @@ public class Stg2 : StgBase
 
     protected override void setNextTalkOpt(string[] iTalkNo)
     {
-        string text = iTalkNo[0].ToString();
-        if (text == "77")
+        if (iTalkNo[0].ToString() == "77")
         {
             goBg.GetComponent<TweenColor>().enabled = true;
         }

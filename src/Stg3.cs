@@ -140,10 +140,9 @@ public class Stg3 : StgBase
 	protected override void setEndTalkOption(string[] strArrArg)
 	{
 		StartCoroutine("scAutoFadeMoveTalk", strArrArg);
-		string text = strArrArg[0];
 		// Talk 335 ends the stage. The auto-fade coroutine has already started for every talk end,
 		// including this one.
-		if (text == "335")
+		if (strArrArg[0] == "335")
 		{
 			StartCoroutine("scGoToResult");
 		}
@@ -555,8 +554,7 @@ public class Stg3 : StgBase
 		UnityEngine.Object.Destroy(goTalkMenu);
 		goTalkMenu = null;
 		GC_GameManager.goFooter.SetActive(value: true);
-		string text = strArrArgs[0];
-		switch (text)
+		switch (strArrArgs[0])
 		{
 		case "1":
 			if (strArrArgs[1] == "40")
@@ -680,14 +678,12 @@ public class Stg3 : StgBase
 
 	protected override void ctrlGetCard(string[] strTargetCardItem)
 	{
-		string customEventName = "Gallery_GetCard";
 		Dictionary<string, object> dictionary = new Dictionary<string, object>();
 		// The analytics payload has one key/value pair, the card name mapped to the given value.
 		dictionary.Add(strTargetCardItem[0], strTargetCardItem[1]);
-		UnityEngine.Analytics.Analytics.CustomEvent(customEventName, dictionary);
+		UnityEngine.Analytics.Analytics.CustomEvent("Gallery_GetCard", dictionary);
 		AudioManager.instance._Play("start");
-		string text = strTargetCardItem[0];
-		if (text == "card_imigo")
+		if (strTargetCardItem[0] == "card_imigo")
 		{
 			if (!bCardItem2)
 			{

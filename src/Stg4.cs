@@ -261,8 +261,7 @@ public class Stg4 : StgBase
 	{
 		AudioManager.instance._Play("button");
 		GameObject goAnswer = this.goQuestionMenu.transform.Find("Ans" + strArrArgs[0].ToString()).gameObject;
-		TweenColor tweenColor = goAnswer.GetComponent<TweenColor>();
-		tweenColor.enabled = true;
+		goAnswer.GetComponent<TweenColor>().enabled = true;
 		GC_GameManager.goAllNotActive.SetActive(true);
 		yield return new WaitForSeconds(1f);
 		GC_GameManager.goAllNotActive.SetActive(false);

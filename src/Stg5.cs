@@ -102,10 +102,9 @@ public class Stg5 : StgBase
 	protected override void setEndTalkOption(string[] strArrArg)
 	{
 		base.StartCoroutine("scAutoFadeMoveTalk", strArrArg);
-		string text = strArrArg[0].ToString();
 		// Talk 152 ends the stage. The still picture is cleared on every talk end no matter which
 		// talk it was.
-		if (text == "152")
+		if (strArrArg[0].ToString() == "152")
 		{
 			base.StartCoroutine("scGoToResult");
 		}
@@ -187,8 +186,7 @@ public class Stg5 : StgBase
 	{
 		AudioManager.instance._Play("button");
 		GameObject goAnswer = this.goQuestionMenu.transform.Find("Ans" + strArrArgs[0].ToString()).gameObject;
-		TweenColor tweenColor = goAnswer.GetComponent<TweenColor>();
-		tweenColor.enabled = true;
+		goAnswer.GetComponent<TweenColor>().enabled = true;
 		GC_GameManager.goAllNotActive.SetActive(true);
 		yield return new WaitForSeconds(1f);
 		GC_GameManager.goAllNotActive.SetActive(false);
