@@ -590,8 +590,8 @@ public class Stg2 : StgBase
         Object.Destroy(goTalkMenu);
         goTalkMenu = null;
         GC_GameManager.goFooter.SetActive(value: true);
-        string text = strArrArgs[0].ToString();
-        if (text == "1")
+        string strTopic = strArrArgs[0].ToString();
+        if (strTopic == "1")
         {
             if (strArrArgs[1].ToString() == "40")
             {
@@ -599,7 +599,7 @@ public class Stg2 : StgBase
                 strImigoTalkStatus = setStatusChage(strImigoTalkStatus, 1);
             }
         }
-        else if (text == "2")
+        else if (strTopic == "2")
         {
             if (strArrArgs[1].ToString() == "40")
             {

@@ -678,10 +678,10 @@ public class Stg3 : StgBase
 
 	protected override void ctrlGetCard(string[] strTargetCardItem)
 	{
-		Dictionary<string, object> dictionary = new Dictionary<string, object>();
+		Dictionary<string, object> dicEventParameters = new Dictionary<string, object>();
 		// The analytics payload has one key/value pair, the card name mapped to the given value.
-		dictionary.Add(strTargetCardItem[0], strTargetCardItem[1]);
-		UnityEngine.Analytics.Analytics.CustomEvent("Gallery_GetCard", dictionary);
+		dicEventParameters.Add(strTargetCardItem[0], strTargetCardItem[1]);
+		UnityEngine.Analytics.Analytics.CustomEvent("Gallery_GetCard", dicEventParameters);
 		AudioManager.instance._Play("start");
 		if (strTargetCardItem[0] == "card_imigo")
 		{

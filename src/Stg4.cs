@@ -117,16 +117,16 @@ public class Stg4 : StgBase
 		// The auto fade coroutine is started for every talk end, before the per-talk handling
 		// below.
 		base.StartCoroutine("scAutoFadeMoveTalk", strArrArg);
-		string text = strArrArg[0].ToString();
-		if (text != null)
+		string strTalkNo = strArrArg[0].ToString();
+		if (strTalkNo != null)
 		{
-			if (!(text == "123"))
+			if (!(strTalkNo == "123"))
 			{
-				if (!(text == "188"))
+				if (!(strTalkNo == "188"))
 				{
-					if (text != "366")
+					if (strTalkNo != "366")
 					{
-						if (text == "382")
+						if (strTalkNo == "382")
 						{
 							this.goBg.transform.Find("Makoto").gameObject.SetActive(true);
 						}
@@ -139,12 +139,12 @@ public class Stg4 : StgBase
 				}
 				else
 				{
-					string value = PlayerPrefs.GetString("GalleryCard1Flg");
-					string value2 = PlayerPrefs.GetString("GalleryCard2Flg");
+					string strCard1Flg = PlayerPrefs.GetString("GalleryCard1Flg");
+					string strCard2Flg = PlayerPrefs.GetString("GalleryCard2Flg");
 					// The second card page is given only after the first page is saved and an
 					// ending is complete. It is never given twice, because character 5 of
 					// GalleryCard2Flg must still be "0".
-					if (value.Substring(5, 1) == "1" && value2.Substring(5, 1) == "0" && this.bEndingComp)
+					if (strCard1Flg.Substring(5, 1) == "1" && strCard2Flg.Substring(5, 1) == "0" && this.bEndingComp)
 					{
 						this.ctrlGetCard(new string[]
 						{
@@ -210,16 +210,16 @@ public class Stg4 : StgBase
 		{
 			return;
 		}
-		string text = strArrArgs[0].ToString();
-		if (text != null)
+		string strColliderName = strArrArgs[0].ToString();
+		if (strColliderName != null)
 		{
-			if (!(text == "Tukue"))
+			if (!(strColliderName == "Tukue"))
 			{
-				if (!(text == "TV"))
+				if (!(strColliderName == "TV"))
 				{
-					if (text != "Tana")
+					if (strColliderName != "Tana")
 					{
-						if (text == "Makoto")
+						if (strColliderName == "Makoto")
 						{
 							AudioManager.instance._Play("button");
 							if (this.strSelectItemName == "item30")
@@ -268,8 +268,8 @@ public class Stg4 : StgBase
 		UnityEngine.Object.Destroy(this.goQuestionMenu);
 		this.goQuestionMenu = null;
 		GC_GameManager.C_TalkObj.goParrent.SetActive(false);
-		string text = GC_GameManager.uilFullLabel.text;
-		if (text == "I…")
+		string strPrompt = GC_GameManager.uilFullLabel.text;
+		if (strPrompt == "I…")
 		{
 			if (strArrArgs[0].ToString() == "3")
 			{
@@ -282,7 +282,7 @@ public class Stg4 : StgBase
 				yield break;
 			}
 		}
-		else if (text == "I……")
+		else if (strPrompt == "I……")
 		{
 			if (strArrArgs[0].ToString() == "3")
 			{
@@ -300,7 +300,7 @@ public class Stg4 : StgBase
 				yield break;
 			}
 		}
-		else if (text == "I………")
+		else if (strPrompt == "I………")
 		{
 			if (strArrArgs[0].ToString() == "3")
 			{
@@ -373,8 +373,8 @@ public class Stg4 : StgBase
 
 	protected override void ctrlGetArchive(string[] strTargetArchiveItem)
 	{
-		string text = strTargetArchiveItem[0];
-		if (text != null && text == "archive_01")
+		string strArchiveName = strTargetArchiveItem[0];
+		if (strArchiveName != null && strArchiveName == "archive_01")
 		{
 			this.ctrlTalk(124, true, true);
 			if (GC_GameManager.goOverRay.activeSelf)
@@ -399,10 +399,10 @@ public class Stg4 : StgBase
 			}
 		});
 		AudioManager.instance._Play("start");
-		string text = strTargetCardItem[0];
-		if (text != null)
+		string strCardName = strTargetCardItem[0];
+		if (strCardName != null)
 		{
-			if (text == "card_makoto")
+			if (strCardName == "card_makoto")
 			{
 				// Nothing more happens once both pages are owned, including no popup and no sound
 				// beyond "start".

@@ -125,12 +125,12 @@ public class Stg5 : StgBase
 	/// </summary>
 	protected override void setNextTalkOpt(string[] iTalkNo)
 	{
-		string text = iTalkNo[0].ToString();
-		if (text != null)
+		string strTalkNo = iTalkNo[0].ToString();
+		if (strTalkNo != null)
 		{
-			if (!(text == "107"))
+			if (!(strTalkNo == "107"))
 			{
-				if (!(text == "110"))
+				if (!(strTalkNo == "110"))
 				{
 					return;
 				}
@@ -193,10 +193,10 @@ public class Stg5 : StgBase
 		UnityEngine.Object.Destroy(this.goQuestionMenu);
 		this.goQuestionMenu = null;
 		GC_GameManager.C_TalkObj.goParrent.SetActive(false);
-		string text = GC_GameManager.uilFullLabel.text;
+		string strPrompt = GC_GameManager.uilFullLabel.text;
 		// Only the "……" prompt sends answer 3 or 4 to a talk. Any other answer just closes the
 		// menu.
-		if (text != null && text == "……")
+		if (strPrompt != null && strPrompt == "……")
 		{
 			if (strArrArgs[0].ToString() == "3")
 			{
@@ -217,10 +217,10 @@ public class Stg5 : StgBase
 		{
 			return;
 		}
-		string text = strArrArgs[0].ToString();
+		string strTargetItem = strArrArgs[0].ToString();
 		// item4 and item5 combine in either order to make item6. Both names are taken out of
 		// listStrItem before item6 is added.
-		if (text == "item4")
+		if (strTargetItem == "item4")
 		{
 			if (this.strSelectItemName == "item5")
 			{
@@ -243,7 +243,7 @@ public class Stg5 : StgBase
 				this.setItemBox();
 			}
 		}
-		else if (text == "item5")
+		else if (strTargetItem == "item5")
 		{
 			if (this.strSelectItemName == "item4")
 			{
@@ -263,7 +263,7 @@ public class Stg5 : StgBase
 				this.setItemBox();
 			}
 		}
-		else if (text == "item7")
+		else if (strTargetItem == "item7")
 		{
 			AudioManager.instance._Play("get");
 			UnityEngine.Object.Destroy(GameObject.Find("item7icon(Clone)"));
@@ -329,10 +329,10 @@ public class Stg5 : StgBase
 		UnityEngine.Object.Destroy(this.goTalkMenu);
 		this.goTalkMenu = null;
 		GC_GameManager.goFooter.SetActive(true);
-		string text = strArrArgs[0].ToString();
+		string strTopic = strArrArgs[0].ToString();
 		// Option 1 and option 2 set status positions 1 and 2 for character 40. chkComment compares
 		// the result against "1100".
-		if (text == "1")
+		if (strTopic == "1")
 		{
 			if (strArrArgs[1].ToString() == "40")
 			{
@@ -340,7 +340,7 @@ public class Stg5 : StgBase
 				this.strImigoTalkStatus = base.setStatusChage(this.strImigoTalkStatus, 1);
 			}
 		}
-		else if (text == "2")
+		else if (strTopic == "2")
 		{
 			if (strArrArgs[1].ToString() == "40")
 			{
