@@ -149,7 +149,7 @@ public class Stg9 : StgBase {
     protected override void setEndTalkOption(string[] strArrArg) {
         // Runs for every talk end, before the per-talk branches below.
         StartCoroutine("scAutoFadeMoveTalk", strArrArg);
-        switch (((object)strArrArg[0]).ToString()) {
+        switch (strArrArg[0].ToString()) {
             case "61":
                 // bNameQuestion is set only when the confirmed name is "Sahara Mai", so any other
                 // name reaches ending 2 at talk 61.
@@ -196,7 +196,7 @@ public class Stg9 : StgBase {
         AudioManager.instance._Play("button");
         // Lights the chosen answer, whose object name is "Ans" plus the choice number, from 1 to
         // 4.
-        goQuestionMenu.transform.Find("Ans" + ((object)strArrArgs[0]).ToString()).gameObject.GetComponent<TweenColor>().enabled = true;
+        goQuestionMenu.transform.Find("Ans" + strArrArgs[0].ToString()).gameObject.GetComponent<TweenColor>().enabled = true;
         // Blocks all input for the 1 s highlight so a second answer cannot be picked before the
         // menu is destroyed.
         GC_GameManager.goAllNotActive.SetActive(true);
@@ -213,41 +213,41 @@ public class Stg9 : StgBase {
         {
             case "My family name is…":
             // Choices other than 1 to 4 leave the name unchanged but still go on to talk 20.
-            if(((object)strArrArgs[0]).ToString() == "3"){
+            if(strArrArgs[0].ToString() == "3"){
                 GC_GameManager.strChoiceName = "Sara";
-            }else if(((object)strArrArgs[0]).ToString() == "4"){
+            }else if(strArrArgs[0].ToString() == "4"){
                 GC_GameManager.strChoiceName = "Sahara";
-            }else if(((object)strArrArgs[0]).ToString() == "2"){
+            }else if(strArrArgs[0].ToString() == "2"){
                 GC_GameManager.strChoiceName = "Sawara";
-            }else if(((object)strArrArgs[0]).ToString() == "1"){
+            }else if(strArrArgs[0].ToString() == "1"){
                 GC_GameManager.strChoiceName = "Sayara";
             }
             ctrlTalk(20, true, true);
             break;
 
             case "My first name is…":
-            if(((object)strArrArgs[0]).ToString() == "3"){
+            if(strArrArgs[0].ToString() == "3"){
                 // Appends to the family name chosen before, so this question must follow a
                 // family-name question or the name starts with a space.
                 GC_GameManager.strChoiceName = GC_GameManager.strChoiceName + " Mau";
-            }else if(((object)strArrArgs[0]).ToString() == "4"){
+            }else if(strArrArgs[0].ToString() == "4"){
                 GC_GameManager.strChoiceName = GC_GameManager.strChoiceName + " Mae";
-            }else if(((object)strArrArgs[0]).ToString() == "2"){
+            }else if(strArrArgs[0].ToString() == "2"){
                 GC_GameManager.strChoiceName = GC_GameManager.strChoiceName + " Mai";
-            }else if(((object)strArrArgs[0]).ToString() == "1"){
+            }else if(strArrArgs[0].ToString() == "1"){
                 GC_GameManager.strChoiceName = GC_GameManager.strChoiceName + " Moe";
             }
             ctrlTalk(27, true, true);
             break;
 
             case "My family name is……":
-            if(((object)strArrArgs[0]).ToString() == "3"){
+            if(strArrArgs[0].ToString() == "3"){
                 GC_GameManager.strChoiceName = "Sara";
-            }else if(((object)strArrArgs[0]).ToString() == "4"){
+            }else if(strArrArgs[0].ToString() == "4"){
                 GC_GameManager.strChoiceName = "Sahara";
-            }else if(((object)strArrArgs[0]).ToString() == "2"){
+            }else if(strArrArgs[0].ToString() == "2"){
                 GC_GameManager.strChoiceName = "Sawara";
-            }else if(((object)strArrArgs[0]).ToString() == "1"){
+            }else if(strArrArgs[0].ToString() == "1"){
                 GC_GameManager.strChoiceName = "Sayara";
             }
             ctrlTalk(20, true, true);
@@ -256,22 +256,22 @@ public class Stg9 : StgBase {
             case "Is it really correct?":
             // Only choices 3 and 4 are handled; any other choice closes the menu with no follow-up
             // talk.
-            if(((object)strArrArgs[0]).ToString() == "3"){
+            if(strArrArgs[0].ToString() == "3"){
                 ctrlTalk(50, true, true);
                 // Checked after the first and family name are joined with one space, so the family
                 // choice must be 4 and the first-name choice 2.
                 if(GC_GameManager.strChoiceName == "Sahara Mai"){
                     bNameQuestion = true;
                 }
-            }else if(((object)strArrArgs[0]).ToString() == "4"){
+            }else if(strArrArgs[0].ToString() == "4"){
                 ctrlTalk(37, true, true);
             }
             break;
 
             case "I…":
-            if(((object)strArrArgs[0]).ToString() == "3"){
+            if(strArrArgs[0].ToString() == "3"){
                 ctrlTalk(100, true, true);
-            }else if(((object)strArrArgs[0]).ToString() == "4"){
+            }else if(strArrArgs[0].ToString() == "4"){
                 ctrlTalk(179, true, true);
             }
             break;
@@ -284,7 +284,7 @@ public class Stg9 : StgBase {
     //  エンディング分岐有無条件チェック
     protected override bool chkEndingFlg(string[] strArrArgs) {
         /*  Trueの場合分岐される。Falseの場合されない。 */
-        if (((object)strArrArgs[0]).ToString() == "77" &&
+        if (strArrArgs[0].ToString() == "77" &&
             (!GC_GameManager.bStg7SoredemoSiritai ||
                 !GC_GameManager.bStg1Voice)) {
             StartCoroutine(scGoToEnding(3, true));
@@ -294,7 +294,7 @@ public class Stg9 : StgBase {
     }
 
     protected override void setNextTalkOpt(string[] iTalkNo) {
-        switch(((object)iTalkNo[0]).ToString()){
+        switch(iTalkNo[0].ToString()){
             // Talks 87 and 140 start the grey tween; talk 147 sets the background color back to
             // opaque white.
             case "87":
