@@ -42,11 +42,11 @@ public class Stg10 : StgBase
 		listStrItem.Add("item17");
 
 		//エンディングを見ているかどうかで２章の属性が変化する
-		string strTmp;
-		strTmp = PlayerPrefs.GetString("EndingFlg");
+		string strEndingFlg;
+		strEndingFlg = PlayerPrefs.GetString("EndingFlg");
 		// EndingFlg must be at least 7 characters or Substring throws. Positions 2, 4, 5 and 6
 		// must all be "1" to set bED3567Comp. Example: "0010111" sets it and "0010110" does not.
-		if (strTmp.Substring(6, 1) == "1" && strTmp.Substring(5, 1) == "1" && strTmp.Substring(4, 1) == "1" && strTmp.Substring(2, 1) == "1")
+		if (strEndingFlg.Substring(6, 1) == "1" && strEndingFlg.Substring(5, 1) == "1" && strEndingFlg.Substring(4, 1) == "1" && strEndingFlg.Substring(2, 1) == "1")
 		{
 			bED3567Comp = true;
 		}
