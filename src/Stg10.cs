@@ -2062,12 +2062,10 @@ public class Stg10 : StgBase
 		goQuestionMenu = null;
 		GC_GameManager.C_TalkObj.goParrent.SetActive(false);
 
-		string strTmpTalkText;
-		strTmpTalkText = GC_GameManager.uilFullLabel.text;
 		// The question is identified by the full label text. Answer 3 goes to ending 4 after
 		// clearing prefs, and answer 4 goes on to talk 949. Other answers end with nothing
 		// further.
-		if (strTmpTalkText == "I…")
+		if (GC_GameManager.uilFullLabel.text == "I…")
 		{
 			if (strArrArgs[0].ToString() == "3")
 			{
