@@ -28,11 +28,11 @@ public class Stg11 : StgBase
             bStg10IwaBroken = true;
         }
 
-        string _endingFlg = PlayerPrefs.GetString("EndingFlg");
+        string strEndingFlg = PlayerPrefs.GetString("EndingFlg");
         // EndingFlg is read as a string of '0'/'1' characters; both index 5 and index 2 must be
         // "1". The string must be at least 6 characters long or Substring throws, which would stop
         // the rest of stage setup.
-        if (_endingFlg.Substring(5, 1) == "1" && _endingFlg.Substring(2, 1) == "1")
+        if (strEndingFlg.Substring(5, 1) == "1" && strEndingFlg.Substring(2, 1) == "1")
         {
             bED36Comp = true;
         }
@@ -139,14 +139,14 @@ public class Stg11 : StgBase
             StartCoroutine("scFirstHaidennaiTalk");
         }
 
-        string _archiveItem = PlayerPrefs.GetString("ArchiveItem");
+        string strArchiveItem = PlayerPrefs.GetString("ArchiveItem");
 
         // Archive05 appears only when that ending pair is complete, this session has not taken
         // archive 5 and character 8 of ArchiveItem is still "0". ArchiveItem must be at least 9
         // characters long.
         if (bED36Comp &&
             !bArchiveItem5 &&
-            _archiveItem.Substring(8, 1) == "0")
+            strArchiveItem.Substring(8, 1) == "0")
         {
             goBg.transform.Find("Archive05").gameObject.SetActive(true);
         }
@@ -1404,13 +1404,13 @@ public class Stg11 : StgBase
                 //立ち去る
                 if (strArrArgs[0].ToString() == "3")
                 {
-                    string _archiveItem = PlayerPrefs.GetString("ArchiveItem");
+                    string strArchiveItem = PlayerPrefs.GetString("ArchiveItem");
 
                     // Here character 8 of ArchiveItem being "1" (archive 5 already taken) together
                     // with bED36Comp chooses talk 614 over 558. This is the same flag position
                     // that setObjOpteBg2 checks for "0".
                     if (bED36Comp &&
-                        _archiveItem.Substring(8, 1) == "1")
+                        strArchiveItem.Substring(8, 1) == "1")
                     {
                         ctrlTalk(614);
                     }
@@ -1646,13 +1646,13 @@ public class Stg11 : StgBase
     {
         // The card id and its "1"/other value are logged as one key/value pair before any check,
         // so the event is sent again on every tap, even for a card already owned.
-        string action = "Gallery_GetCard";
-        Dictionary<string, object> parameters = new Dictionary<string, object>()
+        string strEventName = "Gallery_GetCard";
+        Dictionary<string, object> dicData = new Dictionary<string, object>()
         {
             { strTargetCardItem[0], strTargetCardItem[1] }
         };
 
-        UnityEngine.Analytics.Analytics.CustomEvent(action, parameters);
+        UnityEngine.Analytics.Analytics.CustomEvent(strEventName, dicData);
         
         AudioManager.instance._Play("start");
         switch (strTargetCardItem[0])
