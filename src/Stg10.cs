@@ -42,11 +42,11 @@ public class Stg10 : StgBase
 		listStrItem.Add("item17");
 
 		//エンディングを見ているかどうかで２章の属性が変化する
-		string strTmp;
-		strTmp = PlayerPrefs.GetString("EndingFlg");
+		string strEndingFlg;
+		strEndingFlg = PlayerPrefs.GetString("EndingFlg");
 		// EndingFlg must be at least 7 characters or Substring throws. Positions 2, 4, 5 and 6
 		// must all be "1" to set bED3567Comp. Example: "0010111" sets it and "0010110" does not.
-		if (strTmp.Substring(6, 1) == "1" && strTmp.Substring(5, 1) == "1" && strTmp.Substring(4, 1) == "1" && strTmp.Substring(2, 1) == "1")
+		if (strEndingFlg.Substring(6, 1) == "1" && strEndingFlg.Substring(5, 1) == "1" && strEndingFlg.Substring(4, 1) == "1" && strEndingFlg.Substring(2, 1) == "1")
 		{
 			bED3567Comp = true;
 		}
@@ -2062,12 +2062,10 @@ public class Stg10 : StgBase
 		goQuestionMenu = null;
 		GC_GameManager.C_TalkObj.goParrent.SetActive(false);
 
-		string strTmpTalkText;
-		strTmpTalkText = GC_GameManager.uilFullLabel.text;
 		// The question is identified by the full label text. Answer 3 goes to ending 4 after
 		// clearing prefs, and answer 4 goes on to talk 949. Other answers end with nothing
 		// further.
-		if (strTmpTalkText == "I…")
+		if (GC_GameManager.uilFullLabel.text == "I…")
 		{
 			if (strArrArgs[0].ToString() == "3")
 			{
