@@ -189,7 +189,7 @@ public class ED1 : StgBase
         // The auto fade runs for every talk end before the per-talk branches below.
         StartCoroutine("scAutoFadeMoveTalk", strArrArg);
 
-        switch (((object)strArrArg[0]).ToString())
+        switch (strArrArg[0].ToString())
         {
 
             // After talk 20 the black screen text runs for 3 seconds, then resumes with
@@ -301,7 +301,7 @@ public class ED1 : StgBase
 
     protected override void setNextTalkOpt(string[] iTalkNo)
     {
-        switch (((object)iTalkNo[0]).ToString())
+        switch (iTalkNo[0].ToString())
         {
 
             case "10":

@@ -127,7 +127,7 @@ public class ED10 : StgBase
             goGrayScreen = null;
         }
 
-        switch (((object)strArrArg[0]).ToString())
+        switch (strArrArg[0].ToString())
         {
 
             case "6":
@@ -233,7 +233,7 @@ public class ED10 : StgBase
 
     protected override void setNextTalkOpt(string[] iTalkNo)
     {
-        switch (((object)iTalkNo[0]).ToString())
+        switch (iTalkNo[0].ToString())
         {
 
             case "4":

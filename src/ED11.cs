@@ -141,7 +141,7 @@ public class ED11 : StgBase
             goGrayScreen = null;
         }
 
-        switch (((object)strArrArg[0]).ToString())
+        switch (strArrArg[0].ToString())
         {
 
             case "8":
@@ -237,7 +237,7 @@ public class ED11 : StgBase
 
     protected override void setNextTalkOpt(string[] iTalkNo)
     {
-        switch (((object)iTalkNo[0]).ToString())
+        switch (iTalkNo[0].ToString())
         {
 
             case "5":
