@@ -286,8 +286,7 @@ public class ED4 : StgBase
 
 	protected override void ctrlGetArchive(string[] strTargetArchiveItem)
 	{
-		var strItemNo = strTargetArchiveItem[0];
-		switch (strItemNo)
+		switch (strTargetArchiveItem[0])
 		{
 			case "archive_05":
 				// Talk 42 is queued first; its end (case "42") shows the title once the reward is

@@ -205,8 +205,7 @@ public class ED5 : StgBase
 
 	protected override void ctrlGetArchive(string[] strTargetArchiveItem)
 	{
-		var strItemNo = strTargetArchiveItem[0];
-		switch (strItemNo)
+		switch (strTargetArchiveItem[0])
 		{
 			case "archive_05":
 				// Talk 16 starts before the reward item shows; its end case brings up the title.

@@ -216,8 +216,7 @@ public class ED6 : StgBase
 
 	protected override void ctrlGetArchive(string[] strTargetArchiveItem)
 	{
-		var strItemNo = strTargetArchiveItem[0];
-		switch (strItemNo)
+		switch (strTargetArchiveItem[0])
 		{
 			case "archive_05":
 				ctrlTalk(98, true);

@@ -92,8 +92,7 @@ public class ED7 : StgBase
 			Destroy(this.goGrayScreen);
 			this.goGrayScreen = null;
 		}
-		string text = strArrArg[0].ToString();
-		switch (text)
+		switch (strArrArg[0].ToString())
 		{
 		case "15":
 			this.setBGM("no");

@@ -78,8 +78,7 @@ public class ED8 : StgBase
 			Destroy(this.goGrayScreen);
 			this.goGrayScreen = null;
 		}
-		string text = strArrArg[0].ToString();
-		switch (text)
+		switch (strArrArg[0].ToString())
 		{
 		case "33":
 			this.bEndFooterMenuLock = true;

@@ -75,8 +75,7 @@ public class ED9 : StgBase
 			Destroy(this.goGrayScreen);
 			this.goGrayScreen = null;
 		}
-		string text = strArrArg[0].ToString();
-		switch (text)
+		switch (strArrArg[0].ToString())
 		{
 		case "37":
 			this.bEndFooterMenuLock = true;
@@ -186,10 +185,9 @@ public class ED9 : StgBase
 
 	protected override void setNextTalkOpt(string[] iTalkNo)
 	{
-		string d = iTalkNo[0].ToString();
 		// Before talk 36, a low-depth white fade is placed in goStillEvent, and scGetArchive later
 		// fades it out.
-		if (d == "36")
+		if (iTalkNo[0].ToString() == "36")
 		{
 			setBottomObj("Common/FadeOutWhiteDepthLow", ref this.goStillEvent);
 		}

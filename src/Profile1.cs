@@ -79,8 +79,7 @@ public class Profile1 : StgBase
 			Destroy(this.goGrayScreen);
 			this.goGrayScreen = null;
 		}
-		string a = strArrArg[0].ToString();
-		if (a == "37")
+		if (strArrArg[0].ToString() == "37")
 		{
 			this.bEndFooterMenuLock = true;
 			this.setButtonColorGray();
