@@ -189,10 +189,10 @@ public class ED7 : StgBase
 
 	protected override void setNextTalkOpt(string[] iTalkNo)
 	{
-		string d = iTalkNo[0].ToString();
+		string strTalkNo = iTalkNo[0].ToString();
 		// Each talk number picks one set of scene changes to make before the talk begins; talk
 		// numbers that are not listed change nothing.
-		if (d == "47")
+		if (strTalkNo == "47")
 		{
 			Destroy(this.goBg);
 			this.goBg = null;
@@ -200,12 +200,12 @@ public class ED7 : StgBase
 			base.setObjOpteBg10();
 			return;
 		}
-		if (d == "19")
+		if (strTalkNo == "19")
 		{
 			this.goStill.GetComponent<TweenColor>().enabled = true;
 			return;
 		}
-		if (d == "25")
+		if (strTalkNo == "25")
 		{
 			// The depth of 60 puts this black cover above the background but under the dialogue
 			// UI.
@@ -213,12 +213,12 @@ public class ED7 : StgBase
 			this.goStillEvent.GetComponent<UISprite>().depth = 60;
 			return;
 		}
-		if (d == "30")
+		if (strTalkNo == "30")
 		{
 			this.setBottomObj("Common/GrayScreen", ref this.goGrayScreen);
 			return;
 		}
-		if (d == "34")
+		if (strTalkNo == "34")
 		{
 			Destroy(this.goGrayScreen);
 			this.goGrayScreen = null;
@@ -241,10 +241,10 @@ public class ED7 : StgBase
 	/// </summary>
 	protected override void ctrlGetArchive(string[] strTargetArchiveItem)
 	{
-		string text = strTargetArchiveItem[0];
-		if (text != "archive_04")
+		string strArchiveItem = strTargetArchiveItem[0];
+		if (strArchiveItem != "archive_04")
 		{
-			if (!(text == "archive_05"))
+			if (!(strArchiveItem == "archive_05"))
 			{
 				return;
 			}

@@ -215,10 +215,10 @@ public class ED8 : StgBase
 
 	protected override void ctrlGetArchive(string[] strTargetArchiveItem)
 	{
-		string text = strTargetArchiveItem[0];
-		if (text != "archive_02")
+		string strArchiveItem = strTargetArchiveItem[0];
+		if (strArchiveItem != "archive_02")
 		{
-			if (!(text == "archive_07"))
+			if (!(strArchiveItem == "archive_07"))
 			{
 				return;
 			}

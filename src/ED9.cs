@@ -205,10 +205,10 @@ public class ED9 : StgBase
 
 	protected override void ctrlGetArchive(string[] strTargetArchiveItem)
 	{
-		string text = strTargetArchiveItem[0];
-		if (text != "archive_06")
+		string strArchiveItem = strTargetArchiveItem[0];
+		if (strArchiveItem != "archive_06")
 		{
-			if (!(text == "archive_07"))
+			if (!(strArchiveItem == "archive_07"))
 			{
 				return;
 			}
