@@ -636,10 +636,10 @@ public class Stg13 : StgBase
 			setBgZm ("bg_higannoniwa_zmhaka");
 			goZmBg.transform.Find ("kagami").gameObject.SetActive (false);
 
-			string hoyagClr = PlayerPrefs.GetString ("GalleryCard1Flg");
+			string strCard1Flg = PlayerPrefs.GetString ("GalleryCard1Flg");
 			// CardTuti is shown only while the mayuko card is not owned, both in this session
 			// (bCardItem7) and in the saved flag at position 6.
-			if( !bCardItem7 && hoyagClr.Substring(6,1) == "0"){
+			if( !bCardItem7 && strCard1Flg.Substring(6,1) == "0"){
 				goZmBg.transform.Find ("CardTuti").gameObject.SetActive (true);
 				goZmBg.transform.Find ("CardMayuko1").gameObject.SetActive (false);
 			}

@@ -596,12 +596,12 @@ public class Stg14 : StgBase
             return;
         }
 
-        string timecard1 = PlayerPrefs.GetString("GalleryCard1Flg");
-        string timecard2 = PlayerPrefs.GetString("GalleryCard2Flg");
+        string strGalleryCard1Flg = PlayerPrefs.GetString("GalleryCard1Flg");
+        string strGalleryCard2Flg = PlayerPrefs.GetString("GalleryCard2Flg");
         // The third character of each gallery flag string is read. The hidden card appears on the
         // third hit only when card 1 of that slot is "1", card 2 is still "0" and bEndingComp is
         // set. If either string is shorter than three characters, Substring throws.
-        if (timecard1.Substring(2, 1) == "1" && timecard2.Substring(2, 1) == "0")
+        if (strGalleryCard1Flg.Substring(2, 1) == "1" && strGalleryCard2Flg.Substring(2, 1) == "0")
         {
             if (iHandCounter == 3)
             {
