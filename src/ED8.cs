@@ -78,8 +78,7 @@ public class ED8 : StgBase
 			Destroy(this.goGrayScreen);
 			this.goGrayScreen = null;
 		}
-		string text = strArrArg[0].ToString();
-		switch (text)
+		switch (strArrArg[0].ToString())
 		{
 		case "33":
 			this.bEndFooterMenuLock = true;
@@ -216,10 +215,10 @@ public class ED8 : StgBase
 
 	protected override void ctrlGetArchive(string[] strTargetArchiveItem)
 	{
-		string text = strTargetArchiveItem[0];
-		if (text != "archive_02")
+		string strArchiveItem = strTargetArchiveItem[0];
+		if (strArchiveItem != "archive_02")
 		{
-			if (!(text == "archive_07"))
+			if (!(strArchiveItem == "archive_07"))
 			{
 				return;
 			}
