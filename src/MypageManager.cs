@@ -247,8 +247,8 @@ public class MypageManager : MonoBehaviour
                 goPowerGauge.GetComponent<UISprite>().fillAmount = setMarumeProccese(fPowerTmp);
 
                 //%数値を反映
-                float a = goPowerGauge.GetComponent<UISprite>().fillAmount * 100;
-                goPowerText.GetComponent<UILabel>().text = a.ToString() + "/100";
+                float fPowerPercent = goPowerGauge.GetComponent<UISprite>().fillAmount * 100;
+                goPowerText.GetComponent<UILabel>().text = fPowerPercent.ToString() + "/100";
 
                 //日付保存
                 if (AppManager.instance.iYear != PlayerPrefs.GetInt("BeforeYear"))
@@ -368,21 +368,21 @@ public class MypageManager : MonoBehaviour
         goPopUpBack.SetActive(true);
         goArchiveMenu.transform.Find("Scroll View").GetComponent<UIScrollView>().ResetPosition();
         int iClearCount = 0;
-        string strArchivePrefab = PlayerPrefs.GetString("ArchiveItem");
+        string strArchiveSave = PlayerPrefs.GetString("ArchiveItem");
 
-        if (strArchivePrefab == null)
+        if (strArchiveSave == null)
         {
             goArchiveCompRitu.GetComponent<UILabel>().text = "Completion rate：0/14";
         }
         else
         {
-            for (int i = 0; i < strArchivePrefab.Length; i++)
+            for (int i = 0; i < strArchiveSave.Length; i++)
             {
                 if (i > 13)
                 {
                     break;
                 }
-                if (strArchivePrefab.Substring(i, 1) == "1")
+                if (strArchiveSave.Substring(i, 1) == "1")
                 {
                     goTmp = goArchiveMenu.transform.Find("Scroll View").gameObject;
                     goTmp2 = goTmp.transform.Find("BtnBase").gameObject;
@@ -391,7 +391,7 @@ public class MypageManager : MonoBehaviour
                     goTmp3.transform.Find("itemTitle").gameObject.SetActive(true);
                     iClearCount++;
                 }
-                else if (strArchivePrefab.Substring(i, 1) == "0")
+                else if (strArchiveSave.Substring(i, 1) == "0")
                 {
                     goTmp = goArchiveMenu.transform.Find("Scroll View").gameObject;
                     goTmp2 = goTmp.transform.Find("BtnBase").gameObject;
@@ -813,11 +813,11 @@ public class MypageManager : MonoBehaviour
         // the start.
         if (PPManager.instance.getPPPurchase("yotumegami_eng_mugen_odango") == "0")
         {
-            float fUsePower = goPowerGauge.GetComponent<UISprite>().fillAmount;
-            fUsePower = setMarumeProccese(fUsePower);
+            float fPowerCurrent = goPowerGauge.GetComponent<UISprite>().fillAmount;
+            fPowerCurrent = setMarumeProccese(fPowerCurrent);
             // The cost is compared against the rounded gauge, so a gauge at 0.2 can pay a cost of
             // "0.2".
-            if (fUsePower < float.Parse(strTargetGameNum[1]))
+            if (fPowerCurrent < float.Parse(strTargetGameNum[1]))
             {
                 AudioManager.instance._Play("button");
 
@@ -1446,9 +1446,9 @@ public class MypageManager : MonoBehaviour
     {
         var popup = NGUITools.AddChild(goMiddleObj, Resources.Load("Common/PopUp") as GameObject);
         popup.transform.Find("PopUpMessage").gameObject.GetComponent<UILabel>().text = content;
-        var okObj = popup.transform.Find("batu").gameObject;
-        okObj.SetActive(true);
-        UIEventListener.Get(okObj).onClick = delegate (GameObject sender)
+        var closeObj = popup.transform.Find("batu").gameObject;
+        closeObj.SetActive(true);
+        UIEventListener.Get(closeObj).onClick = delegate (GameObject sender)
         {
             if (CloseButton != null)
             {
@@ -2480,7 +2480,7 @@ public class MypageManager : MonoBehaviour
         fPowerNow += 0.03f;
         goPowerGauge.GetComponent<UISprite>().fillAmount = setMarumeProccese(fPowerNow);
 
-        float a = goPowerGauge.GetComponent<UISprite>().fillAmount * 100;
-        goPowerText.GetComponent<UILabel>().text = a.ToString() + "/100";
+        float fPowerPercent = goPowerGauge.GetComponent<UISprite>().fillAmount * 100;
+        goPowerText.GetComponent<UILabel>().text = fPowerPercent.ToString() + "/100";
     }
 }
