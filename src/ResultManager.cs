@@ -88,8 +88,8 @@ public class ResultManager : MonoBehaviour
             fNowNum = PlayerPrefs.GetFloat("Sutamina");
             goPowerGauge.GetComponent<UISprite>().fillAmount = setMarumeProccese(fNowNum);
             // The gauge is a 0 to 1 fraction shown out of 100, so 0.5 reads "50/100".
-            float tmp = goPowerGauge.GetComponent<UISprite>().fillAmount * 100.0f;
-            goPowerText.GetComponent<UILabel>().text = tmp.ToString() + "/100";
+            float fPercentNum = goPowerGauge.GetComponent<UISprite>().fillAmount * 100.0f;
+            goPowerText.GetComponent<UILabel>().text = fPercentNum.ToString() + "/100";
         }
         else if (PPManager.instance.getPPPurchase("yotumegami_eng_mugen_odango") == "1")
         {
@@ -259,13 +259,13 @@ public class ResultManager : MonoBehaviour
             // The cost is taken and saved before the fade, so quitting during the wait doesn't
             // refund it.
             goPowerGauge.GetComponent<UISprite>().fillAmount -= chkUsePower();
-            float fNowNum2 = goPowerGauge.GetComponent<UISprite>().fillAmount;
-            fNowNum2 = setMarumeProccese(fNowNum2);
-            PlayerPrefs.SetFloat("Sutamina", fNowNum2);
+            float fRemainNum = goPowerGauge.GetComponent<UISprite>().fillAmount;
+            fRemainNum = setMarumeProccese(fRemainNum);
+            PlayerPrefs.SetFloat("Sutamina", fRemainNum);
 
             PlayerPrefs.Save();
-            float tmp = fNowNum2 * 100.0f;
-            goPowerText.GetComponent<UILabel>().text = tmp.ToString() + "/100";
+            float fPercentNum = fRemainNum * 100.0f;
+            goPowerText.GetComponent<UILabel>().text = fPercentNum.ToString() + "/100";
         }
 
 
@@ -351,50 +351,50 @@ public class ResultManager : MonoBehaviour
     }
     private string makeStgTitleText()
     {
-        string text = "";
+        string strReturn = "";
         switch (AppManager.instance.iChallengeStgNum)
         {
             case 2:
-                text = "The purification fountain";
+                strReturn = "The purification fountain";
                 break;
             case 3:
-                text = "Ryumon-gate";
+                strReturn = "Ryumon-gate";
                 break;
             case 4:
-                text = "Tokyo";
+                strReturn = "Tokyo";
                 break;
             case 5:
-                text = "The Sagara";
+                strReturn = "The Sagara";
                 break;
             case 6:
-                text = "A scroll";
+                strReturn = "A scroll";
                 break;
             case 7:
-                text = "A brush and ink";
+                strReturn = "A brush and ink";
                 break;
             case 8:
-                text = "An effigy";
+                strReturn = "An effigy";
                 break;
             case 9:
-                text = "Shigen-gaeri";
+                strReturn = "Shigen-gaeri";
                 break;
             case 10:
-                text = "Yotsume God";
+                strReturn = "Yotsume God";
                 break;
             case 11:
-                text = "The farewell";
+                strReturn = "The farewell";
                 break;
             case 12:
-                text = "The past of Sagara";
+                strReturn = "The past of Sagara";
                 break;
             case 13:
-                text = "Yuma";
+                strReturn = "Yuma";
                 break;
             case 14:
-                text = "Tagata";
+                strReturn = "Tagata";
                 break;
         }
-        return text;
+        return strReturn;
     }
     public GameObject setMiddleObj(string strPrefabPath, ref GameObject goObj)
     {
@@ -427,24 +427,24 @@ public class ResultManager : MonoBehaviour
             // same AM/PM half, three finished ads send the player to the shop instead. A new half
             // or a new date resets the count. With no usable stored time, the ad offer is shown.
             // With no network time, only the shop is offered.
-            BaseNTP.Instance.GetNow(adjust =>
+            BaseNTP.Instance.GetNow(now =>
             {
-                if (adjust.HasValue)
+                if (now.HasValue)
                 {
                     // ローカルで保存したもの
-                    var data = PlayerPrefs.GetString("AdsLastTimeRecovery", "");
+                    var lastTimeString = PlayerPrefs.GetString("AdsLastTimeRecovery", "");
                     int watchedCount = PlayerPrefs.GetInt("AdsWatchedCount", 0);
                     DateTime parsedDate = default;
 
-                    if (!string.IsNullOrEmpty(data) && DateTime.TryParse(data, out parsedDate))
+                    if (!string.IsNullOrEmpty(lastTimeString) && DateTime.TryParse(lastTimeString, out parsedDate))
                     {
                         // 同日であるか
-                        if (parsedDate.Date == adjust.Value.Date)
+                        if (parsedDate.Date == now.Value.Date)
                         {
                             // True when both times fall in the same half of the day, meaning both
                             // are before noon or both are after.
-                            if (ConvertToAmPm(parsedDate) && ConvertToAmPm(adjust.Value) ||
-                                (!ConvertToAmPm(parsedDate) && !ConvertToAmPm(adjust.Value)))
+                            if (ConvertToAmPm(parsedDate) && ConvertToAmPm(now.Value) ||
+                                (!ConvertToAmPm(parsedDate) && !ConvertToAmPm(now.Value)))
                             {
                                 if (watchedCount >= 3)
                                 {
@@ -545,11 +545,11 @@ public class ResultManager : MonoBehaviour
         // only when ads haven't been removed.
         AdsManager.instance.ApplicationPauseAdView = false;
 
-        string postion = "Result_Relese";
+        string eventName = "Result_Relese";
         var properties = new Dictionary<string, object>();
         properties.Add("showShopMenu", "1");
         // Logs each shop opening from this screen as a custom analytics event.
-        Analytics.CustomEvent(postion, properties);
+        Analytics.CustomEvent(eventName, properties);
 
         AudioManager.instance._Play("button");
         if (goPopUp != null)
@@ -612,8 +612,8 @@ public class ResultManager : MonoBehaviour
         goPowerGauge.GetComponent<UISprite>().fillAmount += float.Parse(strArrArgs[0], CultureInfo.InvariantCulture);
         float fNowNum = goPowerGauge.GetComponent<UISprite>().fillAmount;
         fNowNum = setMarumeProccese(fNowNum);
-        float tmp = fNowNum * 100.0f;
-        goPowerText.GetComponent<UILabel>().text = tmp.ToString() + "/100";
+        float fPercentNum = fNowNum * 100.0f;
+        goPowerText.GetComponent<UILabel>().text = fPercentNum.ToString() + "/100";
         PlayerPrefs.SetFloat("Sutamina", fNowNum);
         PlayerPrefs.Save();
     }
@@ -987,8 +987,8 @@ public class ResultManager : MonoBehaviour
         fNowNum = goPowerGauge.GetComponent<UISprite>().fillAmount;
         fNowNum = fNowNum + 0.03f;
         goPowerGauge.GetComponent<UISprite>().fillAmount = setMarumeProccese(fNowNum);
-        float tmp = goPowerGauge.GetComponent<UISprite>().fillAmount * 100.0f;
-        goPowerText.GetComponent<UILabel>().text = tmp.ToString() + "/100";
+        float fPercentNum = goPowerGauge.GetComponent<UISprite>().fillAmount * 100.0f;
+        goPowerText.GetComponent<UILabel>().text = fPercentNum.ToString() + "/100";
     }
 	#endregion
 }
