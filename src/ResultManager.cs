@@ -486,7 +486,7 @@ public class ResultManager : MonoBehaviour
             }, false);
         }
     }
-    #region new code
+    #region ad recovery
     private void ShowWatchAds()
     {
         GameObject popup = NGUITools.AddChild(goMiddleObj, Resources.Load("Common/PopUp") as GameObject);
