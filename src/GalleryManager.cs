@@ -724,9 +724,7 @@ public class GalleryManager : MonoBehaviour
     {
         AudioManager.instance._Play("button");
 
-        string strStgNumTmp = strArrArgs[0];
-
-        switch (strStgNumTmp)
+        switch (strArrArgs[0])
         {
             //Ａag１
             case "1":
