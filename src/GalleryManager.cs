@@ -837,10 +837,10 @@ public class GalleryManager : MonoBehaviour
     //----------------------
     // ボタンに追加の動作を挿入して実行する。
     //----------------------
-    void setPopUpBtnAddFunc(string strReplayGamePop,string strTarget = "",string strTarget2 = ""){
+    void setPopUpBtnAddFunc(string strPopUpKey,string strTarget = "",string strTarget2 = ""){
         // For hints, the OK button that setPopUp left in goTmp is bound to resetPopUp, which
         // closes the popup. setPopUp must run first.
-        if(strReplayGamePop == "Hint"){
+        if(strPopUpKey == "Hint"){
             MyMethod.setBm(ref goTmp, "resetPopUp",MyDT.EnumBtnTarget.SceneManager, new string[] { "" });
         }
     }

@@ -693,9 +693,9 @@ public class MypageManager : MonoBehaviour
     /// goTmp3. The method names passed as strings match methods of this class, so renaming one of
     /// those methods means changing its string here too. An unknown key binds nothing.
     /// </summary>
-    public void setPopUpBtnAddFunc(string strReplayGamePop, string strTarget = "", string strTarget2 = "")
+    public void setPopUpBtnAddFunc(string strPopUpKey, string strTarget = "", string strTarget2 = "")
     {
-        switch (strReplayGamePop)
+        switch (strPopUpKey)
         {
             case "ReplayGamePop":
                 // The stage number is read from PlayingGame now, when the buttons are bound.

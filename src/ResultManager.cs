@@ -771,34 +771,34 @@ public class ResultManager : MonoBehaviour
     /// methods needs the string here changed too. The button fields must come from the setPopUp
     /// call just before.
     /// </summary>
-    private void setPopUpBtnAddFunc(string strReplayGamePop, string strTarget = "", string strTarget2 = "")
+    private void setPopUpBtnAddFunc(string strPopUpKey, string strTarget = "", string strTarget2 = "")
     {
-        if (strReplayGamePop == "startNextBtn")
+        if (strPopUpKey == "startNextBtn")
         {
             MyLib.MyMethod.setBm(ref goTmp2, "startGameStart", MyLib.MyDT.EnumBtnTarget.SceneManager, new string[] { "" });
             MyLib.MyMethod.setBm(ref goTmp3, "resetPopUp", MyLib.MyDT.EnumBtnTarget.SceneManager, new string[] { "" });
         }
-        else if (strReplayGamePop == "Recovory")
+        else if (strPopUpKey == "Recovory")
         {
             MyLib.MyMethod.setBm(ref goTmp2, "startRecovoryPower", MyLib.MyDT.EnumBtnTarget.SceneManager, new string[] { "1.0" });
             MyLib.MyMethod.setBm(ref goTmp3, "startRecovoryPower", MyLib.MyDT.EnumBtnTarget.SceneManager, new string[] { "0.2" });
             goPopUp.transform.Find("batu").gameObject.SetActive(true);
         }
-        else if (strReplayGamePop == "RecovoryAfter")
+        else if (strPopUpKey == "RecovoryAfter")
         {
             MyLib.MyMethod.setBm(ref goTmp, "resetPopUp", MyLib.MyDT.EnumBtnTarget.SceneManager, new string[] { "" });
         }
-        else if (strReplayGamePop == "NotEnoughPower")
+        else if (strPopUpKey == "NotEnoughPower")
         {
             MyLib.MyMethod.setBm(ref goTmp2, "setKaifukuAction", MyLib.MyDT.EnumBtnTarget.SceneManager, new string[] { strTarget, strTarget2 });
             MyLib.MyMethod.setBm(ref goTmp3, "resetPopUp", MyLib.MyDT.EnumBtnTarget.SceneManager, new string[] { "" });
         }
-        else if (strReplayGamePop == "Movie")
+        else if (strPopUpKey == "Movie")
         {
             MyLib.MyMethod.setBm(ref goTmp2, "showMovie", MyLib.MyDT.EnumBtnTarget.SceneManager, new string[] { "" });
             MyLib.MyMethod.setBm(ref goTmp3, "resetPopUp", MyLib.MyDT.EnumBtnTarget.SceneManager, new string[] { "" });
         }
-        else if (strReplayGamePop == "MoveAfter")
+        else if (strPopUpKey == "MoveAfter")
         {
             MyLib.MyMethod.setBm(ref goTmp, "resetPopUp", MyLib.MyDT.EnumBtnTarget.SceneManager, new string[] { "" });
         }
