@@ -24,8 +24,7 @@ public class GoogleAdsMovieRewards : NendAdsInterstitial {
 	/// GoogleAdsMovieRewards setup.
 	/// </summary>
 	protected void SetupGoogleAdsMovieRewards () {
-		// Despite its name, this sets up the Google rewarded video.
-		_SetupNendRewardedVideo ();
+		_SetupGoogleAdsMovieRewards ();
 	}
 
 	/// <summary>
@@ -54,7 +53,7 @@ public class GoogleAdsMovieRewards : NendAdsInterstitial {
 	/// <summary>
 	/// GoogleAdsMovieRewards setup.
 	/// </summary>
-	private void _SetupNendRewardedVideo () {
+	private void _SetupGoogleAdsMovieRewards () {
 		string adUnitId = string.Empty;
 
 		// RewardBasedVideoAd is a singleton, so calling setup more than once adds the handlers
