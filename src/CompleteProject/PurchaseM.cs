@@ -209,7 +209,7 @@ namespace CompleteProject
 
                 AppManager.instance.bkakinSkipBtn = true;
 
-                GameObject.Find("Gauge").GetComponent<UISprite>().fillAmount = (float)1;
+                GameObject.Find("Gauge").GetComponent<UISprite>().fillAmount = 1f;
                 GameObject.Find("GaugeText").GetComponent<UILabel>().text = "∞";
 
                 PPManager.instance.setPPPurchase("yotumegami_eng_platinum_set");
@@ -274,7 +274,7 @@ namespace CompleteProject
 
                 PPManager.instance.setPPPurchase("yotumegami_eng_mugen_odango");
 
-                GameObject.Find("Gauge").GetComponent<UISprite>().fillAmount = (float)1;
+                GameObject.Find("Gauge").GetComponent<UISprite>().fillAmount = 1f;
                 GameObject.Find("GaugeText").GetComponent<UILabel>().text = "∞";
 
                 GameObject.Find("Dango").SetActive(false);
@@ -620,7 +620,7 @@ namespace CompleteProject
                     // GameObject.Find returns null when the object is not in the loaded scene. The
                     // access then throws, the catch below returns false, and the remaining grants
                     // and the Success update are skipped.
-                    GameObject.Find("Gauge").GetComponent<UISprite>().fillAmount = (float)1;
+                    GameObject.Find("Gauge").GetComponent<UISprite>().fillAmount = 1f;
                     GameObject.Find("GaugeText").GetComponent<UILabel>().text = "∞";
 
                     PPManager.instance.setPPPurchase("yotumegami_eng_platinum_set");
@@ -689,7 +689,7 @@ namespace CompleteProject
 
                     PPManager.instance.setPPPurchase("yotumegami_eng_mugen_odango");
 
-                    GameObject.Find("Gauge").GetComponent<UISprite>().fillAmount = (float)1;
+                    GameObject.Find("Gauge").GetComponent<UISprite>().fillAmount = 1f;
                     GameObject.Find("GaugeText").GetComponent<UILabel>().text = "∞";
 
                     GameObject.Find("Dango").SetActive(false);
