@@ -72,8 +72,8 @@ public class AdsScrollViewController : MonoBehaviour
 
 
 			// Only the frequency of the last item survives this loop.
-			foreach ( IDictionary obj in items) {
-				usefrequency = (string)obj["frequency"];
+			foreach ( IDictionary item in items) {
+				usefrequency = (string)item["frequency"];
 			}
 
 			Debug.Log("--- usefrequency : " + usefrequency + " ---" );
@@ -137,8 +137,8 @@ public class AdsScrollViewController : MonoBehaviour
 		this.maxScreens = items.Count;
 
 		int cnt = 0;
-		foreach ( IDictionary obj in items ) {
-			SetupScrollAdsCell( obj, cnt );
+		foreach ( IDictionary item in items ) {
+			SetupScrollAdsCell( item, cnt );
 			cnt++;
 		}
 		

@@ -68,8 +68,8 @@ public class TelvovoAdsData : MonoBehaviour
 		oArrayTexture = new Texture2D[ oJSONData.Count ];
 
 		int cnt = 0;
-		foreach ( var obj in oJSONData ) {
-			string texturePath = (string)( (IDictionary) obj )["image"];
+		foreach ( var item in oJSONData ) {
+			string texturePath = (string)( (IDictionary) item )["image"];
 			// cnt is passed by value, so each download fills its own slot in whatever order they
 			// finish.
 			StartCoroutine( Download( ( mAssetBundleUrl + texturePath ), cnt ) );
