@@ -80,19 +80,19 @@ public class TelvovoAdsManager : UnityAdsMovieRewards
         // "?t=20240101120000". It uses "&" if the URL already has a query.
         URL += (URL.Contains("?") ? "&" : "?") + "t=" + DateTime.Now.ToString("yyyyMMddHHmmss");
         Debug.Log("--- TelvovoAdsManager ::: " + URL);
-        // flag01 is 0 while the request is pending, 1 on failure (null text) and 2 on success.
+        // requestState is 0 while the request is pending, 1 on failure (null text) and 2 on success.
         // WaitUntil checks it once per frame.
-        int flag01 = 0;
+        int requestState = 0;
         string json_str = "";
 
         SendRequestGetText(URL, (string str) =>
         {
-            flag01 = (str != null) ? 2 : 1;
+            requestState = (str != null) ? 2 : 1;
             json_str = str;
         }, 10);
-        yield return new WaitUntil(() => flag01 != 0);
+        yield return new WaitUntil(() => requestState != 0);
 
-        if (flag01 == 2)
+        if (requestState == 2)
         {
             Debug.Log($"--- Hotel_Ads_En.json ::: \n" + json_str + "\n:::");
             IDictionary mIDContainer = (IDictionary)Json.Deserialize(json_str);
@@ -226,10 +226,10 @@ public class TelvovoAdsManager : UnityAdsMovieRewards
 
     private TelvovoAdsBase.MovieAdsEnum? GetAbleMovieAds()
     {
-        List<TelvovoAdsBase.MovieAdsEnum> WeightedRandom = global::WeightedRandom.GetListWeightedRandom<TelvovoAdsBase.MovieAdsEnum>(this.mDictionaryPercent);
+        List<TelvovoAdsBase.MovieAdsEnum> weightedAds = global::WeightedRandom.GetListWeightedRandom<TelvovoAdsBase.MovieAdsEnum>(this.mDictionaryPercent);
         Dictionary<TelvovoAdsBase.MovieAdsEnum, bool> mAbleAds = this.GetAbleDictAds();
         string WeightName = "";
-        foreach (TelvovoAdsBase.MovieAdsEnum _Weight in WeightedRandom)
+        foreach (TelvovoAdsBase.MovieAdsEnum _Weight in weightedAds)
         {
             WeightName += _Weight.ToString() + ", ";
         }
@@ -245,7 +245,7 @@ public class TelvovoAdsManager : UnityAdsMovieRewards
         }
         // Goes through networks in weighted random order and picks the first ready one. A network
         // with no Percentage entry is only reached through the fallbacks below.
-        foreach (TelvovoAdsBase.MovieAdsEnum _Weight in WeightedRandom)
+        foreach (TelvovoAdsBase.MovieAdsEnum _Weight in weightedAds)
         {
             if (mAbleAds.ContainsKey(_Weight) && mAbleAds[_Weight])
             {
