@@ -192,17 +192,17 @@ public class TelvovoAdsManager : UnityAdsMovieRewards
             Debug.Log("mAbleAds:::" + random);
             if (random != null)
             {
-                if ((TelvovoAdsBase.MovieAdsEnum)random == TelvovoAdsBase.MovieAdsEnum.UnityAds)
+                if (random == TelvovoAdsBase.MovieAdsEnum.UnityAds)
                 {
                     Debug.Log(" ****** UnityAds ****** ");
                     this.PlayUnityAds();
                 }
-                else if ((TelvovoAdsBase.MovieAdsEnum)random == TelvovoAdsBase.MovieAdsEnum.GoogleMovieAds)
+                else if (random == TelvovoAdsBase.MovieAdsEnum.GoogleMovieAds)
                 {
                     Debug.Log(" ****** GoogleAds ****** ");
                     this.PlayGoogleAdsMovieRewards();
                 }
-                else if ((TelvovoAdsBase.MovieAdsEnum)random == TelvovoAdsBase.MovieAdsEnum.FacebookAds)
+                else if (random == TelvovoAdsBase.MovieAdsEnum.FacebookAds)
                 {
                     Debug.Log(" ****** FacebookAds ****** ");
                     this.PlayFacebookAdsMovieRewards();
