@@ -13,14 +13,14 @@ public class kakinMenuManager : MonoBehaviour {
 		ds.InitSQLite();
 
 		GameObject go = NGUITools.AddChild(gameObject, Resources.Load ("BackLog") as GameObject);
-		UIEventListener.Get(go.transform.Find("reset").gameObject).onClick += (GameObject xxx)=>{
+		UIEventListener.Get(go.transform.Find("reset").gameObject).onClick += (GameObject goReset)=>{
 			NGUITools.Destroy(go);
 		};
-		List<PurchaseData> list = ds.GetListPurchasedData();
+		List<PurchaseData> listPurchaseData = ds.GetListPurchasedData();
 		string objStr = "";
 		// Each entry takes two lines: transaction and date, then product and status, where 0 shows
 		// △, 1 shows × and any other value shows ○.
-		foreach (var item in list)
+		foreach (var item in listPurchaseData)
 		{
 			
 			objStr = objStr + item.TransactionID + " --|-- " + item.PurchaseDate + "\n";
