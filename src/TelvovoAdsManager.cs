@@ -226,7 +226,7 @@ public class TelvovoAdsManager : UnityAdsMovieRewards
 
     private TelvovoAdsBase.MovieAdsEnum? GetAbleMovieAds()
     {
-        List<TelvovoAdsBase.MovieAdsEnum> weightedAds = global::WeightedRandom.GetListWeightedRandom<TelvovoAdsBase.MovieAdsEnum>(this.mDictionaryPercent);
+        List<TelvovoAdsBase.MovieAdsEnum> weightedAds = WeightedRandom.GetListWeightedRandom<TelvovoAdsBase.MovieAdsEnum>(this.mDictionaryPercent);
         Dictionary<TelvovoAdsBase.MovieAdsEnum, bool> mAbleAds = this.GetAbleDictAds();
         string WeightName = "";
         foreach (TelvovoAdsBase.MovieAdsEnum _Weight in weightedAds)
