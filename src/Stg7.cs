@@ -296,8 +296,7 @@ public class Stg7 : StgBase
 		{
 			return;
 		}
-		string text = strArrArgs[0].ToString();
-		switch (text)
+		switch (strArrArgs[0].ToString())
 		{
 		case "Toriiue":
 			AudioManager.instance._Play("button");
@@ -693,8 +692,7 @@ public class Stg7 : StgBase
 	{
 		if (this.bFileMenuOpen)
 		{
-			string text = this.strSelectItemName;
-			if (text == "" || text == null)
+			if (this.strSelectItemName == "" || this.strSelectItemName == null)
 			{
 				return;
 			}
@@ -856,10 +854,9 @@ public class Stg7 : StgBase
 		UnityEngine.Object.Destroy(this.goQuestionMenu);
 		this.goQuestionMenu = null;
 		GC_GameManager.C_TalkObj.goParrent.SetActive(false);
-		string text = GC_GameManager.uilFullLabel.text;
 		// The answer is acted on only while the full label shows exactly this text, including the
 		// single ellipsis character. Any change to that line disables both branches.
-		if (text == "What is…")
+		if (GC_GameManager.uilFullLabel.text == "What is…")
 		{
 			if (strArrArgs[0].ToString() == "3")
 			{
@@ -1024,8 +1021,7 @@ public class Stg7 : StgBase
 			}
 		});
 		AudioManager.instance._Play("start");
-		string text = strTargetCardItem[0];
-		if (text == "card_kuro")
+		if (strTargetCardItem[0] == "card_kuro")
 		{
 			// Once both copies of this card are unlocked, nothing else happens: no popup, no prefs
 			// write, no talk.
