@@ -272,8 +272,7 @@ public class Stg8 : StgBase
 		{
 			return;
 		}
-		string text = strArrArgs[0].ToString();
-		switch (text)
+		switch (strArrArgs[0].ToString())
 		{
 		case "bg_sandou_zmkami":
 			this.ctrlTalk(706, true, true);
@@ -732,8 +731,7 @@ public class Stg8 : StgBase
 		}
 		this.bTalkingChara = true;
 		GC_GameManager.goFooter.SetActive(false);
-		string a = strCharaNum[0];
-		switch (a)
+		switch (strCharaNum[0])
 		{
 		case "40":
 			this.makeQuestion("40");
@@ -952,8 +950,7 @@ public class Stg8 : StgBase
 
 	protected override void destroyZmItemTalkOpt(string[] strArrArgs)
 	{
-		string a = strArrArgs[0].ToString();
-		if (a == "item17")
+		if (strArrArgs[0].ToString() == "item17")
 		{
 			this.ctrlTalk(608, true, true);
 		}
@@ -986,8 +983,7 @@ public class Stg8 : StgBase
 		UnityEngine.Object.Destroy(this.goTalkMenu);
 		this.goTalkMenu = null;
 		GC_GameManager.goFooter.SetActive(true);
-		string a = strArrArgs[0].ToString();
-		switch (a)
+		switch (strArrArgs[0].ToString())
 		{
 		case "1":
 			if (strArrArgs[1].ToString() == "40")
