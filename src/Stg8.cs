@@ -70,10 +70,10 @@ public class Stg8 : StgBase
 		this.goBg.transform.Find("SuzuMigi").gameObject.SetActive(true);
 		this.goBg.transform.Find("SuzuHidari").gameObject.SetActive(true);
 		this.setCharaAllProcess("03");
-		string @string = PlayerPrefs.GetString("GalleryCard1Flg");
+		string strCardFlg = PlayerPrefs.GetString("GalleryCard1Flg");
 		// The post-ending variant of this character is used only when the first card's slot reads
 		// "1". Its comment badge follows the "03-2" rules instead of the "03" rules.
-		if (this.strStandChara == "03" && this.bEndingComp && @string.Substring(4, 1) == "1")
+		if (this.strStandChara == "03" && this.bEndingComp && strCardFlg.Substring(4, 1) == "1")
 		{
 			this.chkComment("03-2");
 		}
@@ -96,10 +96,10 @@ public class Stg8 : StgBase
 	{
 		this.goBg.transform.Find("Rousoku").gameObject.SetActive(false);
 		this.goBg.transform.Find("Ohagi").gameObject.SetActive(false);
-		string @string = PlayerPrefs.GetString("GalleryCard1Flg");
+		string strCardFlg = PlayerPrefs.GetString("GalleryCard1Flg");
 		// The pickable card only appears if it was neither taken this session nor recorded in
 		// prefs. That keeps it from respawning after it has been collected.
-		if (!this.bCardItem5 && @string.Substring(4, 1) == "0")
+		if (!this.bCardItem5 && strCardFlg.Substring(4, 1) == "0")
 		{
 			this.goBg.transform.Find("CardShiro1").gameObject.SetActive(true);
 		}
@@ -236,12 +236,12 @@ public class Stg8 : StgBase
 	protected override void setEndTalkOption(string[] strArrArg)
 	{
 		base.StartCoroutine("scAutoFadeMoveTalk", strArrArg);
-		string left = strArrArg[0].ToString();
+		string strEndTalkNo = strArrArg[0].ToString();
 		// After dialogue 327 the charm close-up is hidden. After dialogue 648 the stage moves on
 		// to the result screen. Any other id only runs the auto fade.
-		if (!(left == "327"))
+		if (!(strEndTalkNo == "327"))
 		{
-			if (!(left == "648"))
+			if (!(strEndTalkNo == "648"))
 			{
 				return;
 			}
@@ -412,12 +412,12 @@ public class Stg8 : StgBase
 			this.iForCard2Counter++;
 			if (this.iForCard2Counter == 20)
 			{
-				string string2 = PlayerPrefs.GetString("GalleryCard1Flg");
-				string string3 = PlayerPrefs.GetString("GalleryCard2Flg");
+				string strCard1Flg = PlayerPrefs.GetString("GalleryCard1Flg");
+				string strCard2Flg = PlayerPrefs.GetString("GalleryCard2Flg");
 				// Character index 4 of each gallery flag string is this stage's card slot. The
 				// second card is only offered once the first is already "1", the second is still
 				// "0", and the ending has been completed.
-				if (string2.Substring(4, 1) == "1" && string3.Substring(4, 1) == "0" && this.bEndingComp)
+				if (strCard1Flg.Substring(4, 1) == "1" && strCard2Flg.Substring(4, 1) == "0" && this.bEndingComp)
 				{
 					this.ctrlGetCard(new string[]
 					{
@@ -738,8 +738,8 @@ public class Stg8 : StgBase
 			this.setChkOn("40");
 			break;
 		case "03":
-			string string2 = PlayerPrefs.GetString("GalleryCard1Flg");
-			if (this.bEndingComp && string2.Substring(4, 1) == "1")
+			string strCardFlg = PlayerPrefs.GetString("GalleryCard1Flg");
+			if (this.bEndingComp && strCardFlg.Substring(4, 1) == "1")
 			{
 				this.makeQuestion("03-2");
 				this.setChkOn("03-2");
@@ -1089,14 +1089,14 @@ public class Stg8 : StgBase
 		UnityEngine.Object.Destroy(this.goQuestionMenu);
 		this.goQuestionMenu = null;
 		GC_GameManager.C_TalkObj.goParrent.SetActive(false);
-		string text = GC_GameManager.uilFullLabel.text;
-		if (text != null)
+		string strFullLabelText = GC_GameManager.uilFullLabel.text;
+		if (strFullLabelText != null)
 		{
 			// The follow-up dialogue is chosen by matching the text currently shown on screen. If
 			// that wording changes, the branch silently stops firing.
-			if (!(text == "What should I do…?"))
+			if (!(strFullLabelText == "What should I do…?"))
 			{
-				if (text == "Well…")
+				if (strFullLabelText == "Well…")
 				{
 					if (strArrArgs[0].ToString() == "3")
 					{
@@ -1123,12 +1123,12 @@ public class Stg8 : StgBase
 	public void setDaiyaruNum(string[] strArrArgs)
 	{
 		AudioManager.instance._Play("safebutton");
-		string a = strArrArgs[0].ToString();
-		if (!(a == "3"))
+		string strDaiyaruNo = strArrArgs[0].ToString();
+		if (!(strDaiyaruNo == "3"))
 		{
-			if (!(a == "2"))
+			if (!(strDaiyaruNo == "2"))
 			{
-				if (a == "1")
+				if (strDaiyaruNo == "1")
 				{
 					this.iDaiyaruCounterOne++;
 					// Each wheel counts 0 to 9 and wraps from 9 back to 0. For example, ten
@@ -1241,10 +1241,10 @@ public class Stg8 : StgBase
 			this.strSuzuGimikAns = "";
 			this.iForCard2Counter = 0;
 		}
-		string @string = PlayerPrefs.GetString("GalleryCard1Flg");
+		string strCardFlg = PlayerPrefs.GetString("GalleryCard1Flg");
 		// Leaving search mode re-evaluates the post-ending badge for this character, but not while
 		// a card popup is still open.
-		if (this.strStandChara == "03" && this.bCharaStandBg && this.bEndingComp && @string.Substring(4, 1) == "1" && this.goCardItem == null)
+		if (this.strStandChara == "03" && this.bCharaStandBg && this.bEndingComp && strCardFlg.Substring(4, 1) == "1" && this.goCardItem == null)
 		{
 			this.chkComment("03-2");
 		}
