@@ -1077,9 +1077,9 @@ public class Stg6 : StgBase
 
 
     }
-    protected override void setNextTalkOpt(string[] iTalkNo)
+    protected override void setNextTalkOpt(string[] strArrTalkNo)
     {
-        switch (iTalkNo[0].ToString())
+        switch (strArrTalkNo[0].ToString())
         {
             case "662":
                 goZmBg.transform.Find("makimono").gameObject.SetActive(false);
