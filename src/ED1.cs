@@ -299,9 +299,9 @@ public class ED1 : StgBase
     }
 
 
-    protected override void setNextTalkOpt(string[] iTalkNo)
+    protected override void setNextTalkOpt(string[] strArrTalkNo)
     {
-        switch (iTalkNo[0].ToString())
+        switch (strArrTalkNo[0].ToString())
         {
 
             case "10":

@@ -231,9 +231,9 @@ public class ED10 : StgBase
 
 
 
-    protected override void setNextTalkOpt(string[] iTalkNo)
+    protected override void setNextTalkOpt(string[] strArrTalkNo)
     {
-        switch (iTalkNo[0].ToString())
+        switch (strArrTalkNo[0].ToString())
         {
 
             case "4":

@@ -235,9 +235,9 @@ public class ED11 : StgBase
     }
 
 
-    protected override void setNextTalkOpt(string[] iTalkNo)
+    protected override void setNextTalkOpt(string[] strArrTalkNo)
     {
-        switch (iTalkNo[0].ToString())
+        switch (strArrTalkNo[0].ToString())
         {
 
             case "5":

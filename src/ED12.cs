@@ -275,9 +275,9 @@ public class ED12 : StgBase
         chkComment(strCharaNum);
     }
 
-    protected override void setNextTalkOpt(string[] iTalkNo)
+    protected override void setNextTalkOpt(string[] strArrTalkNo)
     {
-        switch (iTalkNo[0])
+        switch (strArrTalkNo[0])
         {
             case "9":
                 // Talks 9 and 62 both end on a black backdrop stored in goStillEvent.

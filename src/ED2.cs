@@ -234,9 +234,9 @@ public class ED2 : StgBase
         chkComment(strCharaNum);
     }
 
-    protected override void setNextTalkOpt(string[] iTalkNo)
+    protected override void setNextTalkOpt(string[] strArrTalkNo)
     {
-        switch (iTalkNo[0])
+        switch (strArrTalkNo[0])
         {
             case "17" :
             // Turning on the background's TweenColor starts its colour change when talk 17 comes

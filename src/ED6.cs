@@ -200,9 +200,9 @@ public class ED6 : StgBase
 		chkComment(strCharaNum);
 	}
 
-	protected override void setNextTalkOpt(string[] iTalkNo)
+	protected override void setNextTalkOpt(string[] strArrTalkNo)
 	{
-		switch (iTalkNo[0].ToString())
+		switch (strArrTalkNo[0].ToString())
 		{
 			case "47":
 				// At talk 47 the background is swapped for background 10.

@@ -187,9 +187,9 @@ public class ED7 : StgBase
 		this.chkComment(strCharaNum);
 	}
 
-	protected override void setNextTalkOpt(string[] iTalkNo)
+	protected override void setNextTalkOpt(string[] strArrTalkNo)
 	{
-		string strTalkNo = iTalkNo[0].ToString();
+		string strTalkNo = strArrTalkNo[0].ToString();
 		// Each talk number picks one set of scene changes to make before the talk begins; talk
 		// numbers that are not listed change nothing.
 		if (strTalkNo == "47")

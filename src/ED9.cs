@@ -183,11 +183,11 @@ public class ED9 : StgBase
 		this.chkComment(strCharaNum);
 	}
 
-	protected override void setNextTalkOpt(string[] iTalkNo)
+	protected override void setNextTalkOpt(string[] strArrTalkNo)
 	{
 		// Before talk 36, a low-depth white fade is placed in goStillEvent, and scGetArchive later
 		// fades it out.
-		if (iTalkNo[0].ToString() == "36")
+		if (strArrTalkNo[0].ToString() == "36")
 		{
 			setBottomObj("Common/FadeOutWhiteDepthLow", ref this.goStillEvent);
 		}

@@ -297,10 +297,10 @@ public class Stg1 : StgBase
 
 	#region ストーリー進捗おまけ演出系
 	//会話オプション
-	protected override void setNextTalkOpt( string[] iTalkNo )
+	protected override void setNextTalkOpt( string[] strArrTalkNo )
 	{
 		//派生オプション
-		switch( iTalkNo[0].ToString() )
+		switch( strArrTalkNo[0].ToString() )
 		{
 			case "77":
 				//背景　暗く

@@ -2162,9 +2162,9 @@ public class Stg10 : StgBase
 		chkComment(strCharaNum);
 	}
 
-	protected override void setNextTalkOpt(string[] iTalkNo)
+	protected override void setNextTalkOpt(string[] strArrTalkNo)
 	{
-		switch (iTalkNo[0].ToString())
+		switch (strArrTalkNo[0].ToString())
 		{
 			case "359":
 				{

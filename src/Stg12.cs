@@ -433,11 +433,11 @@ public class Stg12 : StgBase {
    /// <summary>
    /// 次の会話時のオプション処理
    /// </summary>
-   protected override void setNextTalkOpt(string[] iTalkNo) {
+   protected override void setNextTalkOpt(string[] strArrTalkNo) {
 
       // Options run when the given talk number is shown, unlike setEndTalkOption which runs when a
       // talk ends.
-      switch (iTalkNo[0]) {
+      switch (strArrTalkNo[0]) {
          case "98":
             goStill.transform.Find("still_38").gameObject.SetActive(true);
             break;

@@ -451,9 +451,9 @@ public class Stg14 : StgBase
     /// <summary>
     /// Runs as each talk line advances, and swaps the still images at fixed dialogue ids.
     /// </summary>
-    protected override void setNextTalkOpt(string[] iTalkNo)
+    protected override void setNextTalkOpt(string[] strArrTalkNo)
     {
-        switch (iTalkNo[0])
+        switch (strArrTalkNo[0])
         {
             case "69":
                 goBg.transform.Find("haikei1").gameObject.GetComponent<TweenColor>().enabled = true;

@@ -145,9 +145,9 @@ public class Stg2 : StgBase
         }
     }
 
-    protected override void setNextTalkOpt(string[] iTalkNo)
+    protected override void setNextTalkOpt(string[] strArrTalkNo)
     {
-        if (iTalkNo[0].ToString() == "77")
+        if (strArrTalkNo[0].ToString() == "77")
         {
             goBg.GetComponent<TweenColor>().enabled = true;
         }

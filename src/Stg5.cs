@@ -123,9 +123,9 @@ public class Stg5 : StgBase
 	/// After talk 107 the background colour tween starts. After talk 110, or when the argument is
 	/// null, the background sprite goes back to full white.
 	/// </summary>
-	protected override void setNextTalkOpt(string[] iTalkNo)
+	protected override void setNextTalkOpt(string[] strArrTalkNo)
 	{
-		string strTalkNo = iTalkNo[0].ToString();
+		string strTalkNo = strArrTalkNo[0].ToString();
 		if (strTalkNo != null)
 		{
 			if (!(strTalkNo == "107"))

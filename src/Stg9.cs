@@ -293,8 +293,8 @@ public class Stg9 : StgBase {
         return false;
     }
 
-    protected override void setNextTalkOpt(string[] iTalkNo) {
-        switch(iTalkNo[0].ToString()){
+    protected override void setNextTalkOpt(string[] strArrTalkNo) {
+        switch(strArrTalkNo[0].ToString()){
             // Talks 87 and 140 start the grey tween; talk 147 sets the background color back to
             // opaque white.
             case "87":

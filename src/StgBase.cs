@@ -311,7 +311,7 @@ public abstract class StgBase : MonoBehaviour
 	/// <summary>
 	/// Runs as each line shows; [0] is its talk number.
 	/// </summary>
-	protected virtual void setNextTalkOpt(string[] iTalkNo)
+	protected virtual void setNextTalkOpt(string[] strArrTalkNo)
 	{
 	}
 
