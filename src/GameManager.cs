@@ -485,12 +485,12 @@ public class GameManager : MonoBehaviour {
 	/// </summary>
 	public void ctrlPopUpAfterMovieCM(){
 
-		((GameObject)goPopUpHint.transform.Find( "PopUpMessage" ).gameObject).GetComponent< UILabel >().text = "Thank you for watching the movie!";
-		((GameObject)goPopUpHint.transform.Find( "ToHint" ).gameObject).SetActive( true );
-		((GameObject)goPopUpHint.transform.Find( "show" ).gameObject).SetActive( false );
+		goPopUpHint.transform.Find( "PopUpMessage" ).gameObject.GetComponent< UILabel >().text = "Thank you for watching the movie!";
+		goPopUpHint.transform.Find( "ToHint" ).gameObject.SetActive( true );
+		goPopUpHint.transform.Find( "show" ).gameObject.SetActive( false );
 		// The link button is remembered so the handler bound below attaches to this popup's ToHint
 		// button.
-		goAppGetToLink = ((GameObject)goPopUpHint.transform.Find( "ToHint" ).gameObject);
+		goAppGetToLink = goPopUpHint.transform.Find( "ToHint" ).gameObject;
 
 		// Endings and chapters 11 and above share one common page; chapters 1 to 10 get their own.
 		// When a profile is showing, none of the three conditions holds and no handler is bound.
