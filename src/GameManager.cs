@@ -211,7 +211,7 @@ public class GameManager : MonoBehaviour {
 	void addStgScript()
 	{
 
-		string strCodeAry = "StartStg_Relese";
+		string strEventName = "StartStg_Relese";
 		// The parameter key embeds the number itself, so chapter 3 sends key "StgNum3" with value
 		// "3"; each chapter reports under its own key.
 		Dictionary<string, object> parameters = new Dictionary<string, object>() {
@@ -219,7 +219,7 @@ public class GameManager : MonoBehaviour {
 			{"StgNum" + AppManager.instance.iChallengeStgNum.ToString(), AppManager.instance.iChallengeStgNum.ToString()}
 		};
 
-		Analytics.CustomEvent(strCodeAry, parameters);
+		Analytics.CustomEvent(strEventName, parameters);
 
 		// Numbers outside 1 to 14 match no case, so no chapter script is added and the scene stays
 		// without scripted content.
@@ -273,14 +273,14 @@ public class GameManager : MonoBehaviour {
 
 	void addEDScript()
 	{
-		string strCodeAry = "StartEnding_Relese";
+		string strEventName = "StartEnding_Relese";
 		// The key embeds the ending number, so ending 5 sends key "EndingNum5" with value "5".
 		Dictionary<string, object> parameters = new Dictionary<string, object>() {
 
 			{"EndingNum" + AppManager.instance.iEndingNum.ToString(), AppManager.instance.iEndingNum.ToString()}
 		};
 
-		Analytics.CustomEvent(strCodeAry, parameters);
+		Analytics.CustomEvent(strEventName, parameters);
 
 		// Only endings 1 to 12 are mapped; any other iEndingNum still logs the event but attaches
 		// no script.
@@ -329,14 +329,14 @@ public class GameManager : MonoBehaviour {
 	void addProfileScript()
 	{
 
-		string strCodeAry = "StartProfile_Relese";
+		string strEventName = "StartProfile_Relese";
 		// The key embeds the profile number, so profile 2 sends key "ProfileNum2" with value "2".
 		Dictionary<string, object> parameters = new Dictionary<string, object>() {
 
 			{"ProfileNum" + AppManager.instance.iProfileNum.ToString(), AppManager.instance.iProfileNum.ToString()}
 		};
 
-		Analytics.CustomEvent(strCodeAry, parameters);
+		Analytics.CustomEvent(strEventName, parameters);
 
 		// Only profiles 1 to 9 are mapped; any other value logs the event but attaches no script.
 		switch ( AppManager.instance.iProfileNum ) {

@@ -138,19 +138,19 @@ public class TitleManager : MonoBehaviour {
 	/// needs both children to exist.
 	/// </summary>
 	void chkShowChara(){
-		string xData = PlayerPrefs.GetString("EndingFlg");
-		if(xData == ""){
-			xData = "000000000000";
+		string strEndingFlg = PlayerPrefs.GetString("EndingFlg");
+		if(strEndingFlg == ""){
+			strEndingFlg = "000000000000";
 		}
-		if(xData.Substring(5,1) == "1"){
+		if(strEndingFlg.Substring(5,1) == "1"){
 			goTitleAfterSet.transform.Find("Mai").gameObject.SetActive(true);
 		}
 
-		if(xData.Substring(8,1) == "1"){
+		if(strEndingFlg.Substring(8,1) == "1"){
 			goTitleAfterSet.transform.Find("Imigo").gameObject.SetActive(true);
 		}
 
-		if(xData.Substring(11,1) == "1"){
+		if(strEndingFlg.Substring(11,1) == "1"){
 			goImigo = goTitleAfterSet.transform.Find("Imigo").gameObject;
 			goMai = goTitleAfterSet.transform.Find("Mai").gameObject;
 			goImigo.transform.Find("Eye").gameObject.GetComponent<UISprite>().spriteName = "top_yuma_2";
@@ -234,10 +234,10 @@ public class TitleManager : MonoBehaviour {
             }
 		//↑
 
-		bool b;
+		bool bFetchDone;
 		//初回時ゲームセットを表示したい用。
 		if(!AppManager.instance.bJustSetupOneTime){
-			b = false;
+			bFetchDone = false;
 			if(!AppManager.instance.bkakinNoAd){	// 広告あり
 				AdsManager.instance.RequestBanner();
 			}else if(AppManager.instance.bkakinNoAd){	// 課金で広告なし
@@ -245,10 +245,10 @@ public class TitleManager : MonoBehaviour {
 			}
 
 			TelvovoAdsManager.Instance.FetchData(()=> {
-				b = true;
+				bFetchDone = true;
 			});
 
-			yield return new WaitUntil(()=> b);
+			yield return new WaitUntil(()=> bFetchDone);
 			AppManager.instance.bJustSetupOneTime = true;
 		}
 
