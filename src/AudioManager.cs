@@ -315,7 +315,7 @@ public class AudioManager : MonoBehaviour
 		else
 		{
 			//種類別モードは一致するものを全部止める
-			if( 0 != (int)enumSelectSoundType )
+			if( enumSoundType.NoType != enumSelectSoundType )
 			{
 				// A type whose value is 0 falls through to stop-all. The fade stops only if its
 				// slot has the requested type, and type mode ignores NotBatchControl.
@@ -443,7 +443,7 @@ public class AudioManager : MonoBehaviour
 		else
 		{
 			//種類別モードは一致するものを全部止める
-			if( 0 != (int)enumSelectSoundType )
+			if( enumSoundType.NoType != enumSelectSoundType )
 			{
 				if( MAX_SOUND > st_IECoroutineControlINDEX && enumSelectSoundType == C_SoundClass[st_IECoroutineControlINDEX].enSoundType )
 				{
