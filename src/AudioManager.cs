@@ -164,7 +164,7 @@ public class AudioManager : MonoBehaviour
 		return Resources.Load( "Audio/" + SoundName ) as AudioClip;
 	}
 
-	void SetSoundData( string SoundName, enumSoundType enumSelectSoundType, bool BatchControl, float AuVolume, bool LoopFlg )
+	void SetSoundData( string SoundName, enumSoundType enumSelectSoundType, bool NotBatchControl, float AuVolume, bool LoopFlg )
 	{
 		//まずは同じものが無いか確認して同じなら早々に抜ける。
 		for( int i = 0; i < MAX_SOUND; ++i )
@@ -180,7 +180,7 @@ public class AudioManager : MonoBehaviour
 			if( null == C_SoundClass[i].ASource )
 			{
 				C_SoundClass[i].SoundName = SoundName;
-				C_SoundClass[i].NotBatchControl = BatchControl;
+				C_SoundClass[i].NotBatchControl = NotBatchControl;
 				C_SoundClass[i].enSoundType = enumSelectSoundType;
 				C_SoundClass[i].ASource = gameObject.AddComponent<AudioSource>();
 				C_SoundClass[i].ASource.Stop();				//自動再生をしないようにしておく
