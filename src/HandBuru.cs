@@ -2,13 +2,13 @@ using UnityEngine;
 
 public class HandBuru : MonoBehaviour
 {
-    private TweenPosition twaObj;
+    private TweenPosition twpObj;
     public float fIntervalQ = 0.8f;
 
     // Use this for initialization
     void Awake()
     {
-        twaObj = gameObject.GetComponent<TweenPosition>();
+        twpObj = gameObject.GetComponent<TweenPosition>();
     }
 
     // Start is called before the first frame update
@@ -27,14 +27,14 @@ public class HandBuru : MonoBehaviour
         // rest hold it still.
         if( fIntervalQ < fSec )
         {
-            twaObj.enabled = false;
-            twaObj.ResetToBeginning();
-            twaObj.enabled = true;
+            twpObj.enabled = false;
+            twpObj.ResetToBeginning();
+            twpObj.enabled = true;
             Invoke( "handBuruFunc", fSec );
         }
         else
         {
-            twaObj.enabled = false;
+            twpObj.enabled = false;
             Invoke( "handBuruFunc", fSec );
         }       
     }
