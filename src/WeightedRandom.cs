@@ -12,7 +12,7 @@ public class WeightedRandom
     /// </summary>
     public static KeyValuePair<TKey, int> GetWeightedRandom<TKey>(Dictionary<TKey, int> dic)
     {
-        int _totalWeight = 0;
+        int _cumulativeWeight = 0;
         int totalWeight = 0;
         int _randFromTotalWeight = 0;
         KeyValuePair<TKey, int> ret = dic.First();
@@ -24,11 +24,11 @@ public class WeightedRandom
         _randFromTotalWeight = UnityEngine.Random.Range(0, totalWeight);
         foreach (var pair in dic)
         {
-            if (_randFromTotalWeight < _totalWeight)
+            if (_randFromTotalWeight < _cumulativeWeight)
             {
                 break;
             }
-            _totalWeight += pair.Value;
+            _cumulativeWeight += pair.Value;
             ret = pair;
         }
         return ret;
