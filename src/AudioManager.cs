@@ -164,7 +164,7 @@ public class AudioManager : MonoBehaviour
 		return Resources.Load( "Audio/" + SoundName ) as AudioClip;
 	}
 
-	void SetSoundData( string SoundName, enumSoundType enumSelectSoundType, bool BatchControl, float AuVolume, bool LoopFlg )
+	void SetSoundData( string SoundName, enumSoundType enumSelectSoundType, bool NotBatchControl, float AuVolume, bool LoopFlg )
 	{
 		//まずは同じものが無いか確認して同じなら早々に抜ける。
 		for( int i = 0; i < MAX_SOUND; ++i )
@@ -180,7 +180,7 @@ public class AudioManager : MonoBehaviour
 			if( null == C_SoundClass[i].ASource )
 			{
 				C_SoundClass[i].SoundName = SoundName;
-				C_SoundClass[i].NotBatchControl = BatchControl;
+				C_SoundClass[i].NotBatchControl = NotBatchControl;
 				C_SoundClass[i].enSoundType = enumSelectSoundType;
 				C_SoundClass[i].ASource = gameObject.AddComponent<AudioSource>();
 				C_SoundClass[i].ASource.Stop();				//自動再生をしないようにしておく
@@ -315,7 +315,7 @@ public class AudioManager : MonoBehaviour
 		else
 		{
 			//種類別モードは一致するものを全部止める
-			if( 0 != (int)enumSelectSoundType )
+			if( enumSoundType.NoType != enumSelectSoundType )
 			{
 				// A type whose value is 0 falls through to stop-all. The fade stops only if its
 				// slot has the requested type, and type mode ignores NotBatchControl.
@@ -443,7 +443,7 @@ public class AudioManager : MonoBehaviour
 		else
 		{
 			//種類別モードは一致するものを全部止める
-			if( 0 != (int)enumSelectSoundType )
+			if( enumSoundType.NoType != enumSelectSoundType )
 			{
 				if( MAX_SOUND > st_IECoroutineControlINDEX && enumSelectSoundType == C_SoundClass[st_IECoroutineControlINDEX].enSoundType )
 				{
