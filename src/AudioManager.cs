@@ -92,9 +92,9 @@ public class AudioManager : MonoBehaviour
 	/// Registering a name that already exists does nothing: volume, loop and type stay as first
 	/// set. The clip comes from Resources/Audio/ plus the name.
 	/// </summary>
-	public void _SetData( string SoundName, enumSoundType enumSelectSoundType = enumSoundType.NoType, bool _bLoop = false, float AuVolume = 1.0f, bool _bMultipul = true )
+	public void _SetData( string SoundName, enumSoundType enumSelectSoundType = enumSoundType.NoType, bool NotBatchControl = false, float AuVolume = 1.0f, bool LoopFlg = true )
 	{
-		SetSoundData( SoundName, enumSelectSoundType, _bLoop, AuVolume, _bMultipul );
+		SetSoundData( SoundName, enumSelectSoundType, NotBatchControl, AuVolume, LoopFlg );
 	}
 	//BGM生成時のみ使用
 	public void _ChgLoopFlg( string SoundName, bool bLoopFlg )

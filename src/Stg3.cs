@@ -34,20 +34,20 @@ public class Stg3 : StgBase
 			GC_GameManager.goSandou,
 			GC_GameManager.goRoumon
 		});
-		AudioManager.instance._SetData("tansaku", enumSoundType.BGM, _bLoop: false, 1f, _bMultipul: true);
-		AudioManager.instance._SetData("huan", enumSoundType.BGM, _bLoop: false, 0.8f, _bMultipul: true);
-		AudioManager.instance._SetData("wahu", enumSoundType.BGM, _bLoop: false, 0.8f, _bMultipul: true);
-		AudioManager.instance._SetData("bashi", enumSoundType.SE, _bLoop: false, 1f, _bMultipul: false);
-		AudioManager.instance._SetData("pikon", enumSoundType.SE, _bLoop: false, 1f, _bMultipul: false);
-		AudioManager.instance._SetData("doorclose", enumSoundType.SE, _bLoop: false, 1f, _bMultipul: false);
-		AudioManager.instance._SetData("pera", enumSoundType.SE, _bLoop: false, 1f, _bMultipul: false);
-		AudioManager.instance._SetData("dash", enumSoundType.SE, _bLoop: false, 1f, _bMultipul: false);
-		AudioManager.instance._SetData("kaisou", enumSoundType.SE, _bLoop: false, 1f, _bMultipul: false);
-		AudioManager.instance._SetData("don", enumSoundType.SE, _bLoop: false, 1f, _bMultipul: false);
-		AudioManager.instance._SetData("safebutton", enumSoundType.SE, _bLoop: false, 1f, _bMultipul: false);
-		AudioManager.instance._SetData("keyopen", enumSoundType.SE, _bLoop: false, 1f, _bMultipul: false);
-		AudioManager.instance._SetData("match", enumSoundType.SE, _bLoop: false, 1f, _bMultipul: false);
-		AudioManager.instance._SetData("gako", enumSoundType.SE, _bLoop: false, 1f, _bMultipul: false);
+		AudioManager.instance._SetData("tansaku", enumSoundType.BGM, NotBatchControl: false, 1f, LoopFlg: true);
+		AudioManager.instance._SetData("huan", enumSoundType.BGM, NotBatchControl: false, 0.8f, LoopFlg: true);
+		AudioManager.instance._SetData("wahu", enumSoundType.BGM, NotBatchControl: false, 0.8f, LoopFlg: true);
+		AudioManager.instance._SetData("bashi", enumSoundType.SE, NotBatchControl: false, 1f, LoopFlg: false);
+		AudioManager.instance._SetData("pikon", enumSoundType.SE, NotBatchControl: false, 1f, LoopFlg: false);
+		AudioManager.instance._SetData("doorclose", enumSoundType.SE, NotBatchControl: false, 1f, LoopFlg: false);
+		AudioManager.instance._SetData("pera", enumSoundType.SE, NotBatchControl: false, 1f, LoopFlg: false);
+		AudioManager.instance._SetData("dash", enumSoundType.SE, NotBatchControl: false, 1f, LoopFlg: false);
+		AudioManager.instance._SetData("kaisou", enumSoundType.SE, NotBatchControl: false, 1f, LoopFlg: false);
+		AudioManager.instance._SetData("don", enumSoundType.SE, NotBatchControl: false, 1f, LoopFlg: false);
+		AudioManager.instance._SetData("safebutton", enumSoundType.SE, NotBatchControl: false, 1f, LoopFlg: false);
+		AudioManager.instance._SetData("keyopen", enumSoundType.SE, NotBatchControl: false, 1f, LoopFlg: false);
+		AudioManager.instance._SetData("match", enumSoundType.SE, NotBatchControl: false, 1f, LoopFlg: false);
+		AudioManager.instance._SetData("gako", enumSoundType.SE, NotBatchControl: false, 1f, LoopFlg: false);
 		setCsvData();
 		StartCoroutine("scFirstAction");
 	}
